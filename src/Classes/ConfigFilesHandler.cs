@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace DupInOut.Classes
+{
+    public class ConfigFilesHandler
+    {
+        ErrorLogging errorLogging = new ErrorLogging();
+
+        public void ReadConfigFile(string file, List<NameValueProperty.NMProperty> list, string separator = "=", string newLine = "#NewLine")
+        {
+            if (!File.Exists(file)) return;
+
+            using (StreamReader reader = new StreamReader(file))
+            {
+                while (reader.Peek() >= 0)
+                {
+                    string line = reader.ReadLine().Trim();
+                    try
+                    {
+                        if (line.StartsWith(";") || line.StartsWith("#"))
+                            continue;
+
+                        if (!line.Contains(separator) || line.StartsWith(separator) || line.EndsWith(separator))
+                            continue;
+
+                        string[] arrLine = line.Split(char.Parse(separator));
+                        NameValueProperty.NMProperty nm = new NameValueProperty.NMProperty();
+                        nm.Name = arrLine[0].Trim();
+                        nm.Value = arrLine[1].Trim().Replace(newLine, Environment.NewLine);
+
+                        if (string.IsNullOrEmpty(nm.Name))
+                            continue;
+
+
+                        list.Add(nm);
+                    }
+                    catch (Exception) { }
+                }
+            }
+
+            LoadDynamicValues(list);
+        }
+
+        public void LoadDynamicValues(List<NameValueProperty.NMProperty> list)
+        {
+            foreach (var itm in list)
+            {
+                try
+                {
+                    string s = itm.Value;
+                    if (s.StartsWith("%") && s.EndsWith("%"))
+                    {
+                        s = list.FirstOrDefault(i => i.Name == s.Replace("%", "") && !i.Value.Contains("%")).Value;
+                    }
+                    itm.Value = s;
+                }
+                catch (Exception) { }
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Security.Cryptography;
+
+namespace DupInOut.Data.Credentials
+{
+    public class CredData
+    {
+        public string key = "PFJTQUtleVZhbHVlPjxNb2R1bHVzPnhQQmZtdDk4cmxlSGtXK1AwTVNYWUt0dWhMc0RXUlllOXU2a3RnZ3p2a3JSRmo0eHlNQVdYMkZZYU5nMzZSTmtrOG1aM3JtcWxEVW42Y3QrTXhYVk1tcnEwd0psTGVKc0M0Q1J2aHRqY1RxeUYwazlTdTNnZUI4Y1pxcnF0c2l3N2IwMEVUYUtFaHBwMWNSSmNjQnpIa0ZnTFJPU2RSaWxOVHczRTR1Q0VaY3EySmx3cTgxYXV2akFHWjBtZVI4akEwVGVaRTFrU2plNWo3RmpxUXYvbEFyNEhnS1pRTml4OFFhdWo0NkNqOUN6a2lPY1lzUTRHdDg2RlQrKzVvbSt6SSs5ZU9ndVpXWHlEa2c0NGtFTHpmUXpLM0JBeHdpNEdGaytGV2JmM0dSL1dhcWxuQURLY2hFUitpbGZ4bGJQTStiOUErM0hIeWNzcVVqTlh1ejhOUT09PC9Nb2R1bHVzPjxFeHBvbmVudD5BUUFCPC9FeHBvbmVudD48L1JTQUtleVZhbHVlPg==";
+        public CredData() { /* Default constructor */ }
+    }
+}
