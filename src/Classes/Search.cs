@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Windows.Controls;
 using DupInOut.Data.Settings;
 using DupInOut.UI;
-using static MainWindow;
+using static DupInOut.MainWindow;
 using static DupInOut.Data.Settings.Dictionary;
 
 

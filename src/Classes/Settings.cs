@@ -1,9 +1,9 @@
 using System.Windows.Media;
 
 
-namespace DupInOut.Classes
+namespace DupInOut.Data.Settings
 {
-	public class Settings
+	public sealed partial class Settings
 	{
 		public static Brush brushDupListCellFindResetBackColor;
 		public static Brush brushDupListCellFindResetForeColor;

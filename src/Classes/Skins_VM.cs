@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System.IO;
 using static DupInOut.Data.Credentials.Definitions;
-using static MainWindow;
+using static DupInOut.MainWindow;
 using System.Linq;
 using static DupInOut.Data.Settings.Settings;
 

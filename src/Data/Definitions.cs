@@ -1,13 +1,12 @@
 using System;
 using System.Windows;
 using System.Globalization;
-using DupInOut.Data.Localization;
 using System.IO;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using System.Security.Cryptography;
 
-namespace DupInOut.Data
+namespace DupInOut.Data.Credentials
 {
 	public static class Definitions
 	{

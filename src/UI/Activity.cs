@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using DupInOut.Classes;
-using DupInOut.Classes.Enums;
+using static DupInOut.Classes.Enums;
 using DupInOut.Data.Credentials;
 
 namespace DupInOut.UI

@@ -1,5 +1,5 @@
 using DupInOut.Classes;
-using DupInOut.Classes.Enums;
+using static DupInOut.Classes.Enums;
 using DupInOut.Data.Credentials;
 using DupInOut.Data.Settings;
 using DupInOut.Properties;
@@ -229,7 +229,7 @@ namespace DupInOut.UI
                     {
                         // Display message box OK only.
                         var msgBoxOK = new MsgBox_OKOnly(Dictionary.Default.Success_MsgCaption, Dictionary.Default.TaskCompleted_Msg,
-                            padNo: DisplayPad.NoPad, hasCheckBox: true, conditionalCheckBoxContent: Dictionary.Default.ExportDupListOpenFile_Checkbox)
+                            checkboxContent: Dictionary.Default.ExportDupListOpenFile_Checkbox)
                         { Owner = this };
                         msgBoxOK.ShowDialog();
 

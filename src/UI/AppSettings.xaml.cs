@@ -18,7 +18,7 @@ namespace DupInOut.UI
 
         public string SelectedSkin
         {
-            get { return (cbSkin.SelectedItem as Skin).Name; }
+            get { return (cbSkin.SelectedItem as Classes.Skin).Name; }
         }
 
         //File/folder compare algorithm options

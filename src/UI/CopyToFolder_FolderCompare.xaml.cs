@@ -1,5 +1,5 @@
 using DupInOut.Classes;
-using DupInOut.Classes.Enums;
+using static DupInOut.Classes.Enums;
 using DupInOut.Data.Credentials;
 using DupInOut.Data.Settings;
 using System;

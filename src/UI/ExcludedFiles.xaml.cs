@@ -585,7 +585,7 @@ namespace DupInOut.UI
         {
             #region STANDARD SEARCH MODE
 
-            if (dupFinderCompareMethod == DupFinderCompareMethod.StandardSearch)
+            if (dupFinderCompareMethod == DupFinderCompareMethod.FileHash)
             {
                 gridViewAlbum.Width = 0;
                 gridViewArtist.Width = 0;

@@ -12,12 +12,9 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using DupInOut.Data.Constants;
 using DupInOut.Data.Credentials;
-using DupInOut.Data.Logic_Operations;
 using DupInOut.Data.Settings;
-using CustomExtensions = DupInOut.Data.CustomExtensions;
 using DupInOut.Classes;
-using DupInOut.Classes.Enums;
-using System.Windows.Controls.DataVisualization.Charting;
+using static DupInOut.Classes.Enums;
 
 namespace DupInOut.UI
 {

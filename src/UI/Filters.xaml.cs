@@ -14,12 +14,9 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using DupInOut.Data.Constants;
 using DupInOut.Data.Credentials;
-using DupInOut.Data.Logic_Operations;
 using DupInOut.Data.Settings;
-using CustomExtensions = DupInOut.Data.CustomExtensions;
 using DupInOut.Classes;
-using DupInOut.Classes.Enums;
-using DupInOut.Data.TypeDeclarations.TextBlock;
+using static DupInOut.Classes.Enums;
 
 namespace DupInOut.UI
 {

@@ -149,7 +149,7 @@ namespace DupInOut.UI
                     {
                         Dispatcher.BeginInvoke(new Action(() =>
                         {
-                            MsgBox_OKOnly msgBox = new MsgBox_OKOnly(Data.Settings.Dictionary.Default.ActivationSucceed_MsgCaption, Data.Settings.Dictionary.Default.ActivationSucceed_Msg, _defaultButton: 0, _dictionary_mode: "%dictionary_default%") { Owner = this };
+                            MsgBox_OKOnly msgBox = new MsgBox_OKOnly(Data.Settings.Dictionary.Default.ActivationSucceed_MsgCaption, Data.Settings.Dictionary.Default.ActivationSucceed_Msg, iconIndex: 0, button1Content: "%dictionary_default%") { Owner = this };
                             msgBox.ShowDialog();
 
                             // Automatically exit so user won't have to click close
@@ -197,7 +197,7 @@ namespace DupInOut.UI
             }
 
             // Display activation failure
-            MsgBox_OKOnly msgBox = new MsgBox_OKOnly(Data.Settings.Dictionary.Default.ActivationFailed_MsgCaption, ActivationValidation.friendlyActivationError, _defaultButton: 1, _dictionary_mode: "%dictionary_default%") { Owner = this };
+            MsgBox_OKOnly msgBox = new MsgBox_OKOnly(Data.Settings.Dictionary.Default.ActivationFailed_MsgCaption, ActivationValidation.friendlyActivationError, iconIndex: 1, button1Content: "%dictionary_default%") { Owner = this };
             msgBox.ShowDialog();
 
             FocusInputControl();
@@ -205,7 +205,7 @@ namespace DupInOut.UI
 
         void ShowInvalidTrialKeyError()
         {
-            MsgBox_OKOnly msgBox = new MsgBox_OKOnly(Data.Settings.Dictionary.Default.ActivationFailedTrialMode_MsgCaption, ActivationValidation.friendlyActivationError, _defaultButton: 1, _dictionary_mode: "%dictionary_default%") { Owner = this };
+            MsgBox_OKOnly msgBox = new MsgBox_OKOnly(Data.Settings.Dictionary.Default.ActivationFailedTrialMode_MsgCaption, ActivationValidation.friendlyActivationError, iconIndex: 1, button1Content: "%dictionary_default%") { Owner = this };
             msgBox.ShowDialog();
 
             FocusInputControl();
@@ -428,7 +428,7 @@ namespace DupInOut.UI
             }
             catch (Exception ex)
             {
-                MsgBox_OKOnly msgBox = new MsgBox_OKOnly(Data.Settings.Dictionary.Default.ActivationFailed_MsgCaption, Data.Settings.Dictionary.Default.OfflineLicFileCorrupted_Error, _defaultButton: 1, _dictionary_mode: "%dictionary_default%") { Owner = this };
+                MsgBox_OKOnly msgBox = new MsgBox_OKOnly(Data.Settings.Dictionary.Default.ActivationFailed_MsgCaption, Data.Settings.Dictionary.Default.OfflineLicFileCorrupted_Error, iconIndex: 1, button1Content: "%dictionary_default%") { Owner = this };
                 msgBox.ShowDialog();
 
                 // Log exception

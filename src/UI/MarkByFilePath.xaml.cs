@@ -1,5 +1,5 @@
 using DupInOut.Classes;
-using DupInOut.Classes.Enums;
+using static DupInOut.Classes.Enums;
 using DupInOut.Data.Credentials;
 using DupInOut.Data.Settings;
 using System;
@@ -70,7 +70,7 @@ namespace DupInOut.UI
             try
             {
                 string initializeFolder = functions.ConvertStringArrayToString
-                    (uiHelper.InitiateFolderBrowserDialog(Dictionary.Default.FolderBrowser_DlgCaption, Definitions.DocumentsFolderPath, multipleSelection: false, showCommonFolders: true));
+                    (uiHelper.InitiateFolderBrowserDialog(Dictionary.Default.FolderBrowser_DlgCaption, Definitions.DocumentsFolderPath, multiSelect: false, enableRecentFolder: true));
 
                 if (String.IsNullOrEmpty(initializeFolder))
                 {

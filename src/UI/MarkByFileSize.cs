@@ -57,7 +57,7 @@ namespace DupInOut.UI
         public MarkByFileSize()
         {
             InitializeComponent();
-            uiHelper.OptimizeWindowSize(this, hideMinimizeAndMaximizeButtons: true);
+            uiHelper.OptimizeWindowSize(this, changeMinValues: true);
         }
         #endregion
 
@@ -207,11 +207,11 @@ namespace DupInOut.UI
                 if (SizeCombo1Index == 0)
                 {
                     totalItemsProcessed = queries.LinqAlgorithm(
-                            inputList: duplicatesList,
-                            condition1: x => x.SizeInBytes == 0,
-                            condition2: x => x.SizeInBytes != 0,
-                            condition3: x => (x.SizeInBytes != 0 && !x.IsChecked),
-                            doMark: DoMark
+                            list: duplicatesList,
+                            matchFoundFunction: x => x.SizeInBytes == 0,
+                            matchNotFoundFunction1: x => x.SizeInBytes != 0,
+                            matchNotFoundFunction2: x => (x.SizeInBytes != 0 && !x.IsChecked),
+                            mark: DoMark
                         );
                     //-----------------------
                 }
@@ -225,33 +225,33 @@ namespace DupInOut.UI
                     if (SizeCombo1Index == 1)
                     {
                         totalItemsProcessed = queries.LinqAlgorithm(
-                            inputList: duplicatesList,
-                            condition1: x => x.SizeInBytes == sizeInBytes,
-                            condition2: x => x.SizeInBytes != sizeInBytes,
-                            condition3: x => (x.SizeInBytes != sizeInBytes && !x.IsChecked),
-                            doMark: DoMark
+                            list: duplicatesList,
+                            matchFoundFunction: x => x.SizeInBytes == sizeInBytes,
+                            matchNotFoundFunction1: x => x.SizeInBytes != sizeInBytes,
+                            matchNotFoundFunction2: x => (x.SizeInBytes != sizeInBytes && !x.IsChecked),
+                            mark: DoMark
                         );
                     }
                     //-----------------------
                     else if (SizeCombo1Index == 2)
                     {
                         totalItemsProcessed = queries.LinqAlgorithm(
-                            inputList: duplicatesList,
-                            condition1: x => x.SizeInBytes <= sizeInBytes,
-                            condition2: x => x.SizeInBytes > sizeInBytes,
-                            condition3: x => (x.SizeInBytes > sizeInBytes && !x.IsChecked),
-                            doMark: DoMark
+                            list: duplicatesList,
+                            matchFoundFunction: x => x.SizeInBytes <= sizeInBytes,
+                            matchNotFoundFunction1: x => x.SizeInBytes > sizeInBytes,
+                            matchNotFoundFunction2: x => (x.SizeInBytes > sizeInBytes && !x.IsChecked),
+                            mark: DoMark
                         );
                     }
                     //-----------------------
                     else if (SizeCombo1Index == 3)
                     {
                         totalItemsProcessed = queries.LinqAlgorithm(
-                            inputList: duplicatesList,
-                            condition1: x => x.SizeInBytes >= sizeInBytes,
-                            condition2: x => x.SizeInBytes < sizeInBytes,
-                            condition3: x => (x.SizeInBytes < sizeInBytes && !x.IsChecked),
-                            doMark: DoMark
+                            list: duplicatesList,
+                            matchFoundFunction: x => x.SizeInBytes >= sizeInBytes,
+                            matchNotFoundFunction1: x => x.SizeInBytes < sizeInBytes,
+                            matchNotFoundFunction2: x => (x.SizeInBytes < sizeInBytes && !x.IsChecked),
+                            mark: DoMark
                         );
                     }
                 }
@@ -265,11 +265,11 @@ namespace DupInOut.UI
                     if (minSizeInBytes > maxSizeInBytes) { return; }
                     //-----------------------
                     totalItemsProcessed = queries.LinqAlgorithm(
-                            inputList: duplicatesList,
-                            condition1: x => (x.SizeInBytes >= minSizeInBytes && x.SizeInBytes <= maxSizeInBytes),
-                            condition2: x => (x.SizeInBytes < minSizeInBytes || x.SizeInBytes > maxSizeInBytes),
-                            condition3: x => ((x.SizeInBytes < minSizeInBytes || x.SizeInBytes > maxSizeInBytes) && !x.IsChecked),
-                            doMark: DoMark
+                            list: duplicatesList,
+                            matchFoundFunction: x => (x.SizeInBytes >= minSizeInBytes && x.SizeInBytes <= maxSizeInBytes),
+                            matchNotFoundFunction1: x => (x.SizeInBytes < minSizeInBytes || x.SizeInBytes > maxSizeInBytes),
+                            matchNotFoundFunction2: x => ((x.SizeInBytes < minSizeInBytes || x.SizeInBytes > maxSizeInBytes) && !x.IsChecked),
+                            mark: DoMark
                         );
                 }
                 //-----------------------

@@ -28,7 +28,7 @@ namespace DupInOut.UI
         public MoveToFolder()
         {
             InitializeComponent();
-            uiHelper.OptimizeWindowSize(this, hideMinimizeAndMaximizeButtons: true);
+            uiHelper.OptimizeWindowSize(this, changeMinValues: true);
         }
         #endregion
 
@@ -47,10 +47,10 @@ namespace DupInOut.UI
             {
                 string userSetPath = functions.ConvertStringArrayToString(
                     paths: uiHelper.InitiateFolderBrowserDialog(
-                        description: Dictionary.Default.FolderBrowser_DlgCaption,
-                        initialDirectory: Data.Credentials.Definitions.DocumentsFolderPath,
+                        title: Dictionary.Default.FolderBrowser_DlgCaption,
+                        defaultDirectory: Data.Credentials.Definitions.DocumentsFolderPath,
                         multiSelect: false,
-                        recursiveSearch: true));
+                        enableRecentFolder: true));
                 //-----------------------
                 if (String.IsNullOrEmpty(userSetPath)) { return; }
                 //-----------------------

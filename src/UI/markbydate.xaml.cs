@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using DupInOut.Classes;
-using DupInOut.Classes.Enums;
+using static DupInOut.Classes.Enums;
 using DupInOut.Data.Settings;
 
 namespace DupInOut.UI
@@ -174,17 +174,17 @@ namespace DupInOut.UI
 
                     if (DateParameter1 == 0)
                     {
-                        results = queries.LinqAlgorithm(ScanEngine.duplicatesList, badItemPredicate: x => DateTime.Compare (x.CreationTime.Date,selectedDate.Value.Date ) == 0, 
-                                                         goodItemPredicate: x => DateTime.Compare (x.CreationTime.Date,selectedDate.Value.Date ) != 0, 
-                                                         alreadyCheckedPredicate: x => DateTime.Compare (x.CreationTime.Date,selectedDate.Value.Date ) != 0 &&!x.IsChecked, 
-                                                         markItem: DoMark);
+                        results = queries.LinqAlgorithm(ScanEngine.duplicatesList, matchFoundFunction: x => DateTime.Compare (x.CreationTime.Date,selectedDate.Value.Date ) == 0, 
+                                                         matchNotFoundFunction1: x => DateTime.Compare (x.CreationTime.Date,selectedDate.Value.Date ) != 0, 
+                                                         matchNotFoundFunction2: x => DateTime.Compare (x.CreationTime.Date,selectedDate.Value.Date ) != 0 &&!x.IsChecked, 
+                                                         mark: DoMark);
                     }
                     else if (DateParameter1 == 1)
                     {
-                        results = queries.LinqAlgorithm(ScanEngine.duplicatesList, badItemPredicate: x => DateTime.Compare (x.LastWriteTime.Date,selectedDate.Value.Date ) == 0, 
-                                                         goodItemPredicate: x => DateTime.Compare (x.LastWriteTime.Date,selectedDate.Value.Date ) != 0, 
-                                                         alreadyCheckedPredicate: x => DateTime.Compare (x.LastWriteTime.Date,selectedDate.Value.Date ) != 0 &&!x.IsChecked, 
-                                                         markItem: DoMark);
+                        results = queries.LinqAlgorithm(ScanEngine.duplicatesList, matchFoundFunction: x => DateTime.Compare (x.LastWriteTime.Date,selectedDate.Value.Date ) == 0, 
+                                                         matchNotFoundFunction1: x => DateTime.Compare (x.LastWriteTime.Date,selectedDate.Value.Date ) != 0, 
+                                                         matchNotFoundFunction2: x => DateTime.Compare (x.LastWriteTime.Date,selectedDate.Value.Date ) != 0 &&!x.IsChecked, 
+                                                         mark: DoMark);
                     }
                 }
                 else
@@ -247,17 +247,17 @@ namespace DupInOut.UI
 
                     if (DateParameter1 == 0)
                     {
-                        results = queries.LinqAlgorithm(ScanEngine.duplicatesList, badItemPredicate: x => DateTime.Compare (x.CreationTime.Date,startDate.Value.Date ) >= 0 && DateTime.Compare (x.CreationTime.Date,endDate.Value.Date ) <= 0, 
-                                                         goodItemPredicate: x => DateTime.Compare (x.CreationTime.Date,startDate.Value.Date ) < 0 || DateTime.Compare (x.CreationTime.Date,endDate.Value.Date ) > 0, 
-                                                         alreadyCheckedPredicate: x => DateTime.Compare (x.CreationTime.Date,startDate.Value.Date ) < 0 ||DateTime.Compare (x.CreationTime.Date,endDate.Value.Date ) > 0 &&!x.IsChecked, 
-                                                         markItem: DoMark);
+                        results = queries.LinqAlgorithm(ScanEngine.duplicatesList, matchFoundFunction: x => DateTime.Compare (x.CreationTime.Date,startDate.Value.Date ) >= 0 && DateTime.Compare (x.CreationTime.Date,endDate.Value.Date ) <= 0, 
+                                                         matchNotFoundFunction1: x => DateTime.Compare (x.CreationTime.Date,startDate.Value.Date ) < 0 || DateTime.Compare (x.CreationTime.Date,endDate.Value.Date ) > 0, 
+                                                         matchNotFoundFunction2: x => DateTime.Compare (x.CreationTime.Date,startDate.Value.Date ) < 0 ||DateTime.Compare (x.CreationTime.Date,endDate.Value.Date ) > 0 &&!x.IsChecked, 
+                                                         mark: DoMark);
                     }
                     else if (DateParameter1 == 1)
                     {
-                        results = queries.LinqAlgorithm(ScanEngine.duplicatesList, badItemPredicate: x => DateTime.Compare (x.LastWriteTime.Date,startDate.Value.Date ) >= 0 && DateTime.Compare (x.LastWriteTime.Date,endDate.Value.Date ) <= 0, 
-                                                         goodItemPredicate: x => DateTime.Compare (x.LastWriteTime.Date,startDate.Value.Date ) < 0 || DateTime.Compare (x.LastWriteTime.Date,endDate.Value.Date ) > 0, 
-                                                         alreadyCheckedPredicate: x => DateTime.Compare (x.LastWriteTime.Date,startDate.Value.Date ) < 0 ||DateTime.Compare (x.LastWriteTime.Date,endDate.Value.Date ) > 0 &&!x.IsChecked, 
-                                                         markItem: DoMark);
+                        results = queries.LinqAlgorithm(ScanEngine.duplicatesList, matchFoundFunction: x => DateTime.Compare (x.LastWriteTime.Date,startDate.Value.Date ) >= 0 && DateTime.Compare (x.LastWriteTime.Date,endDate.Value.Date ) <= 0, 
+                                                         matchNotFoundFunction1: x => DateTime.Compare (x.LastWriteTime.Date,startDate.Value.Date ) < 0 || DateTime.Compare (x.LastWriteTime.Date,endDate.Value.Date ) > 0, 
+                                                         matchNotFoundFunction2: x => DateTime.Compare (x.LastWriteTime.Date,startDate.Value.Date ) < 0 ||DateTime.Compare (x.LastWriteTime.Date,endDate.Value.Date ) > 0 &&!x.IsChecked, 
+                                                         mark: DoMark);
                     }
                 }
 

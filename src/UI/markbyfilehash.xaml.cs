@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using DupInOut.Classes;
-using DupInOut.Classes.Enums;
+using static DupInOut.Classes.Enums;
 using DupInOut.Data.Settings;
 using System.Collections.Generic;
 
@@ -116,10 +116,10 @@ namespace DupInOut.UI
 
             if (selectedAction == MarkUnmarkToolDialogResponse.MarkUnmark)
             {
-                results = queries.LinqAlgorithm (ScanEngine.duplicatesList, badItemPredicate : x => x.Hash.Equals (HashCode, StringComparison.OrdinalIgnoreCase), 
-                                                                            goodItemPredicate : x => !x.Hash.Equals (HashCode, StringComparison.OrdinalIgnoreCase),
-                                                                            alreadyCheckedPredicate : x => !x.Hash.Equals (HashCode, StringComparison.OrdinalIgnoreCase) &&!x.IsChecked,
-                                                                            markItem : DoMark);
+                results = queries.LinqAlgorithm (ScanEngine.duplicatesList, matchFoundFunction: x => x.Hash.Equals (HashCode, StringComparison.OrdinalIgnoreCase), 
+                                                                            matchNotFoundFunction1: x => !x.Hash.Equals (HashCode, StringComparison.OrdinalIgnoreCase),
+                                                                            matchNotFoundFunction2: x => !x.Hash.Equals (HashCode, StringComparison.OrdinalIgnoreCase) &&!x.IsChecked,
+                                                                            mark: DoMark);
 
                 if (results > 0) 
                 {

@@ -1,0 +1,208 @@
+/*
+ * General helpers the windows, the licence code and the scan share: product key formatting,
+ * checksums, date and path tests, the activation server request, e-mail and memory details.
+ * ErrorLogging holds an instance of this class, so this class keeps no ErrorLogging field.
+ */
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using DupInOut.Data.Credentials;
+
+namespace DupInOut.Classes
+{
+    public class Functions
+    {
+        #region Global Declarations
+
+        private static readonly HttpClient httpClient = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+
+        #endregion Global Declarations
+
+        #region License Helpers
+
+        /// <summary>
+        /// Writes a key in groups of five characters joined by dashes, so a 15-character key reads
+        /// XXXXX-XXXXX-XXXXX. Dashes already in the key are dropped first.
+        /// </summary>
+        public string AddDashesToProductKey(string key)
+        {
+            if (string.IsNullOrEmpty(key)) { return string.Empty; }
+
+            string plainKey = key.Replace("-", string.Empty);
+            List<string> groups = new List<string>();
+
+            for (int i = 0; i < plainKey.Length; i += 5)
+            {
+                groups.Add(plainKey.Substring(i, Math.Min(5, plainKey.Length - i)));
+            }
+
+            return string.Join("-", groups);
+        }
+
+        /// <summary>
+        /// SHA-256 digest of the text as lowercase hex; null counts as empty text.
+        /// </summary>
+        public string GetChecksum(string input)
+        {
+            using (SHA256 sha256 = SHA256.Create())
+            {
+                return ToHex(sha256.ComputeHash(Encoding.UTF8.GetBytes(input ?? string.Empty)));
+            }
+        }
+
+        /// <summary>
+        /// MD5 digest of the text as lowercase hex, the form of Definitions' forbidden lists.
+        /// </summary>
+        public string GenerateMD5Hash(string input)
+        {
+            using (MD5 md5 = MD5.Create())
+            {
+                return ToHex(md5.ComputeHash(Encoding.UTF8.GetBytes(input ?? string.Empty)));
+            }
+        }
+
+        private static string ToHex(byte[] bytes)
+        {
+            StringBuilder hex = new StringBuilder(bytes.Length * 2);
+
+            foreach (byte b in bytes) { hex.Append(b.ToString("x2")); }
+
+            return hex.ToString();
+        }
+
+        public bool IsValidDate(string date, CultureInfo culture)
+        {
+            DateTime parsedDate;
+            return DateTime.TryParse(date, culture, DateTimeStyles.None, out parsedDate);
+        }
+
+        /// <summary>
+        /// Returns the body of a successful GET, or an empty string when the server cannot be
+        /// reached or answers with an error status.
+        /// </summary>
+        public string HttpClientRequest(string url)
+        {
+            try
+            {
+                using (HttpResponseMessage response = httpClient.GetAsync(url).GetAwaiter().GetResult())
+                {
+                    if (!response.IsSuccessStatusCode) { return string.Empty; }
+
+                    return response.Content.ReadAsStringAsync().GetAwaiter().GetResult().Trim();
+                }
+            }
+            catch
+            {
+                return string.Empty;
+            }
+        }
+
+        public string ConvertListOfStringToString(List<string> list)
+        {
+            if (list == null) { return string.Empty; }
+
+            return string.Join(",", list);
+        }
+
+        #endregion License Helpers
+
+        #region Text And Path Helpers
+
+        /// <summary>
+        /// True when fullPath lies in directory or in any folder below it, ignoring case.
+        /// </summary>
+        public bool IsBelowDirectory(string fullPath, string directory, string separator)
+        {
+            if (string.IsNullOrEmpty(fullPath) || string.IsNullOrEmpty(directory)) { return false; }
+
+            string parent = directory.EndsWith(separator) ? directory : directory + separator;
+
+            return fullPath.StartsWith(parent, StringComparison.OrdinalIgnoreCase);
+        }
+
+        public bool Contains(string source, string value, StringComparison comparison)
+        {
+            if (source == null || value == null) { return false; }
+
+            return source.IndexOf(value, comparison) >= 0;
+        }
+
+        /// <summary>
+        /// Joins the paths a folder picker returned; a cancelled picker gives null and so an empty
+        /// string.
+        /// </summary>
+        public string ConvertStringArrayToString(string[] paths)
+        {
+            if (paths == null) { return string.Empty; }
+
+            return string.Join(",", paths);
+        }
+
+        public bool UnsupportedCharsFoundInFileName(string fileName)
+        {
+            return Definitions.unsupportedFileNameChars.Any(c => fileName.Contains(c));
+        }
+
+        #endregion Text And Path Helpers
+
+        #region File Helpers
+
+        /// <summary>
+        /// Deletes the file and waits until it is gone, at most timeoutMilliseconds.
+        /// </summary>
+        public void AwaitFileDeletion(string filePath, int timeoutMilliseconds)
+        {
+            File.Delete(filePath);
+
+            Stopwatch stopwatch = Stopwatch.StartNew();
+
+            while (File.Exists(filePath) && stopwatch.ElapsedMilliseconds < timeoutMilliseconds)
+            {
+                Thread.Sleep(50);
+            }
+        }
+
+        #endregion File Helpers
+
+        #region System Helpers
+
+        /// <summary>
+        /// Opens a new message in the default mail client.
+        /// </summary>
+        public void ComposeEmail(string to, string subject, string body)
+        {
+            try
+            {
+                Process.Start("mailto:" + to + "?subject=" + Uri.EscapeDataString(subject ?? string.Empty) + "&body=" + Uri.EscapeDataString(body ?? string.Empty));
+            }
+            catch (Exception ex)
+            {
+                new ErrorLogging().WriteToLogFile(ex, GetType().FullName.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Physical memory in MB as the system reports it, or "Unknown".
+        /// </summary>
+        public string GetTotalRAM()
+        {
+            long totalBytes;
+
+            if (long.TryParse(new FingerPrint().GetHardwareInfo("Win32_ComputerSystem", "TotalPhysicalMemory"), out totalBytes))
+            {
+                return (totalBytes / 1048576).ToString("n0") + " MB";
+            }
+
+            return "Unknown";
+        }
+
+        #endregion System Helpers
+    }
+}
