@@ -1,10 +1,20 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Windows;
+using System.Windows.Input;
 using System.Windows.Media;
+using DupInOut.Classes;
 using DupInOut.Data.Credentials;
+using DupInOut.Data.Settings;
+using DupInOut.UI;
+using static DupInOut.Classes.Enums;
 
 namespace DupInOut
 {
@@ -20,12 +30,413 @@ namespace DupInOut
         /// </summary>
         public static string skinFilesDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Definitions.SkinFiles_FolderName);
 
+        ActivationValidation activationValidation = new ActivationValidation();
+        Base64 base64 = new Base64();
+        ErrorLogging errorLogging = new ErrorLogging();
+        Search search = new Search();
+        UIHelper uiHelper = new UIHelper();
+        UpdateChecker updateChecker = new UpdateChecker();
+
+        private readonly string[] startupArgs;
+        private ObservableCollection<string> foldersToScan = new ObservableCollection<string>();
+        private List<string> Find_MRU = new List<string>();
+        private CancellationTokenSource scanCancellation;
+        private ListSortOrder duplicatesListSortOrder = ListSortOrder.Ascending;
+
+        // Band colours of the duplicate groups, made from the skin
+        private Brush brushDupListGroup1BackColor, brushDupListGroup1ForeColor, brushDupListGroup2BackColor, brushDupListGroup2ForeColor;
+
         #endregion Global Declarations
+
+        #region Constructor
 
         public MainWindow(object sender, StartupEventArgs e)
         {
             InitializeComponent();
+            uiHelper.OptimizeWindowSize(this);
+
+            startupArgs = e.Args;
         }
+
+        #endregion Constructor
+
+        #region Start-up And Closing
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            Settings.Default.IsRunning = true;
+
+            LoadSkinColors();
+
+            lbFolders.ItemsSource = foldersToScan;
+            foreach (string folder in startupArgs.Where(x => Directory.Exists(x)))
+            {
+                AddFolderToScan(folder);
+            }
+
+            cbFindField.ItemsSource = new[]
+            {
+                Dictionary.Default.FileName_Column, Dictionary.Default.FilePath_Column, Dictionary.Default.FullPath_Column,
+                Dictionary.Default.FileType_Column, Dictionary.Default.GroupIndex_Column, Dictionary.Default.FileSize_Readable_Column,
+                Dictionary.Default.FileSize_Bytes_Column, Dictionary.Default.FileHash_Column, Dictionary.Default.Title_Column,
+                Dictionary.Default.Album_Column, Dictionary.Default.Artist_Column, Dictionary.Default.Bitrate_Column,
+                Dictionary.Default.Genre_Column, Dictionary.Default.Track_Column, Dictionary.Default.Year_Column,
+                Dictionary.Default.Duration_Column, Dictionary.Default.Resolution_Column, Dictionary.Default.BitDepth_Column
+            };
+            cbFindField.SelectedIndex = 0;
+            uiHelper.LoadComboBoxMRUFromSettings(Find_MRU, "Find_MRU");
+            uiHelper.LoadComboBoxMRU(Find_MRU, cbFind, "");
+
+            RefreshDuplicatesList();
+            ValidateLicense();
+        }
+
+        /// <summary>
+        /// Reads the licence off the UI thread while ApplicationLoading tells LicensePrompt and About
+        /// to wait. On a first start, with no trial begun, the trial starts from the shipped trial
+        /// data.
+        /// </summary>
+        private void ValidateLicense()
+        {
+            Settings.Default.ApplicationLoading = true;
+
+            new Thread(() =>
+            {
+                Thread.CurrentThread.IsBackground = true;
+
+                activationValidation.LoadTimeValidation();
+
+                if (!ActivationValidation.isActivated && string.IsNullOrEmpty(Settings.Default.TRACT))
+                {
+                    activationValidation.OnlineLicenseValidation(Definitions.TrialLicKey, base64.Decode(Definitions.TrialLicData));
+
+                    if (ActivationValidation.isActivated) { activationValidation.RegisterTrial(); }
+                }
+
+                Settings.Default.ApplicationLoading = false;
+
+                Dispatcher.BeginInvoke(new Action(AfterLicenseValidation));
+            }).Start();
+        }
+
+        /// <summary>
+        /// A program that is not activated shows LicensePrompt, and closes unless it gets activated
+        /// there.
+        /// </summary>
+        private void AfterLicenseValidation()
+        {
+            if (!ActivationValidation.isActivated)
+            {
+                LicensePrompt licensePrompt = new LicensePrompt { Owner = this };
+
+                if (licensePrompt.ShowDialog() != true || !ActivationValidation.isActivated)
+                {
+                    Close();
+                    return;
+                }
+            }
+
+            tcMain.IsEnabled = true;
+
+            new Thread(() =>
+            {
+                Thread.CurrentThread.IsBackground = true;
+
+                if (updateChecker.CheckForUpdates())
+                {
+                    Dispatcher.BeginInvoke(new Action(() => new Updater { Owner = this }.ShowDialog()));
+                }
+            }).Start();
+        }
+
+        private void Window_Closing(object sender, CancelEventArgs e)
+        {
+            scanCancellation?.Cancel();
+
+            Settings.Default.IsRunning = false;
+            Settings.Default.Save();
+        }
+
+        private void miExit_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+
+        /// <summary>
+        /// Makes the list colours of the skin: the two group bands here and the find colours that
+        /// Search reads from Settings.
+        /// </summary>
+        public void LoadSkinColors()
+        {
+            Data.Settings.Skin skin = Data.Settings.Skin.Default;
+
+            brushDupListGroup1BackColor = GetSkinBrush(skin.DupListGroup1BackColor);
+            brushDupListGroup1ForeColor = GetSkinBrush(skin.DupListGroup1ForeColor);
+            brushDupListGroup2BackColor = GetSkinBrush(skin.DupListGroup2BackColor);
+            brushDupListGroup2ForeColor = GetSkinBrush(skin.DupListGroup2ForeColor);
+
+            Settings.brushDupListCellFindResetBackColor = GetSkinBrush(skin.DupListCellFindResetBackColor);
+            Settings.brushDupListCellFindResetForeColor = GetSkinBrush(skin.DupListCellFindResetForeColor);
+            Settings.brushDupListCellMatchFoundBackColor = GetSkinBrush(skin.DupListCellMatchFoundBackColor);
+            Settings.brushDupListCellMatchFoundForeColor = GetSkinBrush(skin.DupListCellMatchFoundForeColor);
+            Settings.brushDupListCellMatchFound2BackColor = GetSkinBrush(skin.DupListCellMatchFound2BackColor);
+            Settings.brushDupListCellMatchFound2ForeColor = GetSkinBrush(skin.DupListCellMatchFound2ForeColor);
+        }
+
+        /// <summary>
+        /// A frozen brush, so the background threads that colour the rows may hand it on.
+        /// </summary>
+        private Brush GetSkinBrush(string color)
+        {
+            Brush brush = uiHelper.GetColor(color);
+            brush.Freeze();
+            return brush;
+        }
+
+        #endregion Start-up And Closing
+
+        #region Folders To Scan
+
+        private void btnAddFolder_Click(object sender, RoutedEventArgs e)
+        {
+            string folder = tbFolderPath.Text.Trim();
+
+            if (!Directory.Exists(folder))
+            {
+                uiHelper.ShowErrorMessage(this, Dictionary.Default.InvalidDir_Error);
+                return;
+            }
+
+            AddFolderToScan(folder);
+            tbFolderPath.Clear();
+        }
+
+        private void btnBrowseFolders_Click(object sender, RoutedEventArgs e)
+        {
+            string[] folders = uiHelper.InitiateFolderBrowserDialog(Dictionary.Default.FolderBrowser_DlgCaption, Definitions.DocumentsFolderPath);
+
+            if (folders == null) { return; }
+
+            foreach (string folder in folders)
+            {
+                AddFolderToScan(folder);
+            }
+        }
+
+        private void btnRemoveFolder_Click(object sender, RoutedEventArgs e)
+        {
+            foreach (string folder in lbFolders.SelectedItems.Cast<string>().ToList())
+            {
+                foldersToScan.Remove(folder);
+            }
+        }
+
+        private void btnClearFolders_Click(object sender, RoutedEventArgs e)
+        {
+            foldersToScan.Clear();
+        }
+
+        private void AddFolderToScan(string folder)
+        {
+            string fullPath = Path.GetFullPath(folder);
+
+            if (!foldersToScan.Contains(fullPath, StringComparer.OrdinalIgnoreCase)) { foldersToScan.Add(fullPath); }
+        }
+
+        #endregion Folders To Scan
+
+        #region Scan
+
+        private void btnScan_Click(object sender, RoutedEventArgs e)
+        {
+            if (!foldersToScan.Any())
+            {
+                uiHelper.ShowErrorMessage(this, Dictionary.Default.InvalidDir_Error);
+                return;
+            }
+
+            List<string> folders = foldersToScan.ToList();
+            scanCancellation = new CancellationTokenSource();
+            CancellationToken cancellationToken = scanCancellation.Token;
+            DateTime lastProgress = DateTime.MinValue;
+
+            search.ResetSearch();
+            lvDuplicates.ItemsSource = null;
+            SetScanning(true);
+
+            new Thread(() =>
+            {
+                Thread.CurrentThread.IsBackground = true;
+
+                try
+                {
+                    ScanEngine.FindDuplicates(folders, cancellationToken, progress =>
+                    {
+                        // A few updates a second are enough for the eye
+                        if ((DateTime.Now - lastProgress).TotalMilliseconds < 100) { return; }
+                        lastProgress = DateTime.Now;
+                        Dispatcher.BeginInvoke(new Action(() => tbScanProgress.Text = progress));
+                    });
+                }
+                catch (OperationCanceledException) { }
+                catch (Exception ex)
+                {
+                    errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), MethodBase.GetCurrentMethod().Name.ToString());
+                    Dispatcher.BeginInvoke(new Action(() => uiHelper.ShowErrorMessage(this, Dictionary.Default.Task_Failed_Msg)));
+                }
+
+                Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    SetScanning(false);
+                    RefreshDuplicatesList();
+                }));
+            }).Start();
+        }
+
+        private void btnCancelScan_Click(object sender, RoutedEventArgs e)
+        {
+            scanCancellation?.Cancel();
+        }
+
+        private void SetScanning(bool scanning)
+        {
+            gbFolders.IsEnabled = !scanning;
+            btnScan.IsEnabled = !scanning;
+            btnCancelScan.IsEnabled = scanning;
+            tbScanProgress.Text = string.Empty;
+        }
+
+        #endregion Scan
+
+        #region Results List
+
+        /// <summary>
+        /// Shows the duplicates list again, bands its groups and updates the totals.
+        /// </summary>
+        public void RefreshDuplicatesList()
+        {
+            lvDuplicates.ItemsSource = null;
+            lvDuplicates.ItemsSource = ScanEngine.duplicatesList;
+
+            uiHelper.ApplyAlternateColors(ScanEngine.duplicatesList, brushDupListGroup1BackColor, brushDupListGroup1ForeColor, brushDupListGroup2BackColor, brushDupListGroup2ForeColor);
+
+            var groups = ScanEngine.duplicatesList.GroupBy(x => x.Hash).ToList();
+            long duplicatesSize = groups.Sum(g => g.Sum(x => x.SizeInBytes) - g.Max(x => x.SizeInBytes));
+
+            tbTotals.Text = Dictionary.Default.DuplicatesTotals_Label
+                .Replace("#x1", groups.Count.ToString("n0"))
+                .Replace("#x2", ScanEngine.duplicatesList.Count.ToString("n0"))
+                .Replace("#x3", Functions.FormatFileSize(duplicatesSize));
+        }
+
+        private void lvDuplicates_PreviewKeyUp(object sender, KeyEventArgs e)
+        {
+            FilesList_Complete selectedItem = lvDuplicates.SelectedItem as FilesList_Complete;
+
+            if (selectedItem == null || e.Key != Key.Space) { return; }
+
+            selectedItem.IsChecked = !selectedItem.IsChecked;
+            e.Handled = true;
+        }
+
+        private void btnMarkAll_Click(object sender, RoutedEventArgs e)
+        {
+            ScanEngine.duplicatesList.ForEach(x => x.IsChecked = true);
+        }
+
+        private void btnUnmarkAll_Click(object sender, RoutedEventArgs e)
+        {
+            ScanEngine.duplicatesList.ForEach(x => x.IsChecked = false);
+        }
+
+        private void btnInvertMarks_Click(object sender, RoutedEventArgs e)
+        {
+            ScanEngine.duplicatesList.ForEach(x => x.IsChecked = !x.IsChecked);
+        }
+
+        /// <summary>
+        /// Sorts by the column, turning the order at each click; the files of a group stay
+        /// together, the groups in the order of their first file.
+        /// </summary>
+        private void SortDuplicatesList<TKey>(Func<FilesList_Complete, TKey> function)
+        {
+            try
+            {
+                IEnumerable<FilesList_Complete> sortedList = duplicatesListSortOrder == ListSortOrder.Ascending
+                    ? ScanEngine.duplicatesList.OrderBy(function)
+                    : ScanEngine.duplicatesList.OrderByDescending(function);
+
+                duplicatesListSortOrder = duplicatesListSortOrder == ListSortOrder.Ascending ? ListSortOrder.Descending : ListSortOrder.Ascending;
+
+                ScanEngine.duplicatesList = sortedList.GroupBy(x => x.Hash).SelectMany(g => g).ToList();
+                RefreshDuplicatesList();
+            }
+            catch (Exception ex)
+            {
+                errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), MethodBase.GetCurrentMethod().Name.ToString());
+            }
+        }
+
+        private void gridViewFileName_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.FileName); }
+        private void gridViewFilePath_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.FilePath); }
+        private void gridViewFileSize_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.SizeInBytes); }
+        private void gridViewFileSizeInBytes_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.SizeInBytes); }
+        private void gridViewGroupIndex_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.GroupIndex); }
+        private void gridViewFileType_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.Extension); }
+        private void gridViewTitle_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.Title); }
+        private void gridViewAlbum_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.Album); }
+        private void gridViewArtist_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.Artist); }
+        private void gridViewBitrate_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.BitRate); }
+        private void gridViewGenre_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.Genre); }
+        private void gridViewTrack_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.Track); }
+        private void gridViewYear_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.Year); }
+        private void gridViewDuration_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.Duration_MS); }
+        private void gridViewImgResolution_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.PixelsCount); }
+        private void gridViewImgBitDepth_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.BitDepth); }
+        private void gridViewFileLastWriteTime_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.LastWriteTime); }
+        private void gridViewFileCreationTime_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.CreationTime); }
+        private void gridViewFileHash_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.Hash); }
+
+        #endregion Results List
+
+        #region Find
+
+        private void btnFindAll_Click(object sender, RoutedEventArgs e)
+        {
+            SaveFindMRU();
+
+            int foundItems = search.FindAll(ScanEngine.duplicatesList, cbFind.Text, cbFindField.SelectedItem as string, this, chkWholeWord.IsChecked == true, chkMatchCase.IsChecked == true);
+
+            if (foundItems == 0 || !Settings.Default.DisplayFindAllResultsCount) { return; }
+
+            MsgBox_OKOnly msgBox = new MsgBox_OKOnly(Dictionary.Default.FindAllResults_MsgCaption, Dictionary.Default.FindAllResults_Msg.Replace("#x1", foundItems.ToString("n0")), 0, "%dictionary_default%", false, Dictionary.Default.NeverRemind_Checkbox, false) { Owner = this };
+            msgBox.ShowDialog();
+
+            if (msgBox.ConditionalCheckboxStatus) { Settings.Default.DisplayFindAllResultsCount = false; }
+        }
+
+        private void btnFindNext_Click(object sender, RoutedEventArgs e)
+        {
+            SaveFindMRU();
+
+            search.FindNext(lvDuplicates, ScanEngine.duplicatesList, cbFind.Text, cbFindField.SelectedItem as string, this, chkWholeWord.IsChecked == true, chkMatchCase.IsChecked == true);
+        }
+
+        /// <summary>
+        /// A changed query, field or option starts Find next again from the first match.
+        /// </summary>
+        private void FindInput_Changed(object sender, RoutedEventArgs e)
+        {
+            search.ResetSearch();
+        }
+
+        private void SaveFindMRU()
+        {
+            uiHelper.SaveComboBoxMRU(Find_MRU, cbFind);
+            uiHelper.SaveComboBoxMRUToSettings(Find_MRU, "Find_MRU");
+        }
+
+        #endregion Find
 
         #region List Rows
 
@@ -77,18 +488,18 @@ namespace DupInOut
             public string ActionLog { get; set; }
 
             // Music tags
-            public string Title { get; set; }
-            public string Artist { get; set; }
-            public string Album { get; set; }
-            public string Genre { get; set; }
-            public string Track { get; set; }
-            public string Year { get; set; }
+            public string Title { get; set; } = string.Empty;
+            public string Artist { get; set; } = string.Empty;
+            public string Album { get; set; } = string.Empty;
+            public string Genre { get; set; } = string.Empty;
+            public string Track { get; set; } = string.Empty;
+            public string Year { get; set; } = string.Empty;
             public int BitRate { get; set; }
             public TimeSpan Duration { get; set; }
             public long Duration_MS { get; set; }
 
             // Image details
-            public string Resolution { get; set; }
+            public string Resolution { get; set; } = string.Empty;
             public int BitDepth { get; set; }
             public long PixelsCount { get; set; }
         }

@@ -14,6 +14,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using DupInOut.Data.Credentials;
+using DupInOut.Data.Settings;
 
 namespace DupInOut.Classes
 {
@@ -22,6 +23,11 @@ namespace DupInOut.Classes
         #region Global Declarations
 
         private static readonly HttpClient httpClient = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+
+        /// <summary>
+        /// Names of the Recycle Bin folders that the Windows versions keep on each drive.
+        /// </summary>
+        private static readonly string[] recycleBinFolderNames = { "$Recycle.Bin", "RECYCLER", "RECYCLED" };
 
         #endregion Global Declarations
 
@@ -170,6 +176,136 @@ namespace DupInOut.Classes
         }
 
         #endregion File Helpers
+
+        #region Scan Helpers
+
+        /// <summary>
+        /// Every file in the folders that the scan options let through, each path once even where
+        /// the folders overlap. A folder the user added is taken even where an ignore rule would
+        /// skip it while OverrideIgnore is on; folders that cannot be read are passed over.
+        /// </summary>
+        public static List<FileInfo> CollectFiles(IEnumerable<string> folders, CancellationToken cancellationToken)
+        {
+            List<FileInfo> files = new List<FileInfo>();
+            HashSet<string> collectedPaths = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+            foreach (string folder in folders)
+            {
+                DirectoryInfo rootFolder = new DirectoryInfo(folder);
+
+                if (!rootFolder.Exists || (!Settings.Default.OverrideIgnore && IsIgnoredFolder(rootFolder))) { continue; }
+
+                CollectFolderFiles(rootFolder, files, collectedPaths, cancellationToken);
+            }
+
+            return files;
+        }
+
+        private static void CollectFolderFiles(DirectoryInfo folder, List<FileInfo> files, HashSet<string> collectedPaths, CancellationToken cancellationToken)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+
+            try
+            {
+                foreach (FileInfo file in folder.EnumerateFiles())
+                {
+                    if (!IsIgnoredFile(file) && collectedPaths.Add(file.FullName)) { files.Add(file); }
+                }
+
+                if (Settings.Default.IgnoreSubFolders) { return; }
+
+                // Junctions and symbolic links are not followed, so a link to a parent cannot loop
+                foreach (DirectoryInfo subFolder in folder.EnumerateDirectories())
+                {
+                    if ((subFolder.Attributes & FileAttributes.ReparsePoint) == 0 && !IsIgnoredFolder(subFolder))
+                    {
+                        CollectFolderFiles(subFolder, files, collectedPaths, cancellationToken);
+                    }
+                }
+            }
+            catch (UnauthorizedAccessException) { }
+            catch (IOException) { }
+        }
+
+        public static bool IsIgnoredFolder(DirectoryInfo folder)
+        {
+            if (Settings.Default.IgnoreHiddenFiles && (folder.Attributes & FileAttributes.Hidden) != 0) { return true; }
+
+            return Settings.Default.IgnoreRecycleBinContents && recycleBinFolderNames.Contains(folder.Name, StringComparer.OrdinalIgnoreCase);
+        }
+
+        public static bool IsIgnoredFile(FileInfo file)
+        {
+            if (Settings.Default.IgnoreHiddenFiles && (file.Attributes & FileAttributes.Hidden) != 0) { return true; }
+
+            return Settings.Default.IgnoreZeroSizedFiles && file.Length == 0;
+        }
+
+        /// <summary>
+        /// MD5 digest of the file's content as lowercase hex.
+        /// </summary>
+        public static string GetFileHash(string fullPath)
+        {
+            using (MD5 md5 = MD5.Create())
+            using (FileStream stream = new FileStream(fullPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1048576))
+            {
+                return ToHex(md5.ComputeHash(stream));
+            }
+        }
+
+        /// <summary>
+        /// True when both files hold the same bytes.
+        /// </summary>
+        public static bool FilesAreEqual(string fullPath1, string fullPath2)
+        {
+            using (FileStream stream1 = new FileStream(fullPath1, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (FileStream stream2 = new FileStream(fullPath2, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                if (stream1.Length != stream2.Length) { return false; }
+
+                byte[] buffer1 = new byte[65536];
+                byte[] buffer2 = new byte[65536];
+                int read1;
+
+                while ((read1 = stream1.Read(buffer1, 0, buffer1.Length)) > 0)
+                {
+                    int read2 = 0;
+                    while (read2 < read1)
+                    {
+                        int read = stream2.Read(buffer2, read2, read1 - read2);
+                        if (read == 0) { return false; }
+                        read2 += read;
+                    }
+
+                    for (int i = 0; i < read1; i++)
+                    {
+                        if (buffer1[i] != buffer2[i]) { return false; }
+                    }
+                }
+
+                return stream2.ReadByte() == -1;
+            }
+        }
+
+        /// <summary>
+        /// A size as people read it, in the largest unit of Enums.FileSize that keeps it at 1 or
+        /// more: 1536 gives "1.5 KB".
+        /// </summary>
+        public static string FormatFileSize(long sizeInBytes)
+        {
+            double size = sizeInBytes;
+            Enums.FileSize unit = Enums.FileSize.Bytes;
+
+            while (size >= 1024 && unit < Enums.FileSize.TB)
+            {
+                size /= 1024;
+                unit++;
+            }
+
+            return string.Format("{0:0.##} {1}", size, unit == Enums.FileSize.Bytes ? "bytes" : unit.ToString());
+        }
+
+        #endregion Scan Helpers
 
         #region System Helpers
 

@@ -968,5 +968,45 @@ namespace DupInOut.Data.Settings
             get { return ((string)(this["Yes_Button"])); }
             set { this["Yes_Button"] = value; }
         }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("Collecting files: #x1 found")]
+        public string ScanCollectingFiles_Label
+        {
+            get { return ((string)(this["ScanCollectingFiles_Label"])); }
+            set { this["ScanCollectingFiles_Label"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("Comparing files: #x1 of #x2")]
+        public string ScanComparingFiles_Label
+        {
+            get { return ((string)(this["ScanComparingFiles_Label"])); }
+            set { this["ScanComparingFiles_Label"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("#x1 groups, #x2 files, #x3 taken by the duplicates")]
+        public string DuplicatesTotals_Label
+        {
+            get { return ((string)(this["DuplicatesTotals_Label"])); }
+            set { this["DuplicatesTotals_Label"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("#x1 files were found.")]
+        public string FindAllResults_Msg
+        {
+            get { return ((string)(this["FindAllResults_Msg"])); }
+            set { this["FindAllResults_Msg"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("Find all")]
+        public string FindAllResults_MsgCaption
+        {
+            get { return ((string)(this["FindAllResults_MsgCaption"])); }
+            set { this["FindAllResults_MsgCaption"] = value; }
+        }
     }
 }
