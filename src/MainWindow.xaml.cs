@@ -42,9 +42,13 @@ namespace DupInOut
         private List<string> Find_MRU = new List<string>();
         private CancellationTokenSource scanCancellation;
         private ListSortOrder duplicatesListSortOrder = ListSortOrder.Ascending;
+        private DupFinderCompareMethod dupFinderCompareMethod = DupFinderCompareMethod.FileHash;
 
         // Band colours of the duplicate groups, made from the skin
         private Brush brushDupListGroup1BackColor, brushDupListGroup1ForeColor, brushDupListGroup2BackColor, brushDupListGroup2ForeColor;
+
+        // Activity colours of the fixed and the kept files
+        private Brush brushDupListItemsToFixBackColor, brushDupListItemsToFixForeColor, brushDupListItemsToKeepBackColor, brushDupListItemsToKeepForeColor;
 
         #endregion Global Declarations
 
@@ -137,6 +141,8 @@ namespace DupInOut
             }
 
             tcMain.IsEnabled = true;
+            miMark.IsEnabled = true;
+            miTools.IsEnabled = true;
 
             new Thread(() =>
             {
@@ -174,6 +180,10 @@ namespace DupInOut
             brushDupListGroup1ForeColor = GetSkinBrush(skin.DupListGroup1ForeColor);
             brushDupListGroup2BackColor = GetSkinBrush(skin.DupListGroup2BackColor);
             brushDupListGroup2ForeColor = GetSkinBrush(skin.DupListGroup2ForeColor);
+            brushDupListItemsToFixBackColor = GetSkinBrush(skin.DupListItemsToFixBackColor);
+            brushDupListItemsToFixForeColor = GetSkinBrush(skin.DupListItemsToFixForeColor);
+            brushDupListItemsToKeepBackColor = GetSkinBrush(skin.DupListItemsToKeepBackColor);
+            brushDupListItemsToKeepForeColor = GetSkinBrush(skin.DupListItemsToKeepForeColor);
 
             Settings.brushDupListCellFindResetBackColor = GetSkinBrush(skin.DupListCellFindResetBackColor);
             Settings.brushDupListCellFindResetForeColor = GetSkinBrush(skin.DupListCellFindResetForeColor);
@@ -398,6 +408,99 @@ namespace DupInOut
         private void gridViewFileHash_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.Hash); }
 
         #endregion Results List
+
+        #region Tools
+
+        private void miMarkByFileName_Click(object sender, RoutedEventArgs e) { ShowToolDialog(new MarkByFileName()); }
+        private void miMarkByFilePath_Click(object sender, RoutedEventArgs e) { ShowToolDialog(new MarkByFilePath()); }
+        private void miMarkByFileSize_Click(object sender, RoutedEventArgs e) { ShowToolDialog(new MarkByFileSize()); }
+        private void miMarkByDate_Click(object sender, RoutedEventArgs e) { ShowToolDialog(new MarkByDate()); }
+        private void miMarkByFileHash_Click(object sender, RoutedEventArgs e) { ShowToolDialog(new MarkByFileHash()); }
+
+        /// <summary>
+        /// The mark tools mark, unmark or exclude by themselves and return true when they changed
+        /// the list.
+        /// </summary>
+        private void ShowToolDialog(Window toolDialog)
+        {
+            toolDialog.Owner = this;
+
+            if (toolDialog.ShowDialog() == true) { RefreshDuplicatesList(); }
+        }
+
+        private void miExcludedFiles_Click(object sender, RoutedEventArgs e)
+        {
+            if (new ExcludedFiles(dupFinderCompareMethod) { Owner = this }.ShowDialog() != true) { return; }
+
+            // Restored files join their groups again
+            ScanEngine.duplicatesList = ScanEngine.duplicatesList.GroupBy(x => x.Hash).SelectMany(g => g).ToList();
+            RefreshDuplicatesList();
+        }
+
+        private void miAdvancedReport_Click(object sender, RoutedEventArgs e)
+        {
+            ScanEngine.FillAdvancedDuplicatesReport();
+            new AdvancedReport { Owner = this }.ShowDialog();
+        }
+
+        private void miActivity_Click(object sender, RoutedEventArgs e)
+        {
+            new Activity(brushDupListItemsToFixBackColor, brushDupListItemsToFixForeColor, brushDupListItemsToKeepBackColor, brushDupListItemsToKeepForeColor) { Owner = this }.ShowDialog();
+        }
+
+        private void miSettings_Click(object sender, RoutedEventArgs e)
+        {
+            AppSettings appSettings = new AppSettings { Owner = this };
+
+            if (appSettings.ShowDialog() != true) { return; }
+
+            if (appSettings.mruConfigChanged)
+            {
+                uiHelper.ClearMRUs();
+                Settings.Default.Save();
+
+                Find_MRU.Clear();
+                cbFind.ItemsSource = null;
+            }
+        }
+
+        private void miLicense_Click(object sender, RoutedEventArgs e)
+        {
+            new LicensePrompt { Owner = this }.ShowDialog();
+        }
+
+        private void miAbout_Click(object sender, RoutedEventArgs e)
+        {
+            new About { Owner = this }.ShowDialog();
+        }
+
+        private void miCheckForUpdates_Click(object sender, RoutedEventArgs e)
+        {
+            Mouse.OverrideCursor = Cursors.Wait;
+
+            new Thread(() =>
+            {
+                Thread.CurrentThread.IsBackground = true;
+
+                bool updateFound = updateChecker.CheckForUpdates(true);
+
+                Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    Mouse.OverrideCursor = null;
+
+                    if (updateFound)
+                    {
+                        new Updater { Owner = this }.ShowDialog();
+                    }
+                    else
+                    {
+                        new MsgBox_OKOnly(Dictionary.Default.UpdatesNotAvailable_MsgCaption, Dictionary.Default.UpdatesNotAvailable_Msg, 0, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
+                    }
+                }));
+            }).Start();
+        }
+
+        #endregion Tools
 
         #region Find
 

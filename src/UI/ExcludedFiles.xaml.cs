@@ -18,6 +18,8 @@ namespace DupInOut.UI
 
         public int totalItemsToRestore = 0;
 
+        ListSortOrder excludedListSortOrder = ListSortOrder.Ascending;
+
         Classes.ErrorLogging errorLogging = new Classes.ErrorLogging();
         private readonly Classes.Functions functions = new Classes.Functions();
         private readonly Classes.Queries queries = new Classes.Queries();
@@ -479,6 +481,7 @@ namespace DupInOut.UI
 
         private void gridViewFileCreationTime_Click(object sender, RoutedEventArgs e)
         {
+            SortDuplicateListColumns_Integer(x => x.CreationTime.Ticks);
         }
 
         private void gridViewFileHash_Click(object sender, RoutedEventArgs e)
@@ -488,6 +491,7 @@ namespace DupInOut.UI
 
         private void gridViewFileLastWriteTime_Click(object sender, RoutedEventArgs e)
         {
+            SortDuplicateListColumns_Integer(x => x.LastWriteTime.Ticks);
         }
 
         private void gridViewFileName_Click(object sender, RoutedEventArgs e)
@@ -571,10 +575,37 @@ namespace DupInOut.UI
 
         public void SortDuplicateListColumns(Func<MainWindow.FilesList_Complete, string> function)
         {
+            SortExcludedList(function);
         }
 
         public void SortDuplicateListColumns_Integer(Func<MainWindow.FilesList_Complete, long> function)
         {
+            SortExcludedList(function);
+        }
+
+        // Sorts by the column, turning the order at each click
+        private void SortExcludedList<TKey>(Func<MainWindow.FilesList_Complete, TKey> function)
+        {
+            try
+            {
+                if (excludedListSortOrder == ListSortOrder.Ascending)
+                {
+                    Classes.ScanEngine.excludedDuplicatesList = Classes.ScanEngine.excludedDuplicatesList.OrderBy(function).ToList();
+                    excludedListSortOrder = ListSortOrder.Descending;
+                }
+                else
+                {
+                    Classes.ScanEngine.excludedDuplicatesList = Classes.ScanEngine.excludedDuplicatesList.OrderByDescending(function).ToList();
+                    excludedListSortOrder = ListSortOrder.Ascending;
+                }
+
+                lvExcludedFiles.ItemsSource = null;
+                lvExcludedFiles.ItemsSource = Classes.ScanEngine.excludedDuplicatesList;
+            }
+            catch (Exception ex)
+            {
+                errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name.ToString());
+            }
         }
 
         #endregion LIST COLUMNS & LIST ACTIONS

@@ -249,14 +249,14 @@ namespace DupInOut.UI
                     {
                         results = queries.LinqAlgorithm(ScanEngine.duplicatesList, matchFoundFunction: x => DateTime.Compare (x.CreationTime.Date,startDate.Value.Date ) >= 0 && DateTime.Compare (x.CreationTime.Date,endDate.Value.Date ) <= 0, 
                                                          matchNotFoundFunction1: x => DateTime.Compare (x.CreationTime.Date,startDate.Value.Date ) < 0 || DateTime.Compare (x.CreationTime.Date,endDate.Value.Date ) > 0, 
-                                                         matchNotFoundFunction2: x => DateTime.Compare (x.CreationTime.Date,startDate.Value.Date ) < 0 ||DateTime.Compare (x.CreationTime.Date,endDate.Value.Date ) > 0 &&!x.IsChecked, 
+                                                         matchNotFoundFunction2: x => (DateTime.Compare (x.CreationTime.Date,startDate.Value.Date ) < 0 ||DateTime.Compare (x.CreationTime.Date,endDate.Value.Date ) > 0) &&!x.IsChecked, 
                                                          mark: DoMark);
                     }
                     else if (DateParameter1 == 1)
                     {
                         results = queries.LinqAlgorithm(ScanEngine.duplicatesList, matchFoundFunction: x => DateTime.Compare (x.LastWriteTime.Date,startDate.Value.Date ) >= 0 && DateTime.Compare (x.LastWriteTime.Date,endDate.Value.Date ) <= 0, 
                                                          matchNotFoundFunction1: x => DateTime.Compare (x.LastWriteTime.Date,startDate.Value.Date ) < 0 || DateTime.Compare (x.LastWriteTime.Date,endDate.Value.Date ) > 0, 
-                                                         matchNotFoundFunction2: x => DateTime.Compare (x.LastWriteTime.Date,startDate.Value.Date ) < 0 ||DateTime.Compare (x.LastWriteTime.Date,endDate.Value.Date ) > 0 &&!x.IsChecked, 
+                                                         matchNotFoundFunction2: x => (DateTime.Compare (x.LastWriteTime.Date,startDate.Value.Date ) < 0 ||DateTime.Compare (x.LastWriteTime.Date,endDate.Value.Date ) > 0) &&!x.IsChecked, 
                                                          mark: DoMark);
                     }
                 }

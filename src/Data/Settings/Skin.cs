@@ -104,5 +104,37 @@ namespace DupInOut.Data.Settings
             get { return ((string)(this["DupListCellMatchFound2ForeColor"])); }
             set { this["DupListCellMatchFound2ForeColor"] = value; }
         }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("#FFFBE0E0")]
+        public string DupListItemsToFixBackColor
+        {
+            get { return ((string)(this["DupListItemsToFixBackColor"])); }
+            set { this["DupListItemsToFixBackColor"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("#FF000000")]
+        public string DupListItemsToFixForeColor
+        {
+            get { return ((string)(this["DupListItemsToFixForeColor"])); }
+            set { this["DupListItemsToFixForeColor"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("#FFFFFFFF")]
+        public string DupListItemsToKeepBackColor
+        {
+            get { return ((string)(this["DupListItemsToKeepBackColor"])); }
+            set { this["DupListItemsToKeepBackColor"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("#FF000000")]
+        public string DupListItemsToKeepForeColor
+        {
+            get { return ((string)(this["DupListItemsToKeepForeColor"])); }
+            set { this["DupListItemsToKeepForeColor"] = value; }
+        }
     }
 }
