@@ -14,6 +14,7 @@ using DupInOut.Classes;
 using DupInOut.Data.Credentials;
 using DupInOut.Data.Settings;
 using DupInOut.UI;
+using Microsoft.VisualBasic.FileIO;
 using static DupInOut.Classes.Enums;
 
 namespace DupInOut
@@ -69,6 +70,11 @@ namespace DupInOut
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             Settings.Default.IsRunning = true;
+
+            if (Settings.Default.AutoDeleteOldActivityHistory)
+            {
+                Functions.DeleteOldFiles(Definitions.ActivityHistory_FolderName, "*" + Definitions.activityFileExt, Settings.Default.AutoDeleteOldActivityHistoryDays);
+            }
 
             LoadSkinColors();
 
@@ -142,6 +148,7 @@ namespace DupInOut
 
             tcMain.IsEnabled = true;
             miMark.IsEnabled = true;
+            miFix.IsEnabled = true;
             miTools.IsEnabled = true;
 
             new Thread(() =>
@@ -408,6 +415,225 @@ namespace DupInOut
         private void gridViewFileHash_Click(object sender, RoutedEventArgs e) { SortDuplicatesList(x => x.Hash); }
 
         #endregion Results List
+
+        #region Fix Duplicates
+
+        private void miDeleteFiles_Click(object sender, RoutedEventArgs e)
+        {
+            FixCheckedFiles("DEL", Dictionary.Default.DelActionTaken_Label, Dictionary.Default.DeleteFilesConfirm_Msg, file =>
+            {
+                File.Delete(file.FullPath);
+                return null;
+            });
+        }
+
+        private void miRecycleFiles_Click(object sender, RoutedEventArgs e)
+        {
+            FixCheckedFiles("BIN", Dictionary.Default.MoveToRecycleBin_ContextMenu, Dictionary.Default.RecycleFilesConfirm_Msg, file =>
+            {
+                FileSystem.DeleteFile(file.FullPath, UIOption.OnlyErrorDialogs, RecycleOption.SendToRecycleBin);
+                return null;
+            });
+        }
+
+        private void miMoveFiles_Click(object sender, RoutedEventArgs e)
+        {
+            MoveToFolder moveToFolder = new MoveToFolder { Owner = this };
+
+            if (moveToFolder.ShowDialog() != true) { return; }
+
+            string targetDirectory = moveToFolder.TargetDirectory;
+
+            FixCheckedFiles("MOV", Dictionary.Default.MovActionTaken_Label, Dictionary.Default.MoveFilesConfirm_Msg.Replace("#x2", targetDirectory), file =>
+            {
+                Directory.CreateDirectory(targetDirectory);
+                File.Move(file.FullPath, Path.Combine(targetDirectory, file.FileName));
+                return targetDirectory;
+            });
+        }
+
+        private void miRenameFiles_Click(object sender, RoutedEventArgs e)
+        {
+            RenameFiles renameFiles = new RenameFiles { Owner = this };
+
+            if (renameFiles.ShowDialog() != true) { return; }
+
+            bool prefix = renameFiles.Pattern == RenamePattern.Prefix;
+            string renameText = renameFiles.RenameText;
+
+            FixCheckedFiles(prefix ? "RENPRE" : "RENPOS", prefix ? Dictionary.Default.RenPreActionTaken_Label : Dictionary.Default.RenPosActionTaken_Label, Dictionary.Default.RenameFilesConfirm_Msg, file =>
+            {
+                string newName = prefix ? renameText + file.FileName : file.FileNameWithoutExt + renameText + file.Extension;
+                string newFullPath = Path.Combine(file.FilePath, newName);
+
+                File.Move(file.FullPath, newFullPath);
+
+                file.FullPath = newFullPath;
+                file.FileName = newName;
+                file.FileNameWithoutExt = Path.GetFileNameWithoutExtension(newName);
+                return newName;
+            });
+        }
+
+        private void miShortcutFiles_Click(object sender, RoutedEventArgs e)
+        {
+            Shortcuts shortcuts = new Shortcuts { Owner = this };
+
+            if (shortcuts.ShowDialog() != true) { return; }
+
+            FixCheckedFiles("LNK", Dictionary.Default.ShortcutActionTaken_Label, Dictionary.Default.ShortcutFilesConfirm_Msg, file =>
+            {
+                string targetPath = GetUncheckedFileOfGroup(file).FullPath;
+                string shortcutPath = Path.Combine(file.FilePath, Functions.GetLinkFileName(shortcuts.ShortcutName, file.FileName, ".lnk"));
+
+                if (File.Exists(shortcutPath)) { throw new IOException(shortcutPath); }
+
+                Functions.CreateShortcut(shortcutPath, targetPath);
+                File.Delete(file.FullPath);
+                return targetPath;
+            });
+        }
+
+        private void miHardLinkFiles_Click(object sender, RoutedEventArgs e)
+        {
+            Shortcuts_HardLinks hardLinks = new Shortcuts_HardLinks { Owner = this };
+
+            if (hardLinks.ShowDialog() != true) { return; }
+
+            FixCheckedFiles("HLNK", Dictionary.Default.ShortcutsHardLinkActionTaken_Label, Dictionary.Default.HardLinkFilesConfirm_Msg, file =>
+            {
+                string targetPath = GetUncheckedFileOfGroup(file).FullPath;
+                string linkPath = Path.Combine(file.FilePath, Functions.GetLinkFileName(hardLinks.ShortcutName, file.FileName, file.Extension));
+
+                // The file steps aside first, as the link may take its very name; it comes back when the link fails
+                string setAsidePath = file.FullPath + ".dupinout";
+                File.Move(file.FullPath, setAsidePath);
+
+                try
+                {
+                    Functions.CreateHardLink(linkPath, targetPath);
+                }
+                catch
+                {
+                    File.Move(setAsidePath, file.FullPath);
+                    throw;
+                }
+
+                File.Delete(setAsidePath);
+                return targetPath;
+            });
+        }
+
+        /// <summary>
+        /// The file of the same group that stays, to which a shortcut or hard link points.
+        /// </summary>
+        private FilesList_Complete GetUncheckedFileOfGroup(FilesList_Complete file)
+        {
+            FilesList_Complete uncheckedFile = ScanEngine.duplicatesList.FirstOrDefault(x => x.Hash == file.Hash && !x.IsChecked);
+
+            if (uncheckedFile == null) { throw new IOException(Dictionary.Default.NoFileToLinkTo_Error); }
+
+            return uncheckedFile;
+        }
+
+        /// <summary>
+        /// After a confirmation, fixes each checked file with fixFile, which returns the details
+        /// the history keeps (null where it keeps none). Fixed files leave the list, renamed ones
+        /// stay under their new name, failed ones stay checked. The whole list goes to a new
+        /// activity history file.
+        /// </summary>
+        private void FixCheckedFiles(string actionCode, string actionTitle, string confirmMessage, Func<FilesList_Complete, string> fixFile)
+        {
+            List<FilesList_Complete> checkedFiles = ScanEngine.duplicatesList.Where(x => x.IsChecked).ToList();
+
+            if (!checkedFiles.Any())
+            {
+                uiHelper.ShowErrorMessage(this, Dictionary.Default.NoCheckedFiles_Error);
+                return;
+            }
+
+            if (new MsgBox_OKCancel(Dictionary.Default.Warning_MsgCaption, confirmMessage.Replace("#x1", checkedFiles.Count.ToString("n0"))) { Owner = this }.ShowDialog() != true) { return; }
+
+            Mouse.OverrideCursor = Cursors.Wait;
+
+            List<string> historyLines = new List<string>();
+            List<FilesList_Complete> fixedFiles = new List<FilesList_Complete>();
+            int failedFiles = 0;
+
+            foreach (FilesList_Complete file in ScanEngine.duplicatesList)
+            {
+                string fileFields = GetActivityFields(file);
+
+                if (!file.IsChecked)
+                {
+                    historyLines.Add(fileFields + "$0");
+                    continue;
+                }
+
+                try
+                {
+                    string details = fixFile(file);
+                    string actionTime = DateTime.Now.ToString(Definitions.DateTimeCulture);
+
+                    historyLines.Add(fileFields + "$" + actionCode + (details == null ? "" : "$" + details) + "$" + actionTime);
+                    fixedFiles.Add(file);
+                }
+                catch (Exception ex)
+                {
+                    historyLines.Add(fileFields + "$ERR$" + ex.Message.Replace("$", " ").Replace(Environment.NewLine, " ") + "$" + DateTime.Now.ToString(Definitions.DateTimeCulture));
+                    failedFiles++;
+                }
+            }
+
+            WriteActivityHistory(actionTitle, historyLines);
+
+            if (actionCode == "RENPRE" || actionCode == "RENPOS")
+            {
+                fixedFiles.ForEach(x => x.IsChecked = false);
+            }
+            else
+            {
+                ScanEngine.duplicatesList.RemoveAll(x => fixedFiles.Contains(x));
+            }
+
+            RefreshDuplicatesList();
+            Mouse.OverrideCursor = null;
+
+            uiHelper.ShowMessageBox_OKOnly(this, Dictionary.Default.FixFinished_Msg.Replace("#x1", fixedFiles.Count.ToString("n0")).Replace("#x2", failedFiles.ToString("n0")), Dictionary.Default.Success_MsgCaption);
+        }
+
+        /// <summary>
+        /// Fields 0 to 18 of a history line, in the order Activity.LoadActivity reads them.
+        /// </summary>
+        private static string GetActivityFields(FilesList_Complete file)
+        {
+            return string.Join("$", file.FileName, file.FilePath, file.GroupIndex, file.SizeInBytes, file.SizeReadable, file.Extension,
+                file.LastWriteTime.ToString(Definitions.DateTimeCulture), file.CreationTime.ToString(Definitions.DateTimeCulture), file.Hash,
+                file.Album, file.Artist, file.BitRate, file.Duration, file.Genre, file.Title, file.Track, file.Year, file.Resolution, file.BitDepth);
+        }
+
+        /// <summary>
+        /// One history file a fix run, named "title_0N0.dat" where N is 1, 2 or 3 for the compare
+        /// method, as Activity reads the title and the method from the name.
+        /// </summary>
+        private void WriteActivityHistory(string actionTitle, List<string> historyLines)
+        {
+            try
+            {
+                string title = actionTitle + " " + DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss");
+                title = string.Concat(title.Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c));
+
+                string fileName = title + "_" + ((int)dupFinderCompareMethod + 1).ToString("00") + "0" + Definitions.activityFileExt;
+
+                File.WriteAllLines(Path.Combine(Definitions.ActivityHistory_FolderName, fileName), historyLines);
+            }
+            catch (Exception ex)
+            {
+                errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), MethodBase.GetCurrentMethod().Name.ToString());
+            }
+        }
+
+        #endregion Fix Duplicates
 
         #region Tools
 

@@ -10,6 +10,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -172,6 +173,60 @@ namespace DupInOut.Classes
             while (File.Exists(filePath) && stopwatch.ElapsedMilliseconds < timeoutMilliseconds)
             {
                 Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>
+        /// The name of a shortcut or hard link from a Shortcuts pattern ({FileName},
+        /// {FileNameNoExtension}), ending in the given extension: "{FileNameNoExtension} - Shortcut"
+        /// and ".lnk" give "Document1 - Shortcut.lnk" for Document1.docx.
+        /// </summary>
+        public static string GetLinkFileName(string pattern, string fileName, string extension)
+        {
+            string linkName = pattern.Replace("{FileNameNoExtension}", Path.GetFileNameWithoutExtension(fileName)).Replace("{FileName}", fileName);
+
+            return linkName.EndsWith(extension, StringComparison.OrdinalIgnoreCase) ? linkName : linkName + extension;
+        }
+
+        /// <summary>
+        /// Writes a .lnk shortcut to targetPath through the Windows Script Host.
+        /// </summary>
+        public static void CreateShortcut(string shortcutPath, string targetPath)
+        {
+            dynamic shell = Activator.CreateInstance(Type.GetTypeFromProgID("WScript.Shell"));
+            dynamic shortcut = shell.CreateShortcut(shortcutPath);
+            shortcut.TargetPath = targetPath;
+            shortcut.WorkingDirectory = Path.GetDirectoryName(targetPath);
+            shortcut.Save();
+        }
+
+        /// <summary>
+        /// Makes linkPath a second name of the existing file; both must lie on one NTFS volume.
+        /// </summary>
+        public static void CreateHardLink(string linkPath, string existingPath)
+        {
+            if (!CreateHardLink(linkPath, existingPath, IntPtr.Zero)) { throw new System.ComponentModel.Win32Exception(); }
+        }
+
+        [DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
+        private static extern bool CreateHardLink(string lpFileName, string lpExistingFileName, IntPtr lpSecurityAttributes);
+
+        /// <summary>
+        /// Deletes the files of the folder that match the pattern and were last written more than
+        /// the given number of days ago. A file in use is passed over.
+        /// </summary>
+        public static void DeleteOldFiles(string folder, string searchPattern, int days)
+        {
+            if (!Directory.Exists(folder)) { return; }
+
+            foreach (FileInfo file in new DirectoryInfo(folder).GetFiles(searchPattern).Where(x => x.LastWriteTime < DateTime.Now.AddDays(-days)))
+            {
+                try
+                {
+                    file.Delete();
+                }
+                catch (IOException) { }
+                catch (UnauthorizedAccessException) { }
             }
         }
 

@@ -478,8 +478,56 @@ namespace DupInOut.UI
             return dupFinderCompareMethod;
         }
 
+        // Puts renamed and moved files back where the history says they were
         private void btnUndo_Click(object sender, RoutedEventArgs e)
         {
+            try
+            {
+                if (activityList == null || !activityList.Any())
+                    return;
+                //-------------------
+                int undoneItems = 0;
+                List<string> notUndoneItems = new List<string>();
+                //-------------------
+                foreach (DupFile item in activityList)
+                {
+                    string originalFullPath = Path.Combine(item.FilePath, item.FileName);
+                    string currentFullPath = null;
+
+                    if (item.ActionTaken == Data.Settings.Dictionary.Default.RenPreActionTaken_Label || item.ActionTaken == Data.Settings.Dictionary.Default.RenPosActionTaken_Label)
+                        currentFullPath = Path.Combine(item.FilePath, item.ActionDetails);
+                    else if (item.ActionTaken == Data.Settings.Dictionary.Default.MovActionTaken_Label)
+                        currentFullPath = Path.Combine(item.ActionDetails, item.FileName);
+                    else if (item.ActionTaken == Data.Settings.Dictionary.Default.NoActionTaken_Label || item.ActionTaken == Data.Settings.Dictionary.Default.ActionTakenFailed_Label)
+                        continue;
+                    //-- Deleted, recycled and linked files cannot come back
+                    if (currentFullPath == null || !File.Exists(currentFullPath) || File.Exists(originalFullPath))
+                    {
+                        notUndoneItems.Add(originalFullPath);
+                        continue;
+                    }
+                    //-------------------
+                    try
+                    {
+                        Directory.CreateDirectory(item.FilePath);
+                        File.Move(currentFullPath, originalFullPath);
+                        undoneItems++;
+                    }
+                    catch (Exception)
+                    {
+                        notUndoneItems.Add(originalFullPath);
+                    }
+                }
+                //-------------------
+                string msg = Data.Settings.Dictionary.Default.UndoFinished_Msg.Replace("#x1", undoneItems.ToString("n0"));
+                if (notUndoneItems.Any())
+                    msg += Environment.NewLine + Environment.NewLine + Data.Settings.Dictionary.Default.UndoNotPossible_Msg + Environment.NewLine + string.Join(Environment.NewLine, notUndoneItems);
+                uiHelper.ShowMessageBox_OKOnly(this, msg, Data.Settings.Dictionary.Default.Success_MsgCaption);
+            }
+            catch (Exception ex)
+            {
+                errorLogging.WriteToLogFile(ex, this.GetType().FullName.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name.ToString());
+            }
         }
     }
 }

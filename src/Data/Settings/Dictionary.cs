@@ -1008,5 +1008,93 @@ namespace DupInOut.Data.Settings
             get { return ((string)(this["FindAllResults_MsgCaption"])); }
             set { this["FindAllResults_MsgCaption"] = value; }
         }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("No file is marked.")]
+        public string NoCheckedFiles_Error
+        {
+            get { return ((string)(this["NoCheckedFiles_Error"])); }
+            set { this["NoCheckedFiles_Error"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("Delete the #x1 marked files for good?")]
+        public string DeleteFilesConfirm_Msg
+        {
+            get { return ((string)(this["DeleteFilesConfirm_Msg"])); }
+            set { this["DeleteFilesConfirm_Msg"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("Move the #x1 marked files to the Recycle Bin?")]
+        public string RecycleFilesConfirm_Msg
+        {
+            get { return ((string)(this["RecycleFilesConfirm_Msg"])); }
+            set { this["RecycleFilesConfirm_Msg"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("Move the #x1 marked files to #x2?")]
+        public string MoveFilesConfirm_Msg
+        {
+            get { return ((string)(this["MoveFilesConfirm_Msg"])); }
+            set { this["MoveFilesConfirm_Msg"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("Rename the #x1 marked files?")]
+        public string RenameFilesConfirm_Msg
+        {
+            get { return ((string)(this["RenameFilesConfirm_Msg"])); }
+            set { this["RenameFilesConfirm_Msg"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("Replace the #x1 marked files by shortcuts to the unmarked file of their group?")]
+        public string ShortcutFilesConfirm_Msg
+        {
+            get { return ((string)(this["ShortcutFilesConfirm_Msg"])); }
+            set { this["ShortcutFilesConfirm_Msg"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("Replace the #x1 marked files by hard links to the unmarked file of their group?")]
+        public string HardLinkFilesConfirm_Msg
+        {
+            get { return ((string)(this["HardLinkFilesConfirm_Msg"])); }
+            set { this["HardLinkFilesConfirm_Msg"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("Every file of this group is marked, so no file is left to point at.")]
+        public string NoFileToLinkTo_Error
+        {
+            get { return ((string)(this["NoFileToLinkTo_Error"])); }
+            set { this["NoFileToLinkTo_Error"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("#x1 files were fixed and #x2 failed. The activity history has the details.")]
+        public string FixFinished_Msg
+        {
+            get { return ((string)(this["FixFinished_Msg"])); }
+            set { this["FixFinished_Msg"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("#x1 files were put back.")]
+        public string UndoFinished_Msg
+        {
+            get { return ((string)(this["UndoFinished_Msg"])); }
+            set { this["UndoFinished_Msg"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("These files could not be put back:")]
+        public string UndoNotPossible_Msg
+        {
+            get { return ((string)(this["UndoNotPossible_Msg"])); }
+            set { this["UndoNotPossible_Msg"] = value; }
+        }
     }
 }
