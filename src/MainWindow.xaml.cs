@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using DupInOut.Classes;
@@ -34,6 +35,7 @@ namespace DupInOut
         ActivationValidation activationValidation = new ActivationValidation();
         Base64 base64 = new Base64();
         ErrorLogging errorLogging = new ErrorLogging();
+        Functions functions = new Functions();
         Search search = new Search();
         UIHelper uiHelper = new UIHelper();
         UpdateChecker updateChecker = new UpdateChecker();
@@ -41,9 +43,14 @@ namespace DupInOut
         private readonly string[] startupArgs;
         private ObservableCollection<string> foldersToScan = new ObservableCollection<string>();
         private List<string> Find_MRU = new List<string>();
+        private List<string> FolderCompare_MRU = new List<string>();
         private CancellationTokenSource scanCancellation;
         private ListSortOrder duplicatesListSortOrder = ListSortOrder.Ascending;
         private DupFinderCompareMethod dupFinderCompareMethod = DupFinderCompareMethod.FileHash;
+
+        // The two folders of the compare shown, and whether the introduction was offered this run
+        private string compareFolder1, compareFolder2;
+        private bool introFolderCompareShown;
 
         // Band colours of the duplicate groups, made from the skin
         private Brush brushDupListGroup1BackColor, brushDupListGroup1ForeColor, brushDupListGroup2BackColor, brushDupListGroup2ForeColor;
@@ -97,7 +104,12 @@ namespace DupInOut
             uiHelper.LoadComboBoxMRUFromSettings(Find_MRU, "Find_MRU");
             uiHelper.LoadComboBoxMRU(Find_MRU, cbFind, "");
 
+            uiHelper.LoadComboBoxMRUFromSettings(FolderCompare_MRU, "FolderCompare_MRU");
+            uiHelper.LoadComboBoxMRU(FolderCompare_MRU, cbCompareFolder1, "");
+            uiHelper.LoadComboBoxMRU(FolderCompare_MRU, cbCompareFolder2, "");
+
             RefreshDuplicatesList();
+            RefreshFolderCompareLists();
             ValidateLicense();
         }
 
@@ -635,6 +647,242 @@ namespace DupInOut
 
         #endregion Fix Duplicates
 
+        #region Folder Compare
+
+        /// <summary>
+        /// Offers the introduction the first time the compare view opens, until its never-remind
+        /// box is ticked. Selection changes inside the tabs bubble up here too, so only the main
+        /// tabs count.
+        /// </summary>
+        private void tcMain_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.Source != tcMain || tcMain.SelectedItem != tiFolderCompare || introFolderCompareShown || !Settings.Default.DisplayIntroFolderCompareDlg) { return; }
+
+            introFolderCompareShown = true;
+
+            Intro_FolderCompare introFolderCompare = new Intro_FolderCompare { Owner = this };
+            introFolderCompare.ShowDialog();
+
+            if (introFolderCompare.NeverRemindCheckboxStatus) { Settings.Default.DisplayIntroFolderCompareDlg = false; }
+        }
+
+        private void btnBrowseCompareFolder_Click(object sender, RoutedEventArgs e)
+        {
+            string folder = functions.ConvertStringArrayToString(uiHelper.InitiateFolderBrowserDialog(Dictionary.Default.FolderBrowser_DlgCaption, Definitions.DocumentsFolderPath, false));
+
+            if (string.IsNullOrEmpty(folder)) { return; }
+
+            (sender == btnBrowseCompareFolder1 ? cbCompareFolder1 : cbCompareFolder2).Text = folder;
+        }
+
+        private void btnCompareFolders_Click(object sender, RoutedEventArgs e)
+        {
+            if (!Directory.Exists(cbCompareFolder1.Text) || !Directory.Exists(cbCompareFolder2.Text))
+            {
+                uiHelper.ShowErrorMessage(this, Dictionary.Default.InvalidDir_Error);
+                return;
+            }
+
+            uiHelper.SaveComboBoxMRU(FolderCompare_MRU, cbCompareFolder1);
+            uiHelper.SaveComboBoxMRU(FolderCompare_MRU, cbCompareFolder2);
+            uiHelper.SaveComboBoxMRUToSettings(FolderCompare_MRU, "FolderCompare_MRU");
+
+            RunFolderCompare(Path.GetFullPath(cbCompareFolder1.Text), Path.GetFullPath(cbCompareFolder2.Text));
+        }
+
+        /// <summary>
+        /// Compares the folders off the UI thread by the chosen criterion and depth, then shows the
+        /// four lists.
+        /// </summary>
+        private void RunFolderCompare(string folder1, string folder2)
+        {
+            FolderCompareCriteria criteria = (FolderCompareCriteria)cbCompareCriteria.SelectedIndex;
+            FolderCompareDepth depth = (FolderCompareDepth)cbCompareDepth.SelectedIndex;
+
+            compareFolder1 = folder1;
+            compareFolder2 = folder2;
+
+            foreach (ListView listView in new[] { lvIdenticalFiles, lvDifferentFiles, lvFolder1OnlyFiles, lvFolder2OnlyFiles }) { listView.ItemsSource = null; }
+            btnCompareFolders.IsEnabled = false;
+            Mouse.OverrideCursor = Cursors.Wait;
+
+            new Thread(() =>
+            {
+                Thread.CurrentThread.IsBackground = true;
+
+                try
+                {
+                    ScanEngine.CompareFolders(folder1, folder2, criteria, depth);
+                }
+                catch (Exception ex)
+                {
+                    errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), MethodBase.GetCurrentMethod().Name.ToString());
+                }
+
+                Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    Mouse.OverrideCursor = null;
+                    btnCompareFolders.IsEnabled = true;
+                    RefreshFolderCompareLists();
+                }));
+            }).Start();
+        }
+
+        public void RefreshFolderCompareLists()
+        {
+            lvIdenticalFiles.ItemsSource = ScanEngine.identicalFiles_FolderCompare;
+            lvDifferentFiles.ItemsSource = ScanEngine.differentFiles_FolderCompare;
+            lvFolder1OnlyFiles.ItemsSource = ScanEngine.folder1AdditionalFiles_FolderCompare;
+            lvFolder2OnlyFiles.ItemsSource = ScanEngine.folder2AdditionalFiles_FolderCompare;
+
+            uiHelper.ApplyAlternateColors_FolderCompare(ScanEngine.identicalFiles_FolderCompare, brushDupListGroup1BackColor, brushDupListGroup1ForeColor, brushDupListGroup2BackColor, brushDupListGroup2ForeColor);
+            uiHelper.ApplyAlternateColors_FolderCompare(ScanEngine.differentFiles_FolderCompare, brushDupListGroup1BackColor, brushDupListGroup1ForeColor, brushDupListGroup2BackColor, brushDupListGroup2ForeColor);
+            uiHelper.ApplyAlternateColors_FolderCompare2(ScanEngine.folder1AdditionalFiles_FolderCompare, brushDupListGroup1BackColor, brushDupListGroup1ForeColor, brushDupListGroup2BackColor, brushDupListGroup2ForeColor);
+            uiHelper.ApplyAlternateColors_FolderCompare2(ScanEngine.folder2AdditionalFiles_FolderCompare, brushDupListGroup1BackColor, brushDupListGroup1ForeColor, brushDupListGroup2BackColor, brushDupListGroup2ForeColor);
+
+            tiIdenticalFiles.Header = Dictionary.Default.CompareFoldersIdenticalFiles_Tab.Replace("#x1", ScanEngine.identicalFiles_FolderCompare.Count.ToString("n0"));
+            tiDifferentFiles.Header = Dictionary.Default.CompareFoldersDifferentFiles_Tab.Replace("#x1", ScanEngine.differentFiles_FolderCompare.Count.ToString("n0"));
+            tiFolder1OnlyFiles.Header = Dictionary.Default.CompareFolder1Only_Tab.Replace("#x1", ScanEngine.folder1AdditionalFiles_FolderCompare.Count.ToString("n0"));
+            tiFolder2OnlyFiles.Header = Dictionary.Default.CompareFolder2Only_Tab.Replace("#x1", ScanEngine.folder2AdditionalFiles_FolderCompare.Count.ToString("n0"));
+        }
+
+        private void btnCopyCompareFiles_Click(object sender, RoutedEventArgs e)
+        {
+            CopyOrMoveCompareFiles(FolderCompareAction.Copy);
+        }
+
+        private void btnMoveCompareFiles_Click(object sender, RoutedEventArgs e)
+        {
+            CopyOrMoveCompareFiles(FolderCompareAction.Move);
+        }
+
+        /// <summary>
+        /// Copies or moves the selected or checked files of the list shown, keeping their relative
+        /// path. The target may name {Folder1} or {Folder2}; it is the other compared folder
+        /// unless the user changes it. Existing files are replaced only when the dialog's
+        /// overwrite box is ticked.
+        /// </summary>
+        private void CopyOrMoveCompareFiles(FolderCompareAction action)
+        {
+            List<FilesList_Complete> shownList = new[] { ScanEngine.identicalFiles_FolderCompare, ScanEngine.differentFiles_FolderCompare, ScanEngine.folder1AdditionalFiles_FolderCompare, ScanEngine.folder2AdditionalFiles_FolderCompare }[Math.Max(0, tcCompareLists.SelectedIndex)];
+
+            if (compareFolder1 == null || !shownList.Any()) { return; }
+
+            SelectionType selectionType = shownList.Any(x => x.IsChecked) ? SelectionType.CheckedFiles : SelectionType.SelectedFiles;
+            FilesList_Complete firstFile = shownList.FirstOrDefault(x => selectionType == SelectionType.CheckedFiles ? x.IsChecked : x.IsSelected) ?? shownList[0];
+            bool inFolder1 = string.Equals(firstFile.FullPath, Path.Combine(compareFolder1, firstFile.RelativePath), StringComparison.OrdinalIgnoreCase);
+            string defaultTarget = inFolder1 ? Definitions.CompareFolder2DynamicReference : Definitions.CompareFolder1DynamicReference;
+            string targetDirectory;
+            bool overwriteFiles;
+
+            if (action == FolderCompareAction.Copy)
+            {
+                CopyToFolder_FolderCompare copyToFolder = new CopyToFolder_FolderCompare(selectionType, defaultTarget, false) { Owner = this };
+                if (copyToFolder.ShowDialog() != true) { return; }
+                selectionType = copyToFolder.selectionType;
+                targetDirectory = copyToFolder.TargetDirectory;
+                overwriteFiles = copyToFolder.OverwriteFiles;
+            }
+            else
+            {
+                MoveToFolder_FolderCompare moveToFolder = new MoveToFolder_FolderCompare(selectionType, defaultTarget, false) { Owner = this };
+                if (moveToFolder.ShowDialog() != true) { return; }
+                selectionType = moveToFolder.selectionType;
+                targetDirectory = moveToFolder.TargetDirectory;
+                overwriteFiles = moveToFolder.OverwriteFiles;
+            }
+
+            targetDirectory = targetDirectory.Replace(Definitions.CompareFolder1DynamicReference, compareFolder1).Replace(Definitions.CompareFolder2DynamicReference, compareFolder2);
+            ScanEngine.folderCompareActionList.Clear();
+            ScanEngine.folderCompareNoActionList.Clear();
+
+            foreach (FilesList_Complete file in shownList.Where(x => selectionType == SelectionType.CheckedFiles ? x.IsChecked : x.IsSelected))
+            {
+                string targetPath = Path.Combine(targetDirectory, file.RelativePath);
+
+                try
+                {
+                    if (string.Equals(targetPath, file.FullPath, StringComparison.OrdinalIgnoreCase) || (File.Exists(targetPath) && !overwriteFiles))
+                    {
+                        ScanEngine.folderCompareNoActionList.Add(file);
+                        continue;
+                    }
+
+                    Directory.CreateDirectory(Path.GetDirectoryName(targetPath));
+
+                    if (action == FolderCompareAction.Copy)
+                    {
+                        File.Copy(file.FullPath, targetPath, true);
+                    }
+                    else
+                    {
+                        File.Delete(targetPath);
+                        File.Move(file.FullPath, targetPath);
+                    }
+
+                    ScanEngine.folderCompareActionList.Add(file);
+                }
+                catch (Exception ex)
+                {
+                    ScanEngine.folderCompareNoActionList.Add(file);
+                    errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), MethodBase.GetCurrentMethod().Name.ToString());
+                }
+            }
+
+            uiHelper.ShowMessageBox_OKOnly(this, Dictionary.Default.FolderCompareActionFinished_Msg.Replace("#x1", ScanEngine.folderCompareActionList.Count.ToString("n0")).Replace("#x2", ScanEngine.folderCompareNoActionList.Count.ToString("n0")), Dictionary.Default.Success_MsgCaption);
+
+            RunFolderCompare(compareFolder1, compareFolder2);
+        }
+
+        /// <summary>
+        /// Writes the lists ticked in ExportCompareList to a CSV or HTML file, as the user picks,
+        /// and offers to open it.
+        /// </summary>
+        private void btnExportCompareLists_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                ExportCompareList exportCompareList = new ExportCompareList(ScanEngine.identicalFiles_FolderCompare.Count, ScanEngine.differentFiles_FolderCompare.Count, ScanEngine.folder1AdditionalFiles_FolderCompare.Count, ScanEngine.folder2AdditionalFiles_FolderCompare.Count) { Owner = this };
+
+                if (exportCompareList.ShowDialog() != true) { return; }
+
+                Microsoft.Win32.SaveFileDialog saveFileDialog = new Microsoft.Win32.SaveFileDialog
+                {
+                    Title = Dictionary.Default.Export_Button,
+                    InitialDirectory = Definitions.DocumentsFolderPath,
+                    Filter = Dictionary.Default.CSV_Dropdown + "|*.csv|" + Dictionary.Default.HTML_Dropdown + "|*.html",
+                    FileName = "Folder comparison " + DateTime.Now.ToString("M-dd-yyyy HH-mm")
+                };
+
+                if (saveFileDialog.ShowDialog() != true) { return; }
+
+                ListExportFormat exportFormat = saveFileDialog.FilterIndex == 2 ? ListExportFormat.HTML : ListExportFormat.CSV;
+                string[] columnTitles = { Dictionary.Default.FullPath_Column, Dictionary.Default.FileSize_Bytes_Column, Dictionary.Default.DateModified_Column };
+                var lists = new[]
+                {
+                    new { Export = exportCompareList.ExportIdenticalFilesList, Title = tiIdenticalFiles.Header, Files = ScanEngine.identicalFiles_FolderCompare },
+                    new { Export = exportCompareList.ExportDifferentFilesList, Title = tiDifferentFiles.Header, Files = ScanEngine.differentFiles_FolderCompare },
+                    new { Export = exportCompareList.ExportFolder1FilesList, Title = tiFolder1OnlyFiles.Header, Files = ScanEngine.folder1AdditionalFiles_FolderCompare },
+                    new { Export = exportCompareList.ExportFolder2FilesList, Title = tiFolder2OnlyFiles.Header, Files = ScanEngine.folder2AdditionalFiles_FolderCompare }
+                };
+
+                File.WriteAllText(saveFileDialog.FileName, Functions.ComposeListExport(exportFormat, columnTitles, lists.Where(x => x.Export).Select(x =>
+                    new KeyValuePair<string, List<string[]>>(x.Title.ToString(), x.Files.Select(f => new[] { f.FullPath, f.SizeInBytes.ToString(), f.LastWriteTime.ToString(Definitions.DateTimeCulture) }).ToList()))));
+
+                MsgBox_OKOnly msgBox = new MsgBox_OKOnly(Dictionary.Default.Success_MsgCaption, Dictionary.Default.TaskCompleted_Msg, checkboxContent: Dictionary.Default.ExportDupListOpenFile_Checkbox) { Owner = this };
+                msgBox.ShowDialog();
+
+                if (msgBox.ConditionalCheckboxStatus) { System.Diagnostics.Process.Start(saveFileDialog.FileName); }
+            }
+            catch (Exception ex)
+            {
+                uiHelper.ShowErrorMessage(this, Dictionary.Default.ExportSearchReport_Error);
+                errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), MethodBase.GetCurrentMethod().Name.ToString());
+            }
+        }
+
+        #endregion Folder Compare
+
         #region Tools
 
         private void miMarkByFileName_Click(object sender, RoutedEventArgs e) { ShowToolDialog(new MarkByFileName()); }
@@ -815,6 +1063,7 @@ namespace DupInOut
             public DateTime DateModified { get { return LastWriteTime; } }
             public DateTime DateCreated { get { return CreationTime; } }
             public string ActionLog { get; set; }
+            public string RelativePath { get; set; }
 
             // Music tags
             public string Title { get; set; } = string.Empty;

@@ -9,6 +9,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
@@ -361,6 +362,106 @@ namespace DupInOut.Classes
         }
 
         #endregion Scan Helpers
+
+        #region Folder Compare Helpers
+
+        /// <summary>
+        /// The files of a folder keyed by their path relative to it, ignoring case: the top level
+        /// only, or with the subfolders. Folders that cannot be read are passed over.
+        /// </summary>
+        public static Dictionary<string, FileInfo> GetFilesByRelativePath(string folder, Enums.FolderCompareDepth depth)
+        {
+            DirectoryInfo rootFolder = new DirectoryInfo(folder);
+            Dictionary<string, FileInfo> files = new Dictionary<string, FileInfo>(StringComparer.OrdinalIgnoreCase);
+
+            AddFilesByRelativePath(rootFolder, rootFolder.FullName.Length, depth, files);
+
+            return files;
+        }
+
+        private static void AddFilesByRelativePath(DirectoryInfo folder, int rootLength, Enums.FolderCompareDepth depth, Dictionary<string, FileInfo> files)
+        {
+            try
+            {
+                foreach (FileInfo file in folder.EnumerateFiles())
+                {
+                    files[file.FullName.Substring(rootLength).TrimStart(Path.DirectorySeparatorChar)] = file;
+                }
+
+                if (depth == Enums.FolderCompareDepth.Toplevel) { return; }
+
+                foreach (DirectoryInfo subFolder in folder.EnumerateDirectories().Where(x => (x.Attributes & FileAttributes.ReparsePoint) == 0))
+                {
+                    AddFilesByRelativePath(subFolder, rootLength, depth, files);
+                }
+            }
+            catch (UnauthorizedAccessException) { }
+            catch (IOException) { }
+        }
+
+        /// <summary>
+        /// Whether two files of the same relative path are identical: by size and last write time,
+        /// or by size and content. A file that cannot be read counts as different.
+        /// </summary>
+        public static bool AreIdenticalFiles(FileInfo file1, FileInfo file2, Enums.FolderCompareCriteria criteria)
+        {
+            if (file1.Length != file2.Length) { return false; }
+
+            if (criteria == Enums.FolderCompareCriteria.NameSizeDate) { return file1.LastWriteTimeUtc == file2.LastWriteTimeUtc; }
+
+            try
+            {
+                return FilesAreEqual(file1.FullName, file2.FullName);
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Writes lists as CSV (a title line, then one quoted line a row) or as an HTML page (a
+        /// heading and a table a list).
+        /// </summary>
+        public static string ComposeListExport(Enums.ListExportFormat format, string[] columnTitles, IEnumerable<KeyValuePair<string, List<string[]>>> lists)
+        {
+            StringBuilder export = new StringBuilder();
+
+            if (format == Enums.ListExportFormat.HTML) { export.AppendLine("<!DOCTYPE html><html><head><meta charset=\"utf-8\"></head><body>"); }
+
+            foreach (KeyValuePair<string, List<string[]>> list in lists)
+            {
+                if (format == Enums.ListExportFormat.CSV)
+                {
+                    export.AppendLine(ToCsvLine(new[] { list.Key }));
+                    export.AppendLine(ToCsvLine(columnTitles));
+                    list.Value.ForEach(x => export.AppendLine(ToCsvLine(x)));
+                    export.AppendLine();
+                }
+                else
+                {
+                    export.AppendLine("<h2>" + WebUtility.HtmlEncode(list.Key) + "</h2><table border=\"1\">");
+                    export.AppendLine("<tr><th>" + string.Join("</th><th>", columnTitles.Select(WebUtility.HtmlEncode)) + "</th></tr>");
+                    list.Value.ForEach(x => export.AppendLine("<tr><td>" + string.Join("</td><td>", x.Select(WebUtility.HtmlEncode)) + "</td></tr>"));
+                    export.AppendLine("</table>");
+                }
+            }
+
+            if (format == Enums.ListExportFormat.HTML) { export.AppendLine("</body></html>"); }
+
+            return export.ToString();
+        }
+
+        private static string ToCsvLine(IEnumerable<string> cells)
+        {
+            return string.Join(",", cells.Select(x => "\"" + (x ?? string.Empty).Replace("\"", "\"\"") + "\""));
+        }
+
+        #endregion Folder Compare Helpers
 
         #region System Helpers
 

@@ -128,6 +128,41 @@ namespace DupInOut.Classes
         public static List<FilesList_Complete> folder2AdditionalFiles_FolderCompare = new List<FilesList_Complete>();
         public static List<FilesList_Complete> folderCompareActionList = new List<FilesList_Complete>();
         public static List<FilesList_Complete> folderCompareNoActionList = new List<FilesList_Complete>();
+
+        /// <summary>
+        /// Pairs the files of the two folders by their relative path: identical and different
+        /// pairs (a row for each file, the pair sharing GroupIndex), and the files found in one
+        /// folder only.
+        /// </summary>
+        public static void CompareFolders(string folder1, string folder2, Enums.FolderCompareCriteria criteria, Enums.FolderCompareDepth depth)
+        {
+            Dictionary<string, FileInfo> folder1Files = GetFilesByRelativePath(folder1, depth);
+            Dictionary<string, FileInfo> folder2Files = GetFilesByRelativePath(folder2, depth);
+            int pairIndex = 0;
+
+            identicalFiles_FolderCompare.Clear();
+            differentFiles_FolderCompare.Clear();
+            folder1AdditionalFiles_FolderCompare = folder1Files.Where(x => !folder2Files.ContainsKey(x.Key)).OrderBy(x => x.Key).Select(x => NewFolderCompareItem(x.Value, x.Key, 0)).ToList();
+            folder2AdditionalFiles_FolderCompare = folder2Files.Where(x => !folder1Files.ContainsKey(x.Key)).OrderBy(x => x.Key).Select(x => NewFolderCompareItem(x.Value, x.Key, 0)).ToList();
+
+            foreach (KeyValuePair<string, FileInfo> folder1File in folder1Files.Where(x => folder2Files.ContainsKey(x.Key)).OrderBy(x => x.Key))
+            {
+                FileInfo folder2File = folder2Files[folder1File.Key];
+                List<FilesList_Complete> pairList = AreIdenticalFiles(folder1File.Value, folder2File, criteria) ? identicalFiles_FolderCompare : differentFiles_FolderCompare;
+
+                pairIndex++;
+                pairList.Add(NewFolderCompareItem(folder1File.Value, folder1File.Key, pairIndex));
+                pairList.Add(NewFolderCompareItem(folder2File, folder1File.Key, pairIndex));
+            }
+        }
+
+        private static FilesList_Complete NewFolderCompareItem(FileInfo file, string relativePath, int pairIndex)
+        {
+            FilesList_Complete item = NewFilesListItem(file, string.Empty);
+            item.RelativePath = relativePath;
+            item.GroupIndex = pairIndex;
+            return item;
+        }
         #endregion
 
     }

@@ -22,6 +22,11 @@ namespace DupInOut.UI
             get { return cbTargetDirectory.Text; }
         }
 
+        public bool OverwriteFiles
+        {
+            get { return cbOverwriteFiles.IsChecked == true; }
+        }
+
         private ErrorLogging errorLogging = new ErrorLogging();
         private Functions functions = new Functions();
         private UIHelper uiHelper = new UIHelper();

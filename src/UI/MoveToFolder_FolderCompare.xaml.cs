@@ -42,6 +42,7 @@ namespace DupInOut.UI
         }
 
         public string TargetDirectory { get { return cbTargetDirectory.Text; } }
+        public bool OverwriteFiles { get { return cbOverwriteFiles.IsChecked == true; } }
 
         private void btnBrowse_Click(object sender, RoutedEventArgs e)
         {

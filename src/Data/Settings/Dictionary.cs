@@ -1096,5 +1096,29 @@ namespace DupInOut.Data.Settings
             get { return ((string)(this["UndoNotPossible_Msg"])); }
             set { this["UndoNotPossible_Msg"] = value; }
         }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("HTML files (*.html)")]
+        public string HTML_Dropdown
+        {
+            get { return ((string)(this["HTML_Dropdown"])); }
+            set { this["HTML_Dropdown"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("Modified")]
+        public string DateModified_Column
+        {
+            get { return ((string)(this["DateModified_Column"])); }
+            set { this["DateModified_Column"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("#x1 files were copied or moved; #x2 were left as they were.")]
+        public string FolderCompareActionFinished_Msg
+        {
+            get { return ((string)(this["FolderCompareActionFinished_Msg"])); }
+            set { this["FolderCompareActionFinished_Msg"] = value; }
+        }
     }
 }
