@@ -48,6 +48,10 @@ namespace DupInOut
         private ListSortOrder duplicatesListSortOrder = ListSortOrder.Ascending;
         private DupFinderCompareMethod dupFinderCompareMethod = DupFinderCompareMethod.FileHash;
 
+        // The compare-method notices already shown this run, and the file the preview may play
+        private bool musicSearchNoticeShown, imageSearchNoticeShown;
+        private string previewFullPath;
+
         // The two folders of the compare shown, and whether the introduction was offered this run
         private string compareFolder1, compareFolder2;
         private bool introFolderCompareShown;
@@ -285,6 +289,9 @@ namespace DupInOut
             }
 
             List<string> folders = foldersToScan.ToList();
+            DupFinderCompareMethod compareMethod = (DupFinderCompareMethod)cbCompareMethod.SelectedIndex;
+            ImageSimilarityThreshold imageSimilarityThreshold = (ImageSimilarityThreshold)cbImageSimilarity.SelectedIndex;
+            bool scanFinished = false;
             scanCancellation = new CancellationTokenSource();
             CancellationToken cancellationToken = scanCancellation.Token;
             DateTime lastProgress = DateTime.MinValue;
@@ -299,13 +306,14 @@ namespace DupInOut
 
                 try
                 {
-                    ScanEngine.FindDuplicates(folders, cancellationToken, progress =>
+                    ScanEngine.FindDuplicates(folders, compareMethod, imageSimilarityThreshold, cancellationToken, progress =>
                     {
                         // A few updates a second are enough for the eye
                         if ((DateTime.Now - lastProgress).TotalMilliseconds < 100) { return; }
                         lastProgress = DateTime.Now;
                         Dispatcher.BeginInvoke(new Action(() => tbScanProgress.Text = progress));
                     });
+                    scanFinished = true;
                 }
                 catch (OperationCanceledException) { }
                 catch (Exception ex)
@@ -317,6 +325,13 @@ namespace DupInOut
                 Dispatcher.BeginInvoke(new Action(() =>
                 {
                     SetScanning(false);
+
+                    if (scanFinished)
+                    {
+                        dupFinderCompareMethod = compareMethod;
+                        ChangeDupFinderCompareMode_AfterScan(compareMethod);
+                    }
+
                     RefreshDuplicatesList();
                 }));
             }).Start();
@@ -335,7 +350,123 @@ namespace DupInOut
             tbScanProgress.Text = string.Empty;
         }
 
+        /// <summary>
+        /// The music and image searches find files that differ: the first choice of either in a run
+        /// tells so, until its never-remind box is ticked.
+        /// </summary>
+        private void cbCompareMethod_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (cbImageSimilarity == null) { return; }
+
+            DupFinderCompareMethod compareMethod = (DupFinderCompareMethod)cbCompareMethod.SelectedIndex;
+            cbImageSimilarity.Visibility = compareMethod == DupFinderCompareMethod.ImageSearch ? Visibility.Visible : Visibility.Collapsed;
+
+            if (compareMethod == DupFinderCompareMethod.MusicSearch && Settings.Default.DisplayMusicMetadataWarn && !musicSearchNoticeShown)
+            {
+                musicSearchNoticeShown = true;
+                Settings.Default.DisplayMusicMetadataWarn = !ShowNeverRemindNotice(Dictionary.Default.Warning_MsgCaption, Dictionary.Default.MusicSearchModeWarn_Msg);
+            }
+            else if (compareMethod == DupFinderCompareMethod.ImageSearch && Settings.Default.DisplayImageSearchModeWarn && !imageSearchNoticeShown)
+            {
+                imageSearchNoticeShown = true;
+                Settings.Default.DisplayImageSearchModeWarn = !ShowNeverRemindNotice(Dictionary.Default.Warning_MsgCaption, Dictionary.Default.ImageSearchModeWarn_Msg);
+            }
+        }
+
+        /// <summary>
+        /// Shows a notice with a never-remind box; true when the box was ticked.
+        /// </summary>
+        private bool ShowNeverRemindNotice(string caption, string message)
+        {
+            MsgBox_OKOnly msgBox = new MsgBox_OKOnly(caption, message, 0, "%dictionary_default%", false, Dictionary.Default.NeverRemind_Checkbox, false) { Owner = this };
+            msgBox.ShowDialog();
+
+            return msgBox.ConditionalCheckboxStatus;
+        }
+
+        /// <summary>
+        /// Shows the columns of the compare method that made the list, at the widths of Settings.
+        /// </summary>
+        private void ChangeDupFinderCompareMode_AfterScan(DupFinderCompareMethod compareMethod)
+        {
+            bool musicSearch = compareMethod == DupFinderCompareMethod.MusicSearch;
+            bool imageSearch = compareMethod == DupFinderCompareMethod.ImageSearch;
+
+            gridViewTitle.Width = musicSearch ? Settings.Default.MainUI_DuplicatesList_TitleColumnWidth : 0;
+            gridViewAlbum.Width = musicSearch ? Settings.Default.MainUI_DuplicatesList_AlbumColumnWidth : 0;
+            gridViewArtist.Width = musicSearch ? Settings.Default.MainUI_DuplicatesList_ArtistColumnWidth : 0;
+            gridViewBitrate.Width = musicSearch ? Settings.Default.MainUI_DuplicatesList_BitrateColumnWidth : 0;
+            gridViewGenre.Width = musicSearch ? Settings.Default.MainUI_DuplicatesList_GenreColumnWidth : 0;
+            gridViewTrack.Width = musicSearch ? Settings.Default.MainUI_DuplicatesList_TrackColumnWidth : 0;
+            gridViewYear.Width = musicSearch ? Settings.Default.MainUI_DuplicatesList_YearColumnWidth : 0;
+            gridViewDuration.Width = musicSearch ? Settings.Default.MainUI_DuplicatesList_DurationColumnWidth : 0;
+            gridViewImgResolution.Width = imageSearch ? Settings.Default.MainUI_DuplicatesList_ResolutionColumnWidth : 0;
+            gridViewImgBitDepth.Width = imageSearch ? Settings.Default.MainUI_DuplicatesList_BitDepthColumnWidth : 0;
+            gridViewImgPreview.Width = imageSearch ? Settings.Default.MainUI_DuplicatesList_ImagePreviewColumnWidth : 0;
+
+            sldDupImgPreviewThumbSize.Visibility = imageSearch ? Visibility.Visible : Visibility.Collapsed;
+            tbPreview2.Visibility = sldDupImgPreviewThumbSize.Visibility;
+            if (imageSearch) { sldDupImgPreviewThumbSize.Value = Settings.Default.MainUI_DuplicatesList_ImagePreviewColumnWidth; }
+        }
+
+        private void sldDupImgPreviewThumbSize_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        {
+            if (gridViewImgPreview == null) { return; }
+
+            Settings.Default.MainUI_DuplicatesList_ImagePreviewColumnWidth = (int)sldDupImgPreviewThumbSize.Value;
+            gridViewImgPreview.Width = (int)sldDupImgPreviewThumbSize.Value;
+        }
+
         #endregion Scan
+
+        #region Preview
+
+        private void lvDuplicates_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ShowPreview(lvDuplicates.SelectedItem as FilesList_Complete);
+        }
+
+        /// <summary>
+        /// Shows an image, or offers to play an audio or video file; nothing for a file above
+        /// PreviewFileSizeLimit when that is not 0.
+        /// </summary>
+        private void ShowPreview(FilesList_Complete file)
+        {
+            uiHelper.PauseAudio(previewFullPath);
+            previewFullPath = null;
+            imgPreview.Source = null;
+            spMediaPreview.Visibility = Visibility.Collapsed;
+
+            if (file == null || !File.Exists(file.FullPath)) { return; }
+            if (Settings.Default.PreviewFileSizeLimit != 0 && file.SizeInBytes > Settings.Default.PreviewFileSizeLimit) { return; }
+
+            string extension = file.Extension.ToLowerInvariant();
+
+            if (Definitions.imageFileExtensions.Contains(extension))
+            {
+                imgPreview.Source = uiHelper.GetImage(file.FullPath, Settings.Default.DecodePixelWidth_ImgPreviewOptimize);
+            }
+            else if (Definitions.audioFileExtensions.Contains(extension) || Definitions.videoFileExtensions.Contains(extension))
+            {
+                PreviewFileType previewFileType = Definitions.audioFileExtensions.Contains(extension) ? PreviewFileType.Audio : PreviewFileType.Video;
+
+                previewFullPath = file.FullPath;
+                tbPreviewFileType.Text = previewFileType + ": " + file.FileName;
+                spMediaPreview.Visibility = Visibility.Visible;
+            }
+        }
+
+        private void btnPlayPreview_Click(object sender, RoutedEventArgs e)
+        {
+            if (previewFullPath != null) { uiHelper.PlayAudio(previewFullPath); }
+        }
+
+        private void btnPausePreview_Click(object sender, RoutedEventArgs e)
+        {
+            uiHelper.PauseAudio(previewFullPath);
+        }
+
+        #endregion Preview
 
         #region Results List
 
@@ -986,10 +1117,7 @@ namespace DupInOut
 
             if (foundItems == 0 || !Settings.Default.DisplayFindAllResultsCount) { return; }
 
-            MsgBox_OKOnly msgBox = new MsgBox_OKOnly(Dictionary.Default.FindAllResults_MsgCaption, Dictionary.Default.FindAllResults_Msg.Replace("#x1", foundItems.ToString("n0")), 0, "%dictionary_default%", false, Dictionary.Default.NeverRemind_Checkbox, false) { Owner = this };
-            msgBox.ShowDialog();
-
-            if (msgBox.ConditionalCheckboxStatus) { Settings.Default.DisplayFindAllResultsCount = false; }
+            Settings.Default.DisplayFindAllResultsCount = !ShowNeverRemindNotice(Dictionary.Default.FindAllResults_MsgCaption, Dictionary.Default.FindAllResults_Msg.Replace("#x1", foundItems.ToString("n0")));
         }
 
         private void btnFindNext_Click(object sender, RoutedEventArgs e)

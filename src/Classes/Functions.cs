@@ -361,6 +361,53 @@ namespace DupInOut.Classes
             return string.Format("{0:0.##} {1}", size, unit == Enums.FileSize.Bytes ? "bytes" : unit.ToString());
         }
 
+        /// <summary>
+        /// The group key of a music file: its artist and title, ignoring case. Without both tags
+        /// the file is skipped (null), or keyed by its name without extension when
+        /// MusicTagsMissingActionIndex is 1 (compare by file name).
+        /// </summary>
+        public static string GetMusicGroupKey(string artist, string title, string fileName, int musicTagsMissingActionIndex)
+        {
+            if (!string.IsNullOrWhiteSpace(artist) && !string.IsNullOrWhiteSpace(title))
+            {
+                return (artist.Trim() + " - " + title.Trim()).ToLowerInvariant();
+            }
+
+            return musicTagsMissingActionIndex == 1 ? Path.GetFileNameWithoutExtension(fileName).ToLowerInvariant() : null;
+        }
+
+        /// <summary>
+        /// A 64-bit perceptual hash of an image shrunk to 8 x 8 grey values: a bit is set where a
+        /// value lies above their average.
+        /// </summary>
+        public static ulong GetAverageHash(byte[] grayValues)
+        {
+            double average = grayValues.Average(x => (double)x);
+            ulong hash = 0;
+
+            for (int i = 0; i < grayValues.Length; i++)
+            {
+                if (grayValues[i] > average) { hash |= 1UL << i; }
+            }
+
+            return hash;
+        }
+
+        /// <summary>
+        /// Two images look alike when their hashes differ in few bits: at most 2 for Level1, 6 for
+        /// Level2 and 12 for Level3.
+        /// </summary>
+        public static bool IsImageAlike(ulong imageHash1, ulong imageHash2, Enums.ImageSimilarityThreshold threshold)
+        {
+            int[] maxDifferingBits = { 2, 6, 12 };
+            ulong differingBits = imageHash1 ^ imageHash2;
+            int count = 0;
+
+            for (; differingBits != 0; differingBits &= differingBits - 1) { count++; }
+
+            return count <= maxDifferingBits[(int)threshold];
+        }
+
         #endregion Scan Helpers
 
         #region Folder Compare Helpers

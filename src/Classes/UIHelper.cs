@@ -883,9 +883,10 @@ namespace DupInOut.Classes
         /// <summary>
         /// Loads an image fully into memory. OnLoad makes EndInit read the whole stream, so the
         /// using block can close the file and it is not held open afterwards. A missing or
-        /// unreadable file, or data that is not an image, returns null.
+        /// unreadable file, or data that is not an image, returns null. A decodePixelWidth above 0
+        /// decodes the image at that width, which saves memory for previews.
         /// </summary>
-        public BitmapImage GetImage(string filePath)
+        public BitmapImage GetImage(string filePath, int decodePixelWidth = 0)
         {
             try
             {
@@ -894,6 +895,7 @@ namespace DupInOut.Classes
                     BitmapImage image = new BitmapImage();
                     image.BeginInit();
                     image.CacheOption = BitmapCacheOption.OnLoad;
+                    if (decodePixelWidth > 0) { image.DecodePixelWidth = decodePixelWidth; }
                     image.StreamSource = fs;
                     image.EndInit();
 

@@ -70,6 +70,9 @@ namespace DupInOut.Data.Credentials
         public static int comboBoxHistoryLimit = 10;
         public static int previewFileSizeLimit = 0x14 * 1048576; // 20 * (1048576) = 1048576 bytes * 20 = 20 MB
         public static string[] unsupportedFileNameChars = new string[] { @"\", "/", ":", "*", "?", "\"", "<", ">", "|" }; // These have meaning at the system level
+        public static string[] imageFileExtensions = new string[] { ".bmp", ".gif", ".jpeg", ".jpg", ".png", ".tif", ".tiff" }; // Image search and previews
+        public static string[] audioFileExtensions = new string[] { ".aac", ".aif", ".aiff", ".ape", ".flac", ".m4a", ".mp3", ".ogg", ".opus", ".wav", ".wma" };
+        public static string[] videoFileExtensions = new string[] { ".avi", ".m4v", ".mkv", ".mov", ".mp4", ".mpeg", ".mpg", ".wmv" };
 
         public static string AppBaseDir, AppDataDir, DocumentsFolderPath, DownloadsFolderPath;
 

@@ -1120,5 +1120,21 @@ namespace DupInOut.Data.Settings
             get { return ((string)(this["FolderCompareActionFinished_Msg"])); }
             set { this["FolderCompareActionFinished_Msg"] = value; }
         }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("The music search finds songs with the same artist and title in their tags, even where the files differ. Please check the files before you fix them.")]
+        public string MusicSearchModeWarn_Msg
+        {
+            get { return ((string)(this["MusicSearchModeWarn_Msg"])); }
+            set { this["MusicSearchModeWarn_Msg"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("The image search finds pictures that look alike, even where the files differ in size or format. Please check the pictures before you fix them.")]
+        public string ImageSearchModeWarn_Msg
+        {
+            get { return ((string)(this["ImageSearchModeWarn_Msg"])); }
+            set { this["ImageSearchModeWarn_Msg"] = value; }
+        }
     }
 }

@@ -410,6 +410,14 @@ namespace DupInOut.Data.Settings
         }
 
         [UserScopedSetting()]
+        [DefaultSettingValue("64")]
+        public double MainUI_DuplicatesList_ImagePreviewColumnWidth
+        {
+            get { return ((double)(this["MainUI_DuplicatesList_ImagePreviewColumnWidth"])); }
+            set { this["MainUI_DuplicatesList_ImagePreviewColumnWidth"] = value; }
+        }
+
+        [UserScopedSetting()]
         [DefaultSettingValue("90")]
         public double MainUI_DuplicatesList_ResolutionColumnWidth
         {
