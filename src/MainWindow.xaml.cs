@@ -11,6 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using System.Xml.Serialization;
 using DupInOut.Classes;
 using DupInOut.Data.Credentials;
 using DupInOut.Data.Settings;
@@ -34,10 +35,13 @@ namespace DupInOut
 
         ActivationValidation activationValidation = new ActivationValidation();
         Base64 base64 = new Base64();
+        ConfigFilesHandler configFilesHandler = new ConfigFilesHandler();
         ErrorLogging errorLogging = new ErrorLogging();
         Functions functions = new Functions();
+        RegistryOperations registryOperations = new RegistryOperations();
         Search search = new Search();
         UIHelper uiHelper = new UIHelper();
+        UIHelper2 uiHelper2 = new UIHelper2();
         UpdateChecker updateChecker = new UpdateChecker();
 
         private readonly string[] startupArgs;
@@ -47,6 +51,15 @@ namespace DupInOut
         private CancellationTokenSource scanCancellation;
         private ListSortOrder duplicatesListSortOrder = ListSortOrder.Ascending;
         private DupFinderCompareMethod dupFinderCompareMethod = DupFinderCompareMethod.FileHash;
+
+        // The file-type filters the scan honours; the actions as AddNewFilter's combo lists them
+        private List<FiltersList> fileTypeFilters;
+        private ListSortOrder filtersSortOrder = ListSortOrder.Ascending;
+        private static readonly string[] filterActions = { "Include", "Exclude" };
+
+        // Sessions are saved on exit only once they were restored, so an early exit keeps them;
+        // a program closed for want of a licence closes without asking
+        private bool sessionsRestored, closeWithoutConfirm;
 
         // The compare-method notices already shown this run, and the file the preview may play
         private bool musicSearchNoticeShown, imageSearchNoticeShown;
@@ -87,7 +100,13 @@ namespace DupInOut
                 Functions.DeleteOldFiles(Definitions.ActivityHistory_FolderName, "*" + Definitions.activityFileExt, Settings.Default.AutoDeleteOldActivityHistoryDays);
             }
 
-            LoadSkinColors();
+            if (Settings.Default.AutoDeleteOldLogFiles)
+            {
+                Functions.DeleteOldFiles(Definitions.LogFilePath, "*" + Definitions.LogFileExt, Settings.Default.AutoDeleteOldLogFilesDays);
+            }
+
+            LoadLanguageAndSkin();
+            fileTypeFilters = ReadFileTypeFilters();
 
             lbFolders.ItemsSource = foldersToScan;
             foreach (string folder in startupArgs.Where(x => Directory.Exists(x)))
@@ -95,16 +114,7 @@ namespace DupInOut
                 AddFolderToScan(folder);
             }
 
-            cbFindField.ItemsSource = new[]
-            {
-                Dictionary.Default.FileName_Column, Dictionary.Default.FilePath_Column, Dictionary.Default.FullPath_Column,
-                Dictionary.Default.FileType_Column, Dictionary.Default.GroupIndex_Column, Dictionary.Default.FileSize_Readable_Column,
-                Dictionary.Default.FileSize_Bytes_Column, Dictionary.Default.FileHash_Column, Dictionary.Default.Title_Column,
-                Dictionary.Default.Album_Column, Dictionary.Default.Artist_Column, Dictionary.Default.Bitrate_Column,
-                Dictionary.Default.Genre_Column, Dictionary.Default.Track_Column, Dictionary.Default.Year_Column,
-                Dictionary.Default.Duration_Column, Dictionary.Default.Resolution_Column, Dictionary.Default.BitDepth_Column
-            };
-            cbFindField.SelectedIndex = 0;
+            SetFindFields();
             uiHelper.LoadComboBoxMRUFromSettings(Find_MRU, "Find_MRU");
             uiHelper.LoadComboBoxMRU(Find_MRU, cbFind, "");
 
@@ -115,6 +125,23 @@ namespace DupInOut
             RefreshDuplicatesList();
             RefreshFolderCompareLists();
             ValidateLicense();
+        }
+
+        /// <summary>
+        /// The fields Find searches, by the column captions of the language.
+        /// </summary>
+        private void SetFindFields()
+        {
+            cbFindField.ItemsSource = new[]
+            {
+                Dictionary.Default.FileName_Column, Dictionary.Default.FilePath_Column, Dictionary.Default.FullPath_Column,
+                Dictionary.Default.FileType_Column, Dictionary.Default.GroupIndex_Column, Dictionary.Default.FileSize_Readable_Column,
+                Dictionary.Default.FileSize_Bytes_Column, Dictionary.Default.FileHash_Column, Dictionary.Default.Title_Column,
+                Dictionary.Default.Album_Column, Dictionary.Default.Artist_Column, Dictionary.Default.Bitrate_Column,
+                Dictionary.Default.Genre_Column, Dictionary.Default.Track_Column, Dictionary.Default.Year_Column,
+                Dictionary.Default.Duration_Column, Dictionary.Default.Resolution_Column, Dictionary.Default.BitDepth_Column
+            };
+            cbFindField.SelectedIndex = 0;
         }
 
         /// <summary>
@@ -157,6 +184,7 @@ namespace DupInOut
 
                 if (licensePrompt.ShowDialog() != true || !ActivationValidation.isActivated)
                 {
+                    closeWithoutConfirm = true;
                     Close();
                     return;
                 }
@@ -166,6 +194,8 @@ namespace DupInOut
             miMark.IsEnabled = true;
             miFix.IsEnabled = true;
             miTools.IsEnabled = true;
+
+            RestoreSessions();
 
             new Thread(() =>
             {
@@ -178,9 +208,40 @@ namespace DupInOut
             }).Start();
         }
 
+        /// <summary>
+        /// Asks first while CloseConfirm is on, warns once that the lists are lost while sessions
+        /// are not saved, and saves the sessions and the settings.
+        /// </summary>
         private void Window_Closing(object sender, CancelEventArgs e)
         {
+            if (!closeWithoutConfirm)
+            {
+                if (Settings.Default.CloseConfirm && new MsgBox_OKCancel(Dictionary.Default.Warning_MsgCaption, Dictionary.Default.CloseConfirm_Msg) { Owner = this }.ShowDialog() != true)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+
+                bool listsOpen = ScanEngine.duplicatesList.Any() || ScanEngine.identicalFiles_FolderCompare.Any() || ScanEngine.differentFiles_FolderCompare.Any() || ScanEngine.folder1AdditionalFiles_FolderCompare.Any() || ScanEngine.folder2AdditionalFiles_FolderCompare.Any();
+
+                if (!Settings.Default.AutoSaveSessions && Settings.Default.DisplaySaveSessionWarning && listsOpen)
+                {
+                    MsgBox_OKCancel saveSessionWarning = new MsgBox_OKCancel(Dictionary.Default.Warning_MsgCaption, Dictionary.Default.SaveSessionWarning_Msg, 0, "%dictionary_default%", "%dictionary_default%", Dictionary.Default.NeverRemind_Checkbox, false) { Owner = this };
+                    bool closeAnyway = saveSessionWarning.ShowDialog() == true;
+
+                    if (saveSessionWarning.ConditionalCheckboxStatus) { Settings.Default.DisplaySaveSessionWarning = false; }
+
+                    if (!closeAnyway)
+                    {
+                        e.Cancel = true;
+                        return;
+                    }
+                }
+            }
+
             scanCancellation?.Cancel();
+
+            if (Settings.Default.AutoSaveSessions && sessionsRestored) { SaveSessions(); }
 
             Settings.Default.IsRunning = false;
             Settings.Default.Save();
@@ -189,6 +250,25 @@ namespace DupInOut
         private void miExit_Click(object sender, RoutedEventArgs e)
         {
             Close();
+        }
+
+        /// <summary>
+        /// Reads the chosen language file into Dictionary and the chosen skin file into Skin, the
+        /// defaults of Definitions while none is chosen, then makes the list colours.
+        /// </summary>
+        private void LoadLanguageAndSkin()
+        {
+            string language = string.IsNullOrEmpty(Settings.Default.Lang) ? Definitions.defaultLangFile : Settings.Default.Lang;
+            string skin = string.IsNullOrEmpty(Settings.Default.Skin) ? Definitions.defaultSkinFile : Settings.Default.Skin;
+
+            // Back to the built-in values first, so a file that lacks a name leaves no value of the previous file
+            Dictionary.Default.Reload();
+            Data.Settings.Skin.Default.Reload();
+
+            configFilesHandler.LoadConfigFileIntoSettings(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Definitions.LangFiles_FolderName, language + Definitions.langFileExt), Dictionary.Default);
+            configFilesHandler.LoadConfigFileIntoSettings(Path.Combine(skinFilesDir, skin + Definitions.skinFileExt), Data.Settings.Skin.Default);
+
+            LoadSkinColors();
         }
 
         /// <summary>
@@ -291,6 +371,8 @@ namespace DupInOut
             List<string> folders = foldersToScan.ToList();
             DupFinderCompareMethod compareMethod = (DupFinderCompareMethod)cbCompareMethod.SelectedIndex;
             ImageSimilarityThreshold imageSimilarityThreshold = (ImageSimilarityThreshold)cbImageSimilarity.SelectedIndex;
+            HashSet<string> includedExtensions = new HashSet<string>(fileTypeFilters.Where(x => x.SelectedAction == filterActions[0]).SelectMany(x => Functions.ParseExtensions(x.Extensions)));
+            HashSet<string> excludedExtensions = new HashSet<string>(fileTypeFilters.Where(x => x.SelectedAction == filterActions[1]).SelectMany(x => Functions.ParseExtensions(x.Extensions)));
             bool scanFinished = false;
             scanCancellation = new CancellationTokenSource();
             CancellationToken cancellationToken = scanCancellation.Token;
@@ -306,7 +388,7 @@ namespace DupInOut
 
                 try
                 {
-                    ScanEngine.FindDuplicates(folders, compareMethod, imageSimilarityThreshold, cancellationToken, progress =>
+                    ScanEngine.FindDuplicates(folders, includedExtensions, excludedExtensions, compareMethod, imageSimilarityThreshold, cancellationToken, progress =>
                     {
                         // A few updates a second are enough for the eye
                         if ((DateTime.Now - lastProgress).TotalMilliseconds < 100) { return; }
@@ -333,6 +415,12 @@ namespace DupInOut
                     }
 
                     RefreshDuplicatesList();
+
+                    if (scanFinished)
+                    {
+                        uiHelper2.ShowBalloonNotification(Dictionary.Default.ScanFinished_MsgCaption, tbTotals.Text);
+                        uiHelper.FlashTaskbarIcon(this);
+                    }
                 }));
             }).Start();
         }
@@ -1067,7 +1155,255 @@ namespace DupInOut
                 Find_MRU.Clear();
                 cbFind.ItemsSource = null;
             }
+
+            if ((appSettings.isLanguageChanged && appSettings.cbLanguage.SelectedItem != null) || (appSettings.isSkinChanged && appSettings.cbSkin.SelectedItem != null))
+            {
+                if (appSettings.cbLanguage.SelectedItem != null) { Settings.Default.Lang = appSettings.SelectedLanguage; }
+                if (appSettings.cbSkin.SelectedItem != null) { Settings.Default.Skin = appSettings.SelectedSkin; }
+                Settings.Default.Save();
+
+                LoadLanguageAndSkin();
+                SetFindFields();
+                RefreshDuplicatesList();
+                RefreshFolderCompareLists();
+            }
+
+            registryOperations.RegisterShellEntry(Settings.Default.RegisterShellEntry);
+
+            Definitions.errorLoggingLevel = Settings.Default.ErrorLoggingLevel;
+            Definitions.LogFileMaxSize = Settings.Default.LogFileMaxSize == 0 ? 10 * 1048576 : Settings.Default.LogFileMaxSize;
         }
+
+        #endregion Tools
+
+        #region File Type Filters
+
+        private void miFilters_Click(object sender, RoutedEventArgs e)
+        {
+            // The dialog works on a copy, so Cancel keeps the filters as they were
+            List<FiltersList> editedFilters = fileTypeFilters.Select(x => new FiltersList { FilterName = x.FilterName, SelectedAction = x.SelectedAction, Extensions = x.Extensions }).ToList();
+            Filters filters = new Filters(editedFilters) { Owner = this };
+            filters.OnCallMyMethod += (dialog, args) => AnswerFiltersAction(filters, editedFilters);
+
+            if (filters.ShowDialog() != true) { return; }
+
+            fileTypeFilters = editedFilters;
+            Settings.Default.FileTypeFilters = string.Join(Environment.NewLine, fileTypeFilters.Select(x => string.Join("|", x.FilterName, x.SelectedAction, x.Extensions)));
+            Settings.Default.Save();
+        }
+
+        /// <summary>
+        /// Carries out what the Filters dialog asks for; an exception keeps the dialog open with
+        /// its error message.
+        /// </summary>
+        private void AnswerFiltersAction(Filters filters, List<FiltersList> filtersList)
+        {
+            FiltersList selectedFilter = filters.lvExtensionsList.SelectedItem as FiltersList;
+
+            switch (filters.SelectedAction.Value)
+            {
+                case FileTypeFilterAction.Add:
+                    AddNewFilter addNewFilter = new AddNewFilter(Dictionary.Default.AddFilter_DlgCaption) { Owner = filters };
+                    if (addNewFilter.ShowDialog() == true)
+                    {
+                        filtersList.Add(new FiltersList { FilterName = addNewFilter.FilterName, SelectedAction = filterActions[addNewFilter.SelectedActionIndex], Extensions = addNewFilter.Extensions });
+                    }
+                    break;
+
+                case FileTypeFilterAction.Edit:
+                    if (selectedFilter == null) { break; }
+                    AddNewFilter editFilter = new AddNewFilter(Dictionary.Default.EditFilter_DlgCaption, selectedFilter.FilterName, selectedFilter.Extensions, Math.Max(0, Array.IndexOf(filterActions, selectedFilter.SelectedAction))) { Owner = filters };
+                    if (editFilter.ShowDialog() == true)
+                    {
+                        selectedFilter.FilterName = editFilter.FilterName;
+                        selectedFilter.SelectedAction = filterActions[editFilter.SelectedActionIndex];
+                        selectedFilter.Extensions = editFilter.Extensions;
+                    }
+                    break;
+
+                case FileTypeFilterAction.Remove:
+                    if (selectedFilter == null) { break; }
+                    if (Settings.Default.DisplayFilterRemovePrompt)
+                    {
+                        MsgBox_OKCancel removeConfirm = new MsgBox_OKCancel(Dictionary.Default.Warning_MsgCaption, Dictionary.Default.RemoveFilterConfirm_Msg.Replace("#x1", selectedFilter.FilterName), 0, "%dictionary_default%", "%dictionary_default%", Dictionary.Default.NeverRemind_Checkbox, false) { Owner = filters };
+                        if (removeConfirm.ShowDialog() != true) { break; }
+                        if (removeConfirm.ConditionalCheckboxStatus) { Settings.Default.DisplayFilterRemovePrompt = false; }
+                    }
+                    filtersList.Remove(selectedFilter);
+                    break;
+
+                case FileTypeFilterAction.SortFilterNameCol:
+                    SortFilters(filtersList, x => x.FilterName);
+                    break;
+
+                case FileTypeFilterAction.SortSelectedActionCol:
+                    SortFilters(filtersList, x => x.SelectedAction);
+                    break;
+
+                case FileTypeFilterAction.SortExtensionsCol:
+                    SortFilters(filtersList, x => x.Extensions);
+                    break;
+
+                case FileTypeFilterAction.RestoreDefaults:
+                    filtersList.Clear();
+                    filtersList.AddRange(new[]
+                    {
+                        new FiltersList { FilterName = "Documents", SelectedAction = filterActions[0], Extensions = ".doc, .docx, .odt, .pdf, .rtf, .txt, .xls, .xlsx, .ods, .ppt, .pptx, .odp" },
+                        new FiltersList { FilterName = "Pictures", SelectedAction = filterActions[0], Extensions = string.Join(", ", Definitions.imageFileExtensions) },
+                        new FiltersList { FilterName = "Music", SelectedAction = filterActions[0], Extensions = string.Join(", ", Definitions.audioFileExtensions) },
+                        new FiltersList { FilterName = "Video", SelectedAction = filterActions[0], Extensions = string.Join(", ", Definitions.videoFileExtensions) }
+                    });
+                    break;
+
+                case FileTypeFilterAction.CheckActionMismatch:
+                    List<string> includedExtensions = filtersList.Where(x => x.SelectedAction == filterActions[0]).SelectMany(x => Functions.ParseExtensions(x.Extensions)).ToList();
+                    List<string> mismatchedExtensions = filtersList.Where(x => x.SelectedAction == filterActions[1]).SelectMany(x => Functions.ParseExtensions(x.Extensions)).Intersect(includedExtensions).ToList();
+                    if (mismatchedExtensions.Any()) { throw new InvalidOperationException("Included and excluded: " + string.Join(", ", mismatchedExtensions)); }
+                    break;
+            }
+
+            filters.lvExtensionsList.Items.Refresh();
+        }
+
+        private void SortFilters(List<FiltersList> filtersList, Func<FiltersList, string> function)
+        {
+            List<FiltersList> sortedList = (filtersSortOrder == ListSortOrder.Ascending ? filtersList.OrderBy(function) : filtersList.OrderByDescending(function)).ToList();
+            filtersSortOrder = filtersSortOrder == ListSortOrder.Ascending ? ListSortOrder.Descending : ListSortOrder.Ascending;
+
+            filtersList.Clear();
+            filtersList.AddRange(sortedList);
+        }
+
+        /// <summary>
+        /// The filters kept in Settings, a line a filter: name|action|extensions.
+        /// </summary>
+        private List<FiltersList> ReadFileTypeFilters()
+        {
+            return Settings.Default.FileTypeFilters.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(x => x.Split('|'))
+                .Where(x => x.Length == 3)
+                .Select(x => new FiltersList { FilterName = x[0], SelectedAction = x[1], Extensions = x[2] })
+                .ToList();
+        }
+
+        #endregion File Type Filters
+
+        #region Sessions
+
+        /// <summary>
+        /// Puts back the lists saved on the last exit, while AutoSaveSessions is on.
+        /// </summary>
+        private void RestoreSessions()
+        {
+            sessionsRestored = true;
+
+            if (!Settings.Default.AutoSaveSessions) { return; }
+
+            try
+            {
+                DupFinderSession dupFinderSession = ReadSession<DupFinderSession>(Definitions.DupFinderSession_FullPath);
+
+                if (dupFinderSession != null)
+                {
+                    ScanEngine.duplicatesList = dupFinderSession.DuplicatesList;
+                    ScanEngine.excludedDuplicatesList = dupFinderSession.ExcludedDuplicatesList;
+                    ScanEngine.duplicatesList.Concat(ScanEngine.excludedDuplicatesList).ToList().ForEach(x => x.Duration = TimeSpan.FromMilliseconds(x.Duration_MS));
+                    dupFinderCompareMethod = dupFinderSession.CompareMethod;
+                    ChangeDupFinderCompareMode_AfterScan(dupFinderCompareMethod);
+                }
+
+                FolderCompareSession folderCompareSession = ReadSession<FolderCompareSession>(Definitions.CompareSession_FullPath);
+
+                if (folderCompareSession != null && folderCompareSession.Folder1 != null)
+                {
+                    compareFolder1 = cbCompareFolder1.Text = folderCompareSession.Folder1;
+                    compareFolder2 = cbCompareFolder2.Text = folderCompareSession.Folder2;
+                    ScanEngine.identicalFiles_FolderCompare = folderCompareSession.IdenticalFiles;
+                    ScanEngine.differentFiles_FolderCompare = folderCompareSession.DifferentFiles;
+                    ScanEngine.folder1AdditionalFiles_FolderCompare = folderCompareSession.Folder1AdditionalFiles;
+                    ScanEngine.folder2AdditionalFiles_FolderCompare = folderCompareSession.Folder2AdditionalFiles;
+                }
+            }
+            catch (Exception ex)
+            {
+                errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), MethodBase.GetCurrentMethod().Name.ToString());
+            }
+
+            RefreshDuplicatesList();
+            RefreshFolderCompareLists();
+        }
+
+        private void SaveSessions()
+        {
+            try
+            {
+                WriteSession(Definitions.DupFinderSession_FullPath, new DupFinderSession
+                {
+                    CompareMethod = dupFinderCompareMethod,
+                    DuplicatesList = ScanEngine.duplicatesList,
+                    ExcludedDuplicatesList = ScanEngine.excludedDuplicatesList
+                });
+
+                WriteSession(Definitions.CompareSession_FullPath, new FolderCompareSession
+                {
+                    Folder1 = compareFolder1,
+                    Folder2 = compareFolder2,
+                    IdenticalFiles = ScanEngine.identicalFiles_FolderCompare,
+                    DifferentFiles = ScanEngine.differentFiles_FolderCompare,
+                    Folder1AdditionalFiles = ScanEngine.folder1AdditionalFiles_FolderCompare,
+                    Folder2AdditionalFiles = ScanEngine.folder2AdditionalFiles_FolderCompare
+                });
+            }
+            catch (Exception ex)
+            {
+                errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), MethodBase.GetCurrentMethod().Name.ToString());
+            }
+        }
+
+        private static T ReadSession<T>(string fullPath) where T : class
+        {
+            if (!File.Exists(fullPath)) { return null; }
+
+            using (StreamReader reader = new StreamReader(fullPath))
+            {
+                return (T)new XmlSerializer(typeof(T)).Deserialize(reader);
+            }
+        }
+
+        private static void WriteSession<T>(string fullPath, T session)
+        {
+            using (StreamWriter writer = new StreamWriter(fullPath))
+            {
+                new XmlSerializer(typeof(T)).Serialize(writer, session);
+            }
+        }
+
+        /// <summary>
+        /// The duplicates and excluded lists with the compare method that made them.
+        /// </summary>
+        public class DupFinderSession
+        {
+            public DupFinderCompareMethod CompareMethod { get; set; }
+            public List<FilesList_Complete> DuplicatesList { get; set; }
+            public List<FilesList_Complete> ExcludedDuplicatesList { get; set; }
+        }
+
+        /// <summary>
+        /// The two compared folders and the four lists of their compare.
+        /// </summary>
+        public class FolderCompareSession
+        {
+            public string Folder1 { get; set; }
+            public string Folder2 { get; set; }
+            public List<FilesList_Complete> IdenticalFiles { get; set; }
+            public List<FilesList_Complete> DifferentFiles { get; set; }
+            public List<FilesList_Complete> Folder1AdditionalFiles { get; set; }
+            public List<FilesList_Complete> Folder2AdditionalFiles { get; set; }
+        }
+
+        #endregion Sessions
+
+        #region About And Updates
 
         private void miLicense_Click(object sender, RoutedEventArgs e)
         {
@@ -1105,7 +1441,7 @@ namespace DupInOut
             }).Start();
         }
 
-        #endregion Tools
+        #endregion About And Updates
 
         #region Find
 
@@ -1172,8 +1508,8 @@ namespace DupInOut
 
             public bool IsChecked { get { return isChecked; } set { SetField(ref isChecked, value); } }
             public bool IsSelected { get { return isSelected; } set { SetField(ref isSelected, value); } }
-            public Brush BackColor { get { return backColor; } set { SetField(ref backColor, value); } }
-            public Brush ForeColor { get { return foreColor; } set { SetField(ref foreColor, value); } }
+            [XmlIgnore] public Brush BackColor { get { return backColor; } set { SetField(ref backColor, value); } }
+            [XmlIgnore] public Brush ForeColor { get { return foreColor; } set { SetField(ref foreColor, value); } }
             public string FileName { get { return fileName; } set { SetField(ref fileName, value); } }
             public int GroupIndex { get { return groupIndex; } set { SetField(ref groupIndex, value); } }
             public int FileIndex { get { return fileIndex; } set { SetField(ref fileIndex, value); } }
@@ -1201,7 +1537,7 @@ namespace DupInOut
             public string Track { get; set; } = string.Empty;
             public string Year { get; set; } = string.Empty;
             public int BitRate { get; set; }
-            public TimeSpan Duration { get; set; }
+            [XmlIgnore] public TimeSpan Duration { get; set; }
             public long Duration_MS { get; set; }
 
             // Image details

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 
@@ -42,6 +43,21 @@ namespace DupInOut.Classes
             }
 
             LoadDynamicValues(list);
+        }
+
+        /// <summary>
+        /// Reads a language or skin file into the settings class of the same names: each Name=Value
+        /// line sets the setting of that name; names the class does not hold are passed over.
+        /// </summary>
+        public void LoadConfigFileIntoSettings(string file, ApplicationSettingsBase settings)
+        {
+            List<NameValueProperty.NMProperty> list = new List<NameValueProperty.NMProperty>();
+            ReadConfigFile(file, list);
+
+            foreach (NameValueProperty.NMProperty item in list.Where(x => settings.Properties[x.Name] != null))
+            {
+                settings[item.Name] = item.Value;
+            }
         }
 
         public void LoadDynamicValues(List<NameValueProperty.NMProperty> list)

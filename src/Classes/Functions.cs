@@ -236,11 +236,12 @@ namespace DupInOut.Classes
         #region Scan Helpers
 
         /// <summary>
-        /// Every file in the folders that the scan options let through, each path once even where
-        /// the folders overlap. A folder the user added is taken even where an ignore rule would
-        /// skip it while OverrideIgnore is on; folders that cannot be read are passed over.
+        /// Every file in the folders that the scan options and the file-type filters let through,
+        /// each path once even where the folders overlap. A folder the user added is taken even
+        /// where an ignore rule would skip it while OverrideIgnore is on; folders that cannot be
+        /// read are passed over.
         /// </summary>
-        public static List<FileInfo> CollectFiles(IEnumerable<string> folders, CancellationToken cancellationToken)
+        public static List<FileInfo> CollectFiles(IEnumerable<string> folders, ICollection<string> includedExtensions, ICollection<string> excludedExtensions, CancellationToken cancellationToken)
         {
             List<FileInfo> files = new List<FileInfo>();
             HashSet<string> collectedPaths = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
@@ -251,13 +252,13 @@ namespace DupInOut.Classes
 
                 if (!rootFolder.Exists || (!Settings.Default.OverrideIgnore && IsIgnoredFolder(rootFolder))) { continue; }
 
-                CollectFolderFiles(rootFolder, files, collectedPaths, cancellationToken);
+                CollectFolderFiles(rootFolder, files, collectedPaths, includedExtensions, excludedExtensions, cancellationToken);
             }
 
             return files;
         }
 
-        private static void CollectFolderFiles(DirectoryInfo folder, List<FileInfo> files, HashSet<string> collectedPaths, CancellationToken cancellationToken)
+        private static void CollectFolderFiles(DirectoryInfo folder, List<FileInfo> files, HashSet<string> collectedPaths, ICollection<string> includedExtensions, ICollection<string> excludedExtensions, CancellationToken cancellationToken)
         {
             cancellationToken.ThrowIfCancellationRequested();
 
@@ -265,7 +266,7 @@ namespace DupInOut.Classes
             {
                 foreach (FileInfo file in folder.EnumerateFiles())
                 {
-                    if (!IsIgnoredFile(file) && collectedPaths.Add(file.FullName)) { files.Add(file); }
+                    if (!IsIgnoredFile(file) && !IsFilteredOut(file.Extension, includedExtensions, excludedExtensions) && collectedPaths.Add(file.FullName)) { files.Add(file); }
                 }
 
                 if (Settings.Default.IgnoreSubFolders) { return; }
@@ -275,7 +276,7 @@ namespace DupInOut.Classes
                 {
                     if ((subFolder.Attributes & FileAttributes.ReparsePoint) == 0 && !IsIgnoredFolder(subFolder))
                     {
-                        CollectFolderFiles(subFolder, files, collectedPaths, cancellationToken);
+                        CollectFolderFiles(subFolder, files, collectedPaths, includedExtensions, excludedExtensions, cancellationToken);
                     }
                 }
             }
@@ -295,6 +296,29 @@ namespace DupInOut.Classes
             if (Settings.Default.IgnoreHiddenFiles && (file.Attributes & FileAttributes.Hidden) != 0) { return true; }
 
             return Settings.Default.IgnoreZeroSizedFiles && file.Length == 0;
+        }
+
+        /// <summary>
+        /// The extensions of a filter, written with or without dot or star and separated by commas,
+        /// semicolons or spaces, as ".ext" in lower case.
+        /// </summary>
+        public static List<string> ParseExtensions(string extensions)
+        {
+            return extensions.Split(new[] { ',', ';', ' ' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(x => "." + x.Trim().TrimStart('*').TrimStart('.').ToLowerInvariant())
+                .Distinct()
+                .ToList();
+        }
+
+        /// <summary>
+        /// A file is left out when an Exclude filter names its extension, or when Include filters
+        /// exist and none names it.
+        /// </summary>
+        public static bool IsFilteredOut(string extension, ICollection<string> includedExtensions, ICollection<string> excludedExtensions)
+        {
+            string fileExtension = extension.ToLowerInvariant();
+
+            return excludedExtensions.Contains(fileExtension) || (includedExtensions.Count > 0 && !includedExtensions.Contains(fileExtension));
         }
 
         /// <summary>

@@ -27,11 +27,12 @@ namespace DupInOut.Classes
         /// FileCompareAlgo_ComboIndex: 0 same size, 1 same size and same content hash, 2 same size
         /// and equal bytes; the music search by artist and title; the image search by likeness.
         /// Hash holds the group key. The result replaces the duplicates list and empties the
-        /// excluded list. Runs off the UI thread; throws OperationCanceledException when cancelled.
+        /// excluded list. Only the files the file-type filters let through are compared. Runs off
+        /// the UI thread; throws OperationCanceledException when cancelled.
         /// </summary>
-        public static void FindDuplicates(IEnumerable<string> folders, Enums.DupFinderCompareMethod compareMethod, Enums.ImageSimilarityThreshold imageSimilarityThreshold, CancellationToken cancellationToken, Action<string> reportProgress)
+        public static void FindDuplicates(IEnumerable<string> folders, ICollection<string> includedExtensions, ICollection<string> excludedExtensions, Enums.DupFinderCompareMethod compareMethod, Enums.ImageSimilarityThreshold imageSimilarityThreshold, CancellationToken cancellationToken, Action<string> reportProgress)
         {
-            List<FileInfo> files = CollectFiles(folders, cancellationToken);
+            List<FileInfo> files = CollectFiles(folders, includedExtensions, excludedExtensions, cancellationToken);
             reportProgress(Dictionary.Default.ScanCollectingFiles_Label.Replace("#x1", files.Count.ToString("n0")));
 
             if (compareMethod == Enums.DupFinderCompareMethod.MusicSearch)

@@ -835,9 +835,39 @@ namespace DupInOut.Classes
 
         #region Window Optimal Size
 
+        /// <summary>
+        /// With ProportionalHeightWidth on, a window that would not fit the screen's work area is
+        /// scaled down to it, keeping its designed proportions, and kept inside it; with
+        /// changeMinValues its minimum size becomes that size. It runs when the window has been
+        /// laid out, as windows sized to their content know their size only then.
+        /// </summary>
         public void OptimizeWindowSize(Window window, bool changeMinValues = false)
         {
             bool resizeProportionally = Settings.Settings.Default.ProportionalHeightWidth;
+
+            if (!resizeProportionally) { return; }
+
+            window.Loaded += (sender, e) =>
+            {
+                Rect workArea = SystemParameters.WorkArea;
+                double scale = Math.Min(1, Math.Min(workArea.Width / window.ActualWidth, workArea.Height / window.ActualHeight));
+
+                if (scale < 1)
+                {
+                    window.SizeToContent = SizeToContent.Manual;
+                    window.Width = window.ActualWidth * scale;
+                    window.Height = window.ActualHeight * scale;
+                }
+
+                window.Left = Math.Max(workArea.Left, Math.Min(window.Left, workArea.Right - window.Width));
+                window.Top = Math.Max(workArea.Top, Math.Min(window.Top, workArea.Bottom - window.Height));
+
+                if (changeMinValues)
+                {
+                    window.MinWidth = window.Width;
+                    window.MinHeight = window.Height;
+                }
+            };
         }
 
         #endregion Window Optimal Size

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
@@ -65,6 +67,17 @@ namespace DupInOut.UI
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             cbAlgorithm.DataContext = new VMHashAlgoCombo();
+
+            // The language files beside the program and the skins, with the current choice selected
+            string languagesFolder = Path.Combine(Definitions.AppBaseDir, Definitions.LangFiles_FolderName);
+            string currentLanguage = string.IsNullOrEmpty(Settings.Default.Lang) ? Definitions.defaultLangFile : Settings.Default.Lang;
+            cbLanguage.ItemsSource = (Directory.Exists(languagesFolder) ? Directory.GetFiles(languagesFolder, "*" + Definitions.langFileExt) : new string[0])
+                .Select(x => new Language { Name = Path.GetFileNameWithoutExtension(x) }).ToList();
+            cbLanguage.SelectedItem = cbLanguage.Items.Cast<Language>().FirstOrDefault(x => x.Name == currentLanguage);
+
+            Skins_VM skins = new Skins_VM();
+            cbSkin.ItemsSource = skins.Skins;
+            cbSkin.SelectedItem = skins.SSkin ?? skins.Skins.FirstOrDefault(x => x.Name == Definitions.defaultSkinFile);
 
             suppressMsgs = true;
             isLanguageChanged = false;

@@ -24,6 +24,7 @@ namespace DupInOut.UI
         public MarkByDate ()
         {
             this.InitializeComponent();
+            uiHelper.OptimizeWindowSize(this, true);
         }
 
         private void Window_Loaded (object sender, RoutedEventArgs e)

@@ -36,7 +36,12 @@ namespace DupInOut.Tests
 
         private List<string> Collect(params string[] folders)
         {
-            return Functions.CollectFiles(folders, CancellationToken.None).Select(x => Path.GetRelativePath(root, x.FullName)).OrderBy(x => x).ToList();
+            return CollectFiltered(new string[0], new string[0], folders);
+        }
+
+        private List<string> CollectFiltered(string[] includedExtensions, string[] excludedExtensions, params string[] folders)
+        {
+            return Functions.CollectFiles(folders, includedExtensions, excludedExtensions, CancellationToken.None).Select(x => Path.GetRelativePath(root, x.FullName)).OrderBy(x => x).ToList();
         }
 
         private static void SetIgnoreRules(bool hidden, bool recycleBin, bool zeroSized, bool subFolders, bool overrideIgnore)
@@ -76,6 +81,17 @@ namespace DupInOut.Tests
 
             SetIgnoreRules(true, true, true, false, false);
             Assert.Empty(Collect(recycleBin));
+        }
+
+        [Fact]
+        public void FiltersTakeOnlyIncludedTypesAndNoExcludedOnes()
+        {
+            SetIgnoreRules(true, true, true, false, true);
+            File.WriteAllText(Path.Combine(root, "photo.JPG"), "photo");
+
+            Assert.Equal(new[] { "photo.JPG" }, CollectFiltered(Functions.ParseExtensions("jpg, *.png").ToArray(), new string[0], root));
+            Assert.Equal(new[] { "photo.JPG" }, CollectFiltered(new string[0], Functions.ParseExtensions(".txt").ToArray(), root));
+            Assert.Empty(CollectFiltered(Functions.ParseExtensions(".jpg;.txt").ToArray(), Functions.ParseExtensions("JPG .txt").ToArray(), root));
         }
 
         [Fact]

@@ -762,7 +762,7 @@ namespace DupInOut.Data.Settings
         }
 
         [UserScopedSetting()]
-        [DefaultSettingValue("The filters could not be saved.")]
+        [DefaultSettingValue("The filters could not be saved. Please check that no extension is both included and excluded.")]
         public string SaveFilter_Error
         {
             get { return ((string)(this["SaveFilter_Error"])); }
@@ -1135,6 +1135,54 @@ namespace DupInOut.Data.Settings
         {
             get { return ((string)(this["ImageSearchModeWarn_Msg"])); }
             set { this["ImageSearchModeWarn_Msg"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("Add filter")]
+        public string AddFilter_DlgCaption
+        {
+            get { return ((string)(this["AddFilter_DlgCaption"])); }
+            set { this["AddFilter_DlgCaption"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("Edit filter")]
+        public string EditFilter_DlgCaption
+        {
+            get { return ((string)(this["EditFilter_DlgCaption"])); }
+            set { this["EditFilter_DlgCaption"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("Remove the filter \"#x1\"?")]
+        public string RemoveFilterConfirm_Msg
+        {
+            get { return ((string)(this["RemoveFilterConfirm_Msg"])); }
+            set { this["RemoveFilterConfirm_Msg"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("Close DupInOut Duplicate Finder?")]
+        public string CloseConfirm_Msg
+        {
+            get { return ((string)(this["CloseConfirm_Msg"])); }
+            set { this["CloseConfirm_Msg"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("The lists are not kept when the program closes, because saving sessions is turned off in the settings. Close anyway?")]
+        public string SaveSessionWarning_Msg
+        {
+            get { return ((string)(this["SaveSessionWarning_Msg"])); }
+            set { this["SaveSessionWarning_Msg"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("Scan finished")]
+        public string ScanFinished_MsgCaption
+        {
+            get { return ((string)(this["ScanFinished_MsgCaption"])); }
+            set { this["ScanFinished_MsgCaption"] = value; }
         }
     }
 }

@@ -251,6 +251,14 @@ namespace DupInOut.Data.Settings
 
         [UserScopedSetting()]
         [DefaultSettingValue("")]
+        public string FileTypeFilters
+        {
+            get { return ((string)(this["FileTypeFilters"])); }
+            set { this["FileTypeFilters"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("")]
         public string Find_MRU
         {
             get { return ((string)(this["Find_MRU"])); }
