@@ -371,8 +371,8 @@ namespace DupInOut
             List<string> folders = foldersToScan.ToList();
             DupFinderCompareMethod compareMethod = (DupFinderCompareMethod)cbCompareMethod.SelectedIndex;
             ImageSimilarityThreshold imageSimilarityThreshold = (ImageSimilarityThreshold)cbImageSimilarity.SelectedIndex;
-            HashSet<string> includedExtensions = new HashSet<string>(fileTypeFilters.Where(x => x.SelectedAction == filterActions[0]).SelectMany(x => Functions.ParseExtensions(x.Extensions)));
-            HashSet<string> excludedExtensions = new HashSet<string>(fileTypeFilters.Where(x => x.SelectedAction == filterActions[1]).SelectMany(x => Functions.ParseExtensions(x.Extensions)));
+            HashSet<string> includedExtensions = new HashSet<string>(GetFilterExtensions(fileTypeFilters, filterActions[0]));
+            HashSet<string> excludedExtensions = new HashSet<string>(GetFilterExtensions(fileTypeFilters, filterActions[1]));
             bool scanFinished = false;
             scanCancellation = new CancellationTokenSource();
             CancellationToken cancellationToken = scanCancellation.Token;
@@ -1256,13 +1256,17 @@ namespace DupInOut
                     break;
 
                 case FileTypeFilterAction.CheckActionMismatch:
-                    List<string> includedExtensions = filtersList.Where(x => x.SelectedAction == filterActions[0]).SelectMany(x => Functions.ParseExtensions(x.Extensions)).ToList();
-                    List<string> mismatchedExtensions = filtersList.Where(x => x.SelectedAction == filterActions[1]).SelectMany(x => Functions.ParseExtensions(x.Extensions)).Intersect(includedExtensions).ToList();
+                    List<string> mismatchedExtensions = GetFilterExtensions(filtersList, filterActions[0]).Intersect(GetFilterExtensions(filtersList, filterActions[1])).ToList();
                     if (mismatchedExtensions.Any()) { throw new InvalidOperationException("Included and excluded: " + string.Join(", ", mismatchedExtensions)); }
                     break;
             }
 
             filters.lvExtensionsList.Items.Refresh();
+        }
+
+        private static List<string> GetFilterExtensions(List<FiltersList> filtersList, string filterAction)
+        {
+            return filtersList.Where(x => x.SelectedAction == filterAction).SelectMany(x => Functions.ParseExtensions(x.Extensions)).ToList();
         }
 
         private void SortFilters(List<FiltersList> filtersList, Func<FiltersList, string> function)
