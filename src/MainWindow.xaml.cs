@@ -106,6 +106,7 @@ namespace DupInOut
             }
 
             LoadLanguageAndSkin();
+            registryOperations.RegisterShellEntry(Settings.Default.RegisterShellEntry);
             fileTypeFilters = ReadFileTypeFilters();
 
             lbFolders.ItemsSource = foldersToScan;
@@ -435,6 +436,9 @@ namespace DupInOut
             gbFolders.IsEnabled = !scanning;
             btnScan.IsEnabled = !scanning;
             btnCancelScan.IsEnabled = scanning;
+            // The menus, marks, Find and the column headers act on the list that the scan replaces
+            miMark.IsEnabled = miFix.IsEnabled = miTools.IsEnabled = !scanning;
+            spFind.IsEnabled = dpMarks.IsEnabled = lvDuplicates.IsEnabled = !scanning;
             tbScanProgress.Text = string.Empty;
         }
 
@@ -499,7 +503,8 @@ namespace DupInOut
 
         private void sldDupImgPreviewThumbSize_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            if (gridViewImgPreview == null) { return; }
+            // Minimum moves the value while the XAML loads, before any setting is read
+            if (!IsLoaded) { return; }
 
             Settings.Default.MainUI_DuplicatesList_ImagePreviewColumnWidth = (int)sldDupImgPreviewThumbSize.Value;
             gridViewImgPreview.Width = (int)sldDupImgPreviewThumbSize.Value;
@@ -532,7 +537,8 @@ namespace DupInOut
 
             if (Definitions.imageFileExtensions.Contains(extension))
             {
-                imgPreview.Source = uiHelper.GetImage(file.FullPath, Settings.Default.DecodePixelWidth_ImgPreviewOptimize);
+                // 421 is the "Optimize image previews" option; other values are the list's thumbnail width
+                imgPreview.Source = uiHelper.GetImage(file.FullPath, Settings.Default.DecodePixelWidth_ImgPreviewOptimize == 421 ? 421 : 0);
             }
             else if (Definitions.audioFileExtensions.Contains(extension) || Definitions.videoFileExtensions.Contains(extension))
             {
@@ -581,7 +587,8 @@ namespace DupInOut
         {
             FilesList_Complete selectedItem = lvDuplicates.SelectedItem as FilesList_Complete;
 
-            if (selectedItem == null || e.Key != Key.Space) { return; }
+            // A row's check box toggles itself on Space
+            if (selectedItem == null || e.Key != Key.Space || e.OriginalSource is CheckBox) { return; }
 
             selectedItem.IsChecked = !selectedItem.IsChecked;
             e.Handled = true;
@@ -677,9 +684,16 @@ namespace DupInOut
 
             FixCheckedFiles("MOV", Dictionary.Default.MovActionTaken_Label, Dictionary.Default.MoveFilesConfirm_Msg.Replace("#x2", targetDirectory), file =>
             {
-                Directory.CreateDirectory(targetDirectory);
-                File.Move(file.FullPath, Path.Combine(targetDirectory, file.FileName));
-                return targetDirectory;
+                // A name already taken goes into a numbered folder, which the history keeps for Undo
+                string moveDirectory = targetDirectory;
+                for (int folderNumber = 2; File.Exists(Path.Combine(moveDirectory, file.FileName)); folderNumber++)
+                {
+                    moveDirectory = Path.Combine(targetDirectory, folderNumber.ToString());
+                }
+
+                Directory.CreateDirectory(moveDirectory);
+                File.Move(file.FullPath, Path.Combine(moveDirectory, file.FileName));
+                return moveDirectory;
             });
         }
 
@@ -922,7 +936,8 @@ namespace DupInOut
             compareFolder2 = folder2;
 
             foreach (ListView listView in new[] { lvIdenticalFiles, lvDifferentFiles, lvFolder1OnlyFiles, lvFolder2OnlyFiles }) { listView.ItemsSource = null; }
-            btnCompareFolders.IsEnabled = false;
+            // Copy, Move and Export walk the lists that the compare refills
+            btnCompareFolders.IsEnabled = spCompareActions.IsEnabled = false;
             Mouse.OverrideCursor = Cursors.Wait;
 
             new Thread(() =>
@@ -941,7 +956,7 @@ namespace DupInOut
                 Dispatcher.BeginInvoke(new Action(() =>
                 {
                     Mouse.OverrideCursor = null;
-                    btnCompareFolders.IsEnabled = true;
+                    btnCompareFolders.IsEnabled = spCompareActions.IsEnabled = true;
                     RefreshFolderCompareLists();
                 }));
             }).Start();
@@ -1548,6 +1563,23 @@ namespace DupInOut
             public string Resolution { get; set; } = string.Empty;
             public int BitDepth { get; set; }
             public long PixelsCount { get; set; }
+
+            /// <summary>
+            /// The Preview cell: an image file read whole through UIHelper.GetImage, which closes the
+            /// file again; nothing for other files.
+            /// </summary>
+            [XmlIgnore]
+            public ImageSource ImagePreview
+            {
+                get
+                {
+                    if (!Definitions.imageFileExtensions.Contains(Path.GetExtension(FullPath).ToLowerInvariant())) { return null; }
+
+                    return (imageLoader ?? (imageLoader = new UIHelper())).GetImage(FullPath, Settings.Default.DecodePixelWidth_ImgPreviewOptimize);
+                }
+            }
+
+            private static UIHelper imageLoader;
         }
 
         /// <summary>

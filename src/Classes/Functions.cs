@@ -284,18 +284,26 @@ namespace DupInOut.Classes
             catch (IOException) { }
         }
 
+        /// <summary>
+        /// A drive root reads as hidden and system, so those two rules pass it.
+        /// </summary>
         public static bool IsIgnoredFolder(DirectoryInfo folder)
         {
-            if (Settings.Default.IgnoreHiddenFiles && (folder.Attributes & FileAttributes.Hidden) != 0) { return true; }
+            if (folder.Parent != null && IsHiddenOrSystem(folder.Attributes)) { return true; }
 
             return Settings.Default.IgnoreRecycleBinContents && recycleBinFolderNames.Contains(folder.Name, StringComparer.OrdinalIgnoreCase);
         }
 
         public static bool IsIgnoredFile(FileInfo file)
         {
-            if (Settings.Default.IgnoreHiddenFiles && (file.Attributes & FileAttributes.Hidden) != 0) { return true; }
+            if (IsHiddenOrSystem(file.Attributes)) { return true; }
 
             return Settings.Default.IgnoreZeroSizedFiles && file.Length == 0;
+        }
+
+        private static bool IsHiddenOrSystem(FileAttributes attributes)
+        {
+            return (Settings.Default.IgnoreHiddenFiles && (attributes & FileAttributes.Hidden) != 0) || (Settings.Default.IgnoreSystemFiles && (attributes & FileAttributes.System) != 0);
         }
 
         /// <summary>

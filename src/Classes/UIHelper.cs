@@ -920,7 +920,7 @@ namespace DupInOut.Classes
         {
             try
             {
-                using (FileStream fs = new FileStream(filePath, FileMode.Open))
+                using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                 {
                     BitmapImage image = new BitmapImage();
                     image.BeginInit();

@@ -95,6 +95,7 @@ namespace DupInOut.UI
             cbEnableMRUs.IsChecked = Convert.ToBoolean(Settings.Default.EnableMRUs);
             cbEnableTaskbarNotify.IsChecked = Convert.ToBoolean(Settings.Default.EnableNotifyBalloons);
             cbHiddenFiles.IsChecked = Convert.ToBoolean(Settings.Default.IgnoreHiddenFiles);
+            cbSystemFiles.IsChecked = Convert.ToBoolean(Settings.Default.IgnoreSystemFiles);
             cbOverrideIgnore.IsChecked = Convert.ToBoolean(Settings.Default.OverrideIgnore);
             cbProportionalHeightWidth.IsChecked = Convert.ToBoolean(Settings.Default.ProportionalHeightWidth);
             cbRecycleBinContents.IsChecked = Convert.ToBoolean(Settings.Default.IgnoreRecycleBinContents);
@@ -172,6 +173,7 @@ namespace DupInOut.UI
             Settings.Default.EnableNotifyBalloons = Convert.ToBoolean(cbEnableTaskbarNotify.IsChecked);
             Settings.Default.FileCompareAlgo_ComboIndex = cbAlgorithm.SelectedIndex;
             Settings.Default.IgnoreHiddenFiles = Convert.ToBoolean(cbHiddenFiles.IsChecked);
+            Settings.Default.IgnoreSystemFiles = Convert.ToBoolean(cbSystemFiles.IsChecked);
             Settings.Default.IgnoreRecycleBinContents = Convert.ToBoolean(cbRecycleBinContents.IsChecked);
             Settings.Default.IgnoreSubFolders = Convert.ToBoolean(cbSubFolders.IsChecked);
             Settings.Default.IgnoreZeroSizedFiles = Convert.ToBoolean(cbZeroByteFiles.IsChecked);
@@ -221,6 +223,7 @@ namespace DupInOut.UI
             this.cbEnableMRUs.IsChecked = true;
             this.cbEnableTaskbarNotify.IsChecked = true;
             this.cbHiddenFiles.IsChecked = true;
+            this.cbSystemFiles.IsChecked = true;
             this.cbOptimizeImagePreviews.IsChecked = true;
             this.cbOverrideIgnore.IsChecked = true;
             this.cbProportionalHeightWidth.IsChecked = true;

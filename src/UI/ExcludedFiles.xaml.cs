@@ -123,6 +123,7 @@ namespace DupInOut.UI
                 Classes.ScanEngine.excludedDuplicatesList.ForEach(x => x.IsChecked = false);
 
                 totalItemsToRestore = queries.TransferItemsWithCondition(Classes.ScanEngine.excludedDuplicatesList, Classes.ScanEngine.duplicatesList, new Func<MainWindow.FilesList_Complete, bool>(x => x.ActionLog == "RESTORE"));
+                Classes.ScanEngine.duplicatesList.Where(x => x.ActionLog == "RESTORE").ToList().ForEach(x => x.ActionLog = null);
 
                 DialogResult = true;
             }
@@ -690,6 +691,9 @@ namespace DupInOut.UI
 
         private void sldDupImgPreviewThumbSize_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
+            // Minimum moves the value while the XAML loads, before any setting is read
+            if (!IsLoaded) { return; }
+
             int value = (int)sldDupImgPreviewThumbSize.Value;
 
             Data.Settings.Settings.Default.MainUI_ExcludedList_ImagePreviewColumnWidth = value;

@@ -291,6 +291,14 @@ namespace DupInOut.Data.Settings
 
         [UserScopedSetting()]
         [DefaultSettingValue("True")]
+        public bool IgnoreSystemFiles
+        {
+            get { return ((bool)(this["IgnoreSystemFiles"])); }
+            set { this["IgnoreSystemFiles"] = value; }
+        }
+
+        [UserScopedSetting()]
+        [DefaultSettingValue("True")]
         public bool IgnoreRecycleBinContents
         {
             get { return ((bool)(this["IgnoreRecycleBinContents"])); }
