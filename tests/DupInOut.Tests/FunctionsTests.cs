@@ -54,8 +54,13 @@ namespace DupInOut.Tests
         [Fact]
         public void DatesParseInTheGivenCulture()
         {
+            // Each date is read by one of the two cultures only, whatever the current culture is
+            CultureInfo german = new CultureInfo("de-DE");
+
             Assert.True(functions.IsValidDate("12/31/2025 10:00:00", CultureInfo.InvariantCulture));
-            Assert.False(functions.IsValidDate("31/12/2025 10:00:00", CultureInfo.InvariantCulture));
+            Assert.False(functions.IsValidDate("12/31/2025 10:00:00", german));
+            Assert.True(functions.IsValidDate("31.12.2025 10:00:00", german));
+            Assert.False(functions.IsValidDate("31.12.2025 10:00:00", CultureInfo.InvariantCulture));
             Assert.False(functions.IsValidDate(null, CultureInfo.InvariantCulture));
         }
 

@@ -24,6 +24,8 @@ namespace DupInOut.Tests
             File.WriteAllText(Path.Combine(root, "a.txt"), "same");
             File.WriteAllText(Path.Combine(root, "empty.txt"), "");
             File.WriteAllText(Path.Combine(root, ".hidden.txt"), "hidden");
+            // Hidden by its attribute as on Windows; the leading dot makes it hidden on Linux
+            File.SetAttributes(Path.Combine(root, ".hidden.txt"), FileAttributes.Hidden);
             File.WriteAllText(Path.Combine(root, "sub", "b.txt"), "same");
             File.WriteAllText(Path.Combine(root, "$Recycle.Bin", "c.txt"), "deleted");
         }
