@@ -27,7 +27,7 @@ namespace DupInOut.Classes
                         if (!line.Contains(separator) || line.StartsWith(separator) || line.EndsWith(separator))
                             continue;
 
-                        string[] arrLine = line.Split(char.Parse(separator));
+                        string[] arrLine = line.Split(new[] { char.Parse(separator) }, 2);
                         NameValueProperty.NMProperty nm = new NameValueProperty.NMProperty();
                         nm.Name = arrLine[0].Trim();
                         nm.Value = arrLine[1].Trim().Replace(newLine, Environment.NewLine);

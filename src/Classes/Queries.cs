@@ -57,8 +57,8 @@ namespace DupInOut.Classes
                             // add previous not found item to end of list
                             items.Add(itemssaved);
 
-                            // count successful
-                            totalItems += items.Count();
+                            // count successful, the unchecked kept item aside
+                            totalItems += items.Count() - 1;
 
                             // return group
                             return items;

@@ -284,7 +284,7 @@ namespace DupInOut.Classes
                 {
                     initialFolder = recentFolder;
                 }
-                else if (!String.IsNullOrEmpty(defaultDirectory) || Directory.Exists(defaultDirectory))
+                else if (!String.IsNullOrEmpty(defaultDirectory) && Directory.Exists(defaultDirectory))
                 {
                     initialFolder = defaultDirectory;
                 }
@@ -782,7 +782,7 @@ namespace DupInOut.Classes
                 {
                     initialFolder = recentFolder;
                 }
-                else if (!String.IsNullOrEmpty(defaultDirectory) || Directory.Exists(defaultDirectory))
+                else if (!String.IsNullOrEmpty(defaultDirectory) && Directory.Exists(defaultDirectory))
                 {
                     initialFolder = defaultDirectory;
                 }

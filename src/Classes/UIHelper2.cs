@@ -1,8 +1,9 @@
 /*
  * Shows a tray balloon notification when the EnableNotifyBalloons setting allows it. Each call
  * creates its own NotifyIcon with the executable's icon and shows the balloon for timeoutInterval
- * milliseconds. It disposes that icon once the balloon closes, so tray icons do not pile up.
+ * milliseconds. It disposes that icon once the balloon closes or is clicked, so tray icons do not pile up.
  */
+using System;
 using System.Security.Cryptography;
 using System.Windows.Controls;
 using System.Windows.Forms;
@@ -29,13 +30,16 @@ namespace DupInOut.Classes
 
             notifyIcon.ShowBalloonTip(timeoutInterval);
 
-            // Hides and disposes the icon that raised the event.
-            notifyIcon.BalloonTipClosed += (sender, e) =>
+            // Hides and disposes the icon that raised the event; a click on the balloon raises
+            // only BalloonTipClicked, so both events do it.
+            EventHandler disposeIcon = (sender, e) =>
             {
                 NotifyIcon closedIcon = (NotifyIcon)sender;
                 closedIcon.Visible = false;
                 closedIcon.Dispose();
             };
+            notifyIcon.BalloonTipClosed += disposeIcon;
+            notifyIcon.BalloonTipClicked += disposeIcon;
         }
     }
 }

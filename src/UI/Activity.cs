@@ -155,7 +155,7 @@ namespace DupInOut.UI
                 int itemCount_01 = 0;
                 //<-----
                 string line;
-                StreamReader sr = new StreamReader(selectedActivityFullPath);
+                using (StreamReader sr = new StreamReader(selectedActivityFullPath))
                 while ((line = sr.ReadLine()) != null)
                 {
                     if (!string.IsNullOrEmpty(line))
@@ -286,7 +286,6 @@ namespace DupInOut.UI
                         itemCount_01++;
                     }
                 }
-                sr.Close();
                 //<-----
                 lvDuplicateFiles.ItemsSource = null;
                 lvDuplicateFiles.ItemsSource = activityList;

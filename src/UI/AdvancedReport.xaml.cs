@@ -221,8 +221,14 @@ namespace DupInOut.UI
                     csvData += string.Join(Environment.NewLine, ScanEngine.advancedDuplicatesReportList
                         .Select(x => string.Format("\"{0}\",\"{1}\",\" \"", x.Folder, x.DuplicatesCount)).ToArray());
 
-                    // Save to file
-                    File.WriteAllText(advDupReportExportFileName, csvData);
+                    // Save to file; a failure here is reported on the UI thread, as the outer catch does not see this thread
+                    try { File.WriteAllText(advDupReportExportFileName, csvData); }
+                    catch (Exception ex)
+                    {
+                        errorLogging.WriteToLogFile(ex, this.GetType().FullName.ToString(), MethodBase.GetCurrentMethod().Name.ToString());
+                        Application.Current.Dispatcher.BeginInvoke(new Action(() => uiHelper.ShowErrorMessage(this, Dictionary.Default.ExportSearchReport_Error, Dictionary.Default.Error_MsgCaption)));
+                        return;
+                    }
 
                     // Confirm completion and offer to open the exported file
                     Application.Current.Dispatcher.BeginInvoke(new Action(() => // Special case: If this is called in non-ui thread, must use BeginInvoke delegate

@@ -90,7 +90,7 @@ namespace DupInOut.UI
               this.btnOK.IsEnabled = true;
               this.btnCancel.IsEnabled = true;
               this.tbFeatures.Visibility = Visibility.Visible;
-              this.chkSkipUpdateReminder.Visibility = Visibility.Visible;
+              if (this.updatechkInterval < 15) { this.chkSkipUpdateReminder.Visibility = Visibility.Visible; }
               this.tbUpdatePrompt.Text = Dictionary.Default.UpdatePrompt_Label;
             }
         }
@@ -108,8 +108,24 @@ namespace DupInOut.UI
         {
             Settings.Default.Save(); // (Save user settings)
 
-            if (e.Error != null)
-            { this.uiHelper.ShowErrorMessage(this, Dictionary.Default.UpdateFailed_Msg.Replace("#x1", e.Error.Message), Dictionary.Default.UpdateFailed_MsgCaption); return; }
+            Exception error = e.Error;
+            if (error == null)
+            {
+                // The downloaded installer runs only if its Authenticode signature holds
+                try { Functions.VerifyFileSignature(Definitions.UpdateDownloadTarget_FullPath); }
+                catch (Exception ex)
+                { this.errorLogging.WriteToLogFile(ex, this.GetType().FullName.ToString(), MethodBase.GetCurrentMethod().Name.ToString());
+                  error = ex; }
+            }
+            if (error != null)
+            { this.uiHelper.ShowErrorMessage(this, Dictionary.Default.UpdateFailed_Msg.Replace("#x1", error.Message), Dictionary.Default.UpdateFailed_MsgCaption);
+            //---- Roll back UI ----
+              this.btnOK.IsEnabled = true;
+              this.btnCancel.IsEnabled = true;
+              this.tbFeatures.Visibility = Visibility.Visible;
+              if (this.updatechkInterval < 15) { this.chkSkipUpdateReminder.Visibility = Visibility.Visible; }
+              this.tbUpdatePrompt.Text = Dictionary.Default.UpdatePrompt_Label;
+              return; }
             Process.Start(Definitions.UpdateDownloadTarget_FullPath, " /SILENT");
             Application.Current.Shutdown();
         }

@@ -116,7 +116,8 @@ namespace DupInOut.UI
                         {
                             Mouse.OverrideCursor = null;
 
-                            Updater Updater = new Updater { Owner = this };
+                            // A window closed while the check ran can no longer own a dialog
+                            Updater Updater = new Updater { Owner = IsVisible ? this : Application.Current.MainWindow };
                             Updater.ShowDialog();
                         }), null);
                     }
@@ -126,7 +127,7 @@ namespace DupInOut.UI
                         {
                             Mouse.OverrideCursor = null;
 
-                            MsgBox_OKOnly msgBox_OKOnly = new MsgBox_OKOnly(Dictionary.Default.UpdatesNotAvailable_MsgCaption, Dictionary.Default.UpdatesNotAvailable_Msg, 0, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this };
+                            MsgBox_OKOnly msgBox_OKOnly = new MsgBox_OKOnly(Dictionary.Default.UpdatesNotAvailable_MsgCaption, Dictionary.Default.UpdatesNotAvailable_Msg, 0, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = IsVisible ? this : Application.Current.MainWindow };
                             msgBox_OKOnly.ShowDialog();
                         }), null);
                     }
