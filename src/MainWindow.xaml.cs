@@ -41,7 +41,6 @@ namespace DupInOut
         RegistryOperations registryOperations = new RegistryOperations();
         Search search = new Search();
         UIHelper uiHelper = new UIHelper();
-        UIHelper2 uiHelper2 = new UIHelper2();
         UpdateChecker updateChecker = new UpdateChecker();
 
         private readonly string[] startupArgs;
@@ -419,7 +418,7 @@ namespace DupInOut
 
                     if (scanFinished)
                     {
-                        uiHelper2.ShowBalloonNotification(Dictionary.Default.ScanFinished_MsgCaption, tbTotals.Text);
+                        uiHelper.ShowBalloonNotification(Dictionary.Default.ScanFinished_MsgCaption, tbTotals.Text);
                         uiHelper.FlashTaskbarIcon(this);
                     }
                 }));

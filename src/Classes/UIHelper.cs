@@ -2,10 +2,11 @@
  * Gathers the WPF helpers the windows call: integer and size input conversion, folder and file
  * pickers that remember the last chosen folder, message boxes and result notices driven by user
  * settings, background colouring and renumbering of result rows, MRU lists stored as comma-joined
- * settings, taskbar flashing, the shell properties sheet, audio playback and image loading. Most
- * features read a switch from Settings.Settings.Default and return early when it is off. An
- * instance holds state shared across calls: recentFolder links successive picker calls, and a
- * single MediaPlayer serves every sound played through that instance.
+ * settings, taskbar flashing, tray balloons (UIHelper.Notifications.cs), the shell properties
+ * sheet, audio playback and image loading. Most features read a switch from
+ * Settings.Settings.Default and return early when it is off. An instance holds state shared across
+ * calls: recentFolder links successive picker calls, and a single MediaPlayer serves every sound
+ * played through that instance.
  */
 using System;
 using System.Collections.Generic;
@@ -28,7 +29,7 @@ using Settings = DupInOut.Data.Settings;
 
 namespace DupInOut.Classes
 {
-    public class UIHelper
+    public partial class UIHelper
     {
         #region Global Declarations
 

@@ -1,7 +1,8 @@
 /*
- * Shows a tray balloon notification when the EnableNotifyBalloons setting allows it. Each call
- * creates its own NotifyIcon with the executable's icon and shows the balloon for timeoutInterval
- * milliseconds. It disposes that icon once the balloon closes or is clicked, so tray icons do not pile up.
+ * The part of UIHelper that shows a tray balloon notification when the EnableNotifyBalloons
+ * setting allows it. Each call creates its own NotifyIcon with the executable's icon and shows the
+ * balloon for timeoutInterval milliseconds. It disposes that icon once the balloon closes or is
+ * clicked, so tray icons do not pile up.
  */
 using System;
 using System.Security.Cryptography;
@@ -13,7 +14,7 @@ using Settings = DupInOut.Data.Settings;
 
 namespace DupInOut.Classes
 {
-    public class UIHelper2
+    public partial class UIHelper
     {
         public void ShowBalloonNotification(string title, string body, ToolTipIcon innerTooltipIcon = ToolTipIcon.Info, int timeoutInterval = 30000)
         {
