@@ -21,6 +21,7 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
 using System.Windows.Media.Imaging;
+using DupInOut.Data.Constants;
 using DupInOut.Data.Credentials;
 using DupInOut.Data.Settings;
 using DupInOut.UI;
@@ -351,9 +352,9 @@ namespace DupInOut.Classes
         {
             if (title.Equals("%default%", StringComparison.OrdinalIgnoreCase)) { title = Dictionary.Default.Error_MsgCaption; }
 
-            // Throughout this class the third argument is 1 for error and failure dialogs and 0
-            // for plain messages.
-            MsgBox_OKOnly MsgBox_OKOnly = new MsgBox_OKOnly(title, body, 1)
+            // Throughout this class the third argument is MessageBoxIconList.Error for error and
+            // failure dialogs and 0 for plain messages.
+            MsgBox_OKOnly MsgBox_OKOnly = new MsgBox_OKOnly(title, body, MessageBoxIconList.Error)
             {
                 Owner = parentWindow
             };
@@ -387,12 +388,12 @@ namespace DupInOut.Classes
                 int iconType;
 
                 // A zero count means the pass changed nothing, so the failure text and caption are
-                // used with icon type 1.
+                // used with the error icon.
                 if (foundItems == 0)
                 {
                     msg = Dictionary.Default.MarkUnmarkFailed_Msg;
                     title = Dictionary.Default.MarkUnmarkFailed_MsgCaption;
-                    iconType = 1;
+                    iconType = MessageBoxIconList.Error;
                 }
                 else
                 {
@@ -425,7 +426,7 @@ namespace DupInOut.Classes
             {
                 // Any failure while building or showing the notice is reported in an error dialog
                 // owned by parentWindow, then logged with this class and method name.
-                MsgBox_OKOnly MsgBox_OKOnly = new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption, Dictionary.Default.Task_Failed_Msg, 1)
+                MsgBox_OKOnly MsgBox_OKOnly = new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption, Dictionary.Default.Task_Failed_Msg, MessageBoxIconList.Error)
                 {
                     Owner = parentWindow
                 };
@@ -454,7 +455,7 @@ namespace DupInOut.Classes
                 {
                     msg = Dictionary.Default.ItemsRemovalFailed_Msg;
                     title = Dictionary.Default.ItemsRemovalFailed_MsgCaption;
-                    iconType = 1;
+                    iconType = MessageBoxIconList.Error;
                 }
                 else
                 {
@@ -475,7 +476,7 @@ namespace DupInOut.Classes
             }
             catch (Exception ex)
             {
-                MsgBox_OKOnly MsgBox_OKOnly = new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption, Dictionary.Default.ItemsRemovalToolFailed_Error, 1)
+                MsgBox_OKOnly MsgBox_OKOnly = new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption, Dictionary.Default.ItemsRemovalToolFailed_Error, MessageBoxIconList.Error)
                 {
                     Owner = parentWindow
                 };

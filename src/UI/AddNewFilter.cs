@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Input;
 using DupInOut.Classes;
+using DupInOut.Data.Constants;
 
 namespace DupInOut.UI
 {
@@ -57,7 +58,7 @@ namespace DupInOut.UI
         {
             if (string.IsNullOrEmpty(tbFilterName.Text) || string.IsNullOrEmpty(tbExtesions.Text))
             {
-                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.NewFilter_InvalidInput_Error, 1) { Owner = this }.ShowDialog();
+                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.NewFilter_InvalidInput_Error, MessageBoxIconList.Error) { Owner = this }.ShowDialog();
                 FocusInputControl();
                 return false;
             }

@@ -1,5 +1,6 @@
 using DupInOut.Classes;
 using static DupInOut.Classes.Enums;
+using DupInOut.Data.Constants;
 using DupInOut.Data.Credentials;
 using DupInOut.Data.Settings;
 using System;
@@ -83,7 +84,7 @@ namespace DupInOut.UI
             {
                 MsgBox_OKOnly msgBox = new MsgBox_OKOnly(
                 Dictionary.Default.Error_MsgCaption, Dictionary.Default.BrowseFolder_Error,
-                MsgBox_OKOnly.MsgBox_OK_Icons.ERROR,
+                MessageBoxIconList.Error,
                 "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this };
                 msgBox.ShowDialog();
 
@@ -114,7 +115,7 @@ namespace DupInOut.UI
             {
                 MsgBox_OKOnly msgBox = new MsgBox_OKOnly(
                Dictionary.Default.Error_MsgCaption, Dictionary.Default.InvalidDir_Error,
-               MsgBox_OKOnly.MsgBox_OK_Icons.ERROR,
+               MessageBoxIconList.Error,
                "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this };
                 msgBox.ShowDialog();
                 FocusInputControl();

@@ -1,4 +1,5 @@
 using DupInOut.Classes;
+using DupInOut.Data.Constants;
 using DupInOut.Data.Settings;
 using System;
 using System.Windows;
@@ -60,7 +61,7 @@ namespace DupInOut.UI
                 {
                     MsgBox_OKOnly msgBox = new MsgBox_OKOnly(
                     Dictionary.Default.Error_MsgCaption, Dictionary.Default.InvalidDate_Error,
-                    MsgBox_OKOnly.MsgBox_OK_Icons.ERROR,
+                    MessageBoxIconList.Error,
                     "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this };
                     msgBox.ShowDialog();                 
 
@@ -74,7 +75,7 @@ namespace DupInOut.UI
                 { 
                     MsgBox_OKOnly msgBox = new MsgBox_OKOnly(
                     Dictionary.Default.Error_MsgCaption, Dictionary.Default.InvalidDate_Error,
-                    MsgBox_OKOnly.MsgBox_OK_Icons.ERROR,
+                    MessageBoxIconList.Error,
                     "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this };
                     msgBox.ShowDialog();                  
 

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 using static DupInOut.Classes.Enums;
+using DupInOut.Data.Constants;
 
 namespace DupInOut.UI
 {
@@ -156,7 +157,7 @@ namespace DupInOut.UI
             }
             catch (Exception ex)
             {
-                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, 1, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
+                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, MessageBoxIconList.Error, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
 
                 errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name.ToString());
             }
@@ -186,7 +187,7 @@ namespace DupInOut.UI
             }
             catch (Exception ex)
             {
-                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, 1, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
+                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, MessageBoxIconList.Error, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
 
                 errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name.ToString());
             }
@@ -213,7 +214,7 @@ namespace DupInOut.UI
             }
             catch (Exception ex)
             {
-                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, 1, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
+                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, MessageBoxIconList.Error, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
 
                 errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name.ToString());
             }
@@ -240,7 +241,7 @@ namespace DupInOut.UI
             }
             catch (Exception ex)
             {
-                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, 1, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
+                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, MessageBoxIconList.Error, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
 
                 errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name.ToString());
             }
@@ -268,7 +269,7 @@ namespace DupInOut.UI
             }
             catch (Exception ex)
             {
-                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, 1, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
+                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, MessageBoxIconList.Error, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
 
                 errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name.ToString());
             }
@@ -297,7 +298,7 @@ namespace DupInOut.UI
             }
             catch (Exception ex)
             {
-                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, 1, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
+                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, MessageBoxIconList.Error, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
 
                 errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name.ToString());
             }
@@ -326,7 +327,7 @@ namespace DupInOut.UI
             }
             catch (Exception ex)
             {
-                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, 1, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
+                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, MessageBoxIconList.Error, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
 
                 errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name.ToString());
             }
@@ -356,7 +357,7 @@ namespace DupInOut.UI
             }
             catch (Exception ex)
             {
-                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, 1, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
+                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, MessageBoxIconList.Error, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
 
                 errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name.ToString());
             }
@@ -383,7 +384,7 @@ namespace DupInOut.UI
             }
             catch (Exception ex)
             {
-                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, 1, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
+                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, MessageBoxIconList.Error, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
 
                 errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name.ToString());
             }
@@ -410,7 +411,7 @@ namespace DupInOut.UI
             }
             catch (Exception ex)
             {
-                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, 1, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
+                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, MessageBoxIconList.Error, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
 
                 errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name.ToString());
             }
@@ -444,7 +445,7 @@ namespace DupInOut.UI
             }
             catch (Exception ex)
             {
-                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, 1, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
+                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, MessageBoxIconList.Error, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
 
                 errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name.ToString());
             }
@@ -473,7 +474,7 @@ namespace DupInOut.UI
             }
             catch (Exception ex)
             {
-                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, 1, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
+                new MsgBox_OKOnly(Data.Settings.Dictionary.Default.Error_MsgCaption, Data.Settings.Dictionary.Default.Task_Failed_Msg, MessageBoxIconList.Error, "%dictionary_default%", false, "%no_checkbox%", false) { Owner = this }.ShowDialog();
 
                 errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name.ToString());
             }

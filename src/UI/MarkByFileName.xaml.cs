@@ -1,5 +1,6 @@
 using DupInOut.Classes;
 using static DupInOut.Classes.Enums;
+using DupInOut.Data.Constants;
 using DupInOut.Data.Settings;
 using System;
 using System.Collections.Generic;
@@ -94,7 +95,7 @@ namespace DupInOut.UI
             {
                 new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption,
                                        Dictionary.Default.InvalidFileName_Error,
-                                       1)
+                                       MessageBoxIconList.Error)
                 { Owner = this }.ShowDialog();
 
                 FocusInputControl();
@@ -121,7 +122,7 @@ namespace DupInOut.UI
             {
                 new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption,
                                        Dictionary.Default.NoFilesForMarking_Error,
-                                       1)
+                                       MessageBoxIconList.Error)
                 { Owner = this }.ShowDialog();
 
                 return;

@@ -1,5 +1,6 @@
 using DupInOut.Classes;
 using static DupInOut.Classes.Enums;
+using DupInOut.Data.Constants;
 using DupInOut.Data.Credentials;
 using DupInOut.Data.Settings;
 using System;
@@ -82,7 +83,7 @@ namespace DupInOut.UI
             {
                 new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption,
                                        Dictionary.Default.BrowseFolder_Error,
-                                       1)
+                                       MessageBoxIconList.Error)
                 { Owner = this }.ShowDialog();
 
                 errorLogging.WriteToLogFile(ex, this.GetType().FullName.ToString(), MethodInfo.GetCurrentMethod().Name.ToString());
@@ -121,7 +122,7 @@ namespace DupInOut.UI
             {
                 new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption,
                                        Dictionary.Default.InvalidDir_Error,
-                                       1)
+                                       MessageBoxIconList.Error)
                 { Owner = this }.ShowDialog();
 
                 FocusInputControl();
@@ -144,7 +145,7 @@ namespace DupInOut.UI
             {
                 new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption,
                                        Dictionary.Default.NoFilesForMarking_Error,
-                                       1)
+                                       MessageBoxIconList.Error)
                 { Owner = this }.ShowDialog();
 
                 return;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using DupInOut.Data.Constants;
 
 namespace DupInOut.UI
 {
@@ -150,7 +151,7 @@ namespace DupInOut.UI
                 MsgBox_OKOnly msgBox = new MsgBox_OKOnly(
                         Data.Settings.Dictionary.Default.Error_MsgCaption,
                         Data.Settings.Dictionary.Default.InvalidFileSize_Error,
-                        MsgBoxButton.OK,
+                        MessageBoxIconList.Error,
                         "%dictionary_default%",
                         false,
                         "%no_checkbox%",
@@ -188,7 +189,7 @@ namespace DupInOut.UI
                 new MsgBox_OKOnly(
                     Data.Settings.Dictionary.Default.Error_MsgCaption,
                     Data.Settings.Dictionary.Default.NoFilesForMarking_Error,
-                    MsgBoxButton.OK,
+                    MessageBoxIconList.Error,
                     "%dictionary_default%",
                     false,
                     "%no_checkbox%",

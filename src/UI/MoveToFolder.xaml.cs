@@ -1,3 +1,4 @@
+using DupInOut.Data.Constants;
 using DupInOut.Data.Settings;
 using System;
 using System.Collections.Generic;
@@ -62,7 +63,7 @@ namespace DupInOut.UI
                 new MsgBox_OKOnly(
                     Dictionary.Default.Error_MsgCaption,
                     Dictionary.Default.BrowseFolder_Error,
-                    MsgBoxButton.OK,
+                    MessageBoxIconList.Error,
                     "%dictionary_default%",
                     false,
                     "%no_checkbox%",
@@ -98,7 +99,7 @@ namespace DupInOut.UI
                 MsgBox_OKOnly msgBox = new MsgBox_OKOnly(
                         Dictionary.Default.Error_MsgCaption,
                         Dictionary.Default.InvalidDir_Error,
-                        MsgBoxButton.OK,
+                        MessageBoxIconList.Error,
                         "%dictionary_default%",
                         false,
                         "%no_checkbox%",

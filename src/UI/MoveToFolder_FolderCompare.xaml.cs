@@ -1,4 +1,5 @@
 using DupInOut.Classes;
+using DupInOut.Data.Constants;
 using DupInOut.Data.Settings;
 using System;
 using System.Collections.Generic;
@@ -56,7 +57,7 @@ namespace DupInOut.UI
             }
             catch (Exception ex)
             {
-                new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption, Dictionary.Default.BrowseFolder_Error, 1) { Owner = this }.ShowDialog();
+                new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption, Dictionary.Default.BrowseFolder_Error, MessageBoxIconList.Error) { Owner = this }.ShowDialog();
 
                 errorLogging.WriteToLogFile(ex, this.GetType().FullName.ToString(), MethodInfo.GetCurrentMethod().Name.ToString());
             }
@@ -82,7 +83,7 @@ namespace DupInOut.UI
         {
             if (string.IsNullOrEmpty(cbTargetDirectory.Text))
             {
-                new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption, Dictionary.Default.InvalidDir_Error, 1) { Owner = this }.ShowDialog();
+                new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption, Dictionary.Default.InvalidDir_Error, MessageBoxIconList.Error) { Owner = this }.ShowDialog();
                 FocusInputControl();
                 return false;
             }

@@ -19,11 +19,6 @@ namespace DupInOut.UI
         // Icon indexes as the constructor draws them: 0 exclamation, 1 error
         public enum msgIcons { Information = 0, Done = 0 }
 
-        public static class MsgBox_OK_Icons
-        {
-            public const int ERROR = 1;
-        }
-
         public MsgBox_OKOnly(string dialogTitle, string bodyText, int iconIndex = 0, string button1Content = "%dictionary_default%", bool showSupportLink = false, string checkboxContent = "%no_checkbox%", bool conditionalCheckboxPreChecked = false)
         {
             InitializeComponent();
@@ -89,13 +84,5 @@ namespace DupInOut.UI
             // Generate a new email automatically using the default mail client
             functions.ComposeEmail(Definitions.SupportEmail, tbMsgCaption.Text, tbMsgBody.Text);
         }
-    }
-
-    /// <summary>
-    /// The icon index that MsgBox_OKOnly draws for an error dialog with its OK button.
-    /// </summary>
-    public static class MsgBoxButton
-    {
-        public const int OK = 1;
     }
 }

@@ -1,4 +1,5 @@
 using DupInOut.Classes;
+using DupInOut.Data.Constants;
 using DupInOut.Data.Credentials;
 using DupInOut.Data.Settings;
 using System;
@@ -60,7 +61,7 @@ namespace DupInOut.UI
         {
             if (string.IsNullOrEmpty(cbRenameText.Text))
             {
-                new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption, Dictionary.Default.InvalidRenameText_Error, 1) { Owner = this }.ShowDialog();
+                new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption, Dictionary.Default.InvalidRenameText_Error, MessageBoxIconList.Error) { Owner = this }.ShowDialog();
                 FocusInputControl();
                 return false;
             }

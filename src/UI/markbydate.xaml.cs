@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Input;
 using DupInOut.Classes;
 using static DupInOut.Classes.Enums;
+using DupInOut.Data.Constants;
 using DupInOut.Data.Settings;
 
 namespace DupInOut.UI
@@ -124,7 +125,7 @@ namespace DupInOut.UI
         {
             if (cbDateParameter1.SelectedItem == null || cbDateParameter2.SelectedItem == null)
             {
-                var customMessageBox = new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption,Dictionary.Default.InvalidDate_Error,1, "%dictionary_default%",false, "%no_checkbox%",false)
+                var customMessageBox = new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption,Dictionary.Default.InvalidDate_Error,MessageBoxIconList.Error, "%dictionary_default%",false, "%no_checkbox%",false)
                 {
                     Owner = this
                 };
@@ -151,7 +152,7 @@ namespace DupInOut.UI
         {
             if (ScanEngine.duplicatesList == null || !ScanEngine.duplicatesList.Any ())
             {
-                var customMessageBox = new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption,Dictionary.Default.NoFilesForMarking_Error,1, "%dictionary_default%",false, "%no_checkbox%",false)
+                var customMessageBox = new MsgBox_OKOnly(Dictionary.Default.Error_MsgCaption,Dictionary.Default.NoFilesForMarking_Error,MessageBoxIconList.Error, "%dictionary_default%",false, "%no_checkbox%",false)
                 {
                     Owner = this
                 };

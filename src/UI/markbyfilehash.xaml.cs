@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Input;
 using DupInOut.Classes;
 using static DupInOut.Classes.Enums;
+using DupInOut.Data.Constants;
 using DupInOut.Data.Settings;
 using System.Collections.Generic;
 
@@ -75,7 +76,7 @@ namespace DupInOut.UI
         {
             if (string.IsNullOrEmpty (cbHashCodeInput.Text)) 
             {
-                var customMessageBox = new MsgBox_OKOnly (Dictionary.Default.Error_MsgCaption,Dictionary.Default.InvalidHash_Error,1, "%dictionary_default%",false, "%no_checkbox%",false)
+                var customMessageBox = new MsgBox_OKOnly (Dictionary.Default.Error_MsgCaption,Dictionary.Default.InvalidHash_Error,MessageBoxIconList.Error, "%dictionary_default%",false, "%no_checkbox%",false)
                 {
                     Owner = this
                 };
@@ -102,7 +103,7 @@ namespace DupInOut.UI
         {
             if (ScanEngine.duplicatesList == null || !ScanEngine.duplicatesList.Any ())
             {
-                var customMessageBox = new MsgBox_OKOnly (Dictionary.Default.Error_MsgCaption,Dictionary.Default.NoFilesForMarking_Error,1, "%dictionary_default%",false, "%no_checkbox%",false)
+                var customMessageBox = new MsgBox_OKOnly (Dictionary.Default.Error_MsgCaption,Dictionary.Default.NoFilesForMarking_Error,MessageBoxIconList.Error, "%dictionary_default%",false, "%no_checkbox%",false)
                 {
                     Owner = this
                 };
