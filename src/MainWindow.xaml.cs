@@ -970,8 +970,8 @@ namespace DupInOut
 
             uiHelper.ApplyAlternateColors_FolderCompare(ScanEngine.identicalFiles_FolderCompare, brushDupListGroup1BackColor, brushDupListGroup1ForeColor, brushDupListGroup2BackColor, brushDupListGroup2ForeColor);
             uiHelper.ApplyAlternateColors_FolderCompare(ScanEngine.differentFiles_FolderCompare, brushDupListGroup1BackColor, brushDupListGroup1ForeColor, brushDupListGroup2BackColor, brushDupListGroup2ForeColor);
-            uiHelper.ApplyAlternateColors_FolderCompare2(ScanEngine.folder1AdditionalFiles_FolderCompare, brushDupListGroup1BackColor, brushDupListGroup1ForeColor, brushDupListGroup2BackColor, brushDupListGroup2ForeColor);
-            uiHelper.ApplyAlternateColors_FolderCompare2(ScanEngine.folder2AdditionalFiles_FolderCompare, brushDupListGroup1BackColor, brushDupListGroup1ForeColor, brushDupListGroup2BackColor, brushDupListGroup2ForeColor);
+            uiHelper.ApplyAlternateRowColors(ScanEngine.folder1AdditionalFiles_FolderCompare, brushDupListGroup1BackColor, brushDupListGroup1ForeColor, brushDupListGroup2BackColor, brushDupListGroup2ForeColor);
+            uiHelper.ApplyAlternateRowColors(ScanEngine.folder2AdditionalFiles_FolderCompare, brushDupListGroup1BackColor, brushDupListGroup1ForeColor, brushDupListGroup2BackColor, brushDupListGroup2ForeColor);
 
             tiIdenticalFiles.Header = Dictionary.Default.CompareFoldersIdenticalFiles_Tab.Replace("#x1", ScanEngine.identicalFiles_FolderCompare.Count.ToString("n0"));
             tiDifferentFiles.Header = Dictionary.Default.CompareFoldersDifferentFiles_Tab.Replace("#x1", ScanEngine.differentFiles_FolderCompare.Count.ToString("n0"));

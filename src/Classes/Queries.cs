@@ -21,7 +21,7 @@ namespace DupInOut.Classes
         private Functions functions = new Functions();
 
         /// All LINQ queries here, return value is count of query items
-        public int LinqAlgorithm(List<FilesList_Complete> list, Func<FilesList_Complete, bool> matchFoundFunction, Func<FilesList_Complete, bool> matchNotFoundFunction1, Func<FilesList_Complete, bool> matchNotFoundFunction2, bool mark)
+        public int LinqAlgorithm(List<FilesList_Complete> list, Func<FilesList_Complete, bool> matchFoundFunction, Func<FilesList_Complete, bool> matchNotFoundFunction, Func<FilesList_Complete, bool> uncheckedMatchNotFoundFunction, bool mark)
         {
             try
             {
@@ -33,19 +33,19 @@ namespace DupInOut.Classes
                     // Checked all except 0, mark all found and all but first not found (if found count 0)
 
                     // group results by hash
-                    var groups = list.GroupBy(g => g.Hash)
+                    list.GroupBy(g => g.Hash)
 
-                        // LAMBDA: only if mathing hash with found matchFoundFunction and with not found matchNotFoundFunction1 and count of matchNotFoundFunction2 is 0
-                        .Where(g => g.Any(matchFoundFunction) && g.Any(matchNotFoundFunction1) && g.Count(matchNotFoundFunction2) == 0)
+                        // LAMBDA: only if mathing hash with found matchFoundFunction and with not found matchNotFoundFunction and count of uncheckedMatchNotFoundFunction is 0
+                        .Where(g => g.Any(matchFoundFunction) && g.Any(matchNotFoundFunction) && g.Count(uncheckedMatchNotFoundFunction) == 0)
 
                         // do the following with groupped results by hash
                         .Select(g =>
                         {
                             // first occurence of not found
-                            var itemssaved = g.First(matchNotFoundFunction1);
+                            var keptItem = g.First(matchNotFoundFunction);
 
                             // set non found result to Checked false
-                            itemssaved.IsChecked = false;
+                            keptItem.IsChecked = false;
 
                             // get list of found matchFoundFunction
                             var items = g.Where(matchFoundFunction)
@@ -55,7 +55,7 @@ namespace DupInOut.Classes
                             .ToList();
 
                             // add previous not found item to end of list
-                            items.Add(itemssaved);
+                            items.Add(keptItem);
 
                             // count successful, the unchecked kept item aside
                             totalItems += items.Count() - 1;
@@ -69,10 +69,10 @@ namespace DupInOut.Classes
 
 
                     // group results by hash
-                    var groups1 = list.GroupBy(g => g.Hash)
+                    list.GroupBy(g => g.Hash)
 
                         // LAMBDA: only if mathing hash with found; has matching not found but not the unselected match
-                        .Where(g => g.Any(matchFoundFunction) && g.Any(matchNotFoundFunction1) && g.Count(matchNotFoundFunction2) > 0)
+                        .Where(g => g.Any(matchFoundFunction) && g.Any(matchNotFoundFunction) && g.Count(uncheckedMatchNotFoundFunction) > 0)
 
                         // do the following with groupped results by hash
                         .Select(g =>
@@ -96,10 +96,10 @@ namespace DupInOut.Classes
 
 
                     // group results by hash
-                    var groups2 = list.GroupBy(g => g.Hash)
+                    list.GroupBy(g => g.Hash)
 
                     // LAMBDA: only if mathing hash with found and with no matching not found
-                    .Where(g => g.Any(matchFoundFunction) && !g.Any(matchNotFoundFunction1))
+                    .Where(g => g.Any(matchFoundFunction) && !g.Any(matchNotFoundFunction))
 
                     // do the following with groupped results by hash
                     .Select(g =>
@@ -115,16 +115,16 @@ namespace DupInOut.Classes
                     totalItems += items.Count();
 
                     // first occurence of found
-                    var itemssaved = g.First(matchFoundFunction);
+                    var keptItem = g.First(matchFoundFunction);
 
                     // set found result to Checked false
-                    itemssaved.IsChecked = false;
+                    keptItem.IsChecked = false;
 
                     // remove from list
                     totalItems -= 1;
 
                     // add previous found item to end of list
-                    items.Add(itemssaved);
+                    items.Add(keptItem);
 
                     // return group
                     return items;
@@ -160,8 +160,6 @@ namespace DupInOut.Classes
         {
             try
             {
-                if (!list.Any() || list == null) { Enumerable.Empty<FilesList_Complete>(); }
-
                 // Find all items in list with condition
                 var items = list.Where(matchFoundFunction).ToList();
 
@@ -202,8 +200,6 @@ namespace DupInOut.Classes
             {
                 findNextList = new List<string>();
 
-                if (!list.Any() || list == null) { Enumerable.Empty<FilesList_Complete>(); }
-
                 // Find all items in list with condition
                 var items = list.Where(matchFoundFunction).ToList();
 
@@ -211,7 +207,7 @@ namespace DupInOut.Classes
                 findNextList.AddRange(items.Select(item => item.FullPath));
 
                 // apply function WHERE the following are true
-                return list.GroupBy(x => x.GroupIndex).Where(g => g.Any(x => x.FilePath == "")).Select(g => g);
+                return list.GroupBy(x => x.GroupIndex).Where(g => g.Any(x => x.FilePath == ""));
 
 
             }
@@ -229,9 +225,7 @@ namespace DupInOut.Classes
         {
             try
             {
-                int foundCount = 0;
-
-                if (sourceList == null || !sourceList.Any()) return foundCount;
+                if (sourceList == null || !sourceList.Any()) return 0;
 
                 // Extract items matching the condition from sourceList
                 var matchingItems = sourceList.Where(matchFoundFunction).ToList();
@@ -246,9 +240,7 @@ namespace DupInOut.Classes
 
                 sourceList.AddRange(tmpList.Except(matchingItems));
 
-                foundCount = matchingItems.Count();
-
-                return foundCount;
+                return matchingItems.Count();
             }
             catch (Exception exc)
             {

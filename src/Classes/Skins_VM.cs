@@ -10,7 +10,7 @@ namespace DupInOut.Classes
 	public class Skins_VM
 	{
 		private ObservableCollection<Skin> _skins;
-		private Skin _sSkin;
+		private Skin _selectedSkin;
 
 		public ObservableCollection<Skin> Skins
 		{
@@ -18,10 +18,10 @@ namespace DupInOut.Classes
 			set => _skins = value;
 		}
 
-		public Skin SSkin
+		public Skin SelectedSkin
 		{
-			get => _sSkin;
-			set => _sSkin = value;
+			get => _selectedSkin;
+			set => _selectedSkin = value;
 		}
 
 		public Skins_VM()
@@ -44,7 +44,7 @@ namespace DupInOut.Classes
 
 			if (skin != null)
 			{
-				SSkin = skin;
+				SelectedSkin = skin;
 			}
 		}
 	}

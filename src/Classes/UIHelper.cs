@@ -512,7 +512,6 @@ namespace DupInOut.Classes
                     var groupedSource = sourceList.GroupBy(x => (x.Hash));
 
                     int groupIndex = 0;
-                    int items = groupedSource.Count();
 
                     foreach (var group in groupedSource)
                     {
@@ -574,7 +573,6 @@ namespace DupInOut.Classes
                     var groupedSource = sourceList.GroupBy(x => (x.GroupIndex));
 
                     int groupIndex = 0;
-                    int items = groupedSource.Count();
 
                     foreach (var group in groupedSource)
                     {
@@ -619,7 +617,7 @@ namespace DupInOut.Classes
         /// row is even and gets the group2 colours, then group1, then group2 again. With renumber,
         /// FileIndex is set 0-based from that counter and GroupIndex is left as it is.
         /// </summary>
-        public void ApplyAlternateColors_FolderCompare2(List<MainWindow.FilesList_Complete> sourceList, Brush group1BackColor, Brush group1ForeColor, Brush group2BackColor, Brush group2ForeColor, bool renumber = true)
+        public void ApplyAlternateRowColors(List<MainWindow.FilesList_Complete> sourceList, Brush group1BackColor, Brush group1ForeColor, Brush group2BackColor, Brush group2ForeColor, bool renumber = true)
         {
             try
             {
@@ -628,7 +626,6 @@ namespace DupInOut.Classes
                     Thread.CurrentThread.IsBackground = true;
 
                     int fileIndex = 0;
-                    int items = sourceList.Count();
 
                     foreach (var file in sourceList)
                     {
@@ -766,8 +763,7 @@ namespace DupInOut.Classes
         {
             if (!Settings.Settings.Default.FlashTaskbarIcon) { return; }
 
-            WindowInteropHelper WIH = new WindowInteropHelper(window);
-            FlashWindow(WIH.Handle, true);
+            FlashWindow(new WindowInteropHelper(window).Handle, true);
         }
 
         #endregion Taskbar Notification
@@ -845,9 +841,7 @@ namespace DupInOut.Classes
         /// </summary>
         public void OptimizeWindowSize(Window window, bool changeMinValues = false)
         {
-            bool resizeProportionally = Settings.Settings.Default.ProportionalHeightWidth;
-
-            if (!resizeProportionally) { return; }
+            if (!Settings.Settings.Default.ProportionalHeightWidth) { return; }
 
             window.Loaded += (sender, e) =>
             {

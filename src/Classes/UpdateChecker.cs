@@ -62,11 +62,11 @@ namespace DupInOut.Classes
                 // Each value comes from the first element with its tag. A missing tag makes the
                 // index throw, and the catch turns that into false.
                 string newestVersion = version[0].InnerText.Trim();
-                string changesUrl = update_url[0].InnerText.Trim();
+                string updateUrl = update_url[0].InnerText.Trim();
                 string changesLog = xmlChangelog[0].InnerText.Trim();
                 string serverInterval = update_interval[0].InnerText.Trim();
 
-                if (string.IsNullOrEmpty(newestVersion) || string.IsNullOrEmpty(changesUrl) || string.IsNullOrEmpty(changesLog) || string.IsNullOrEmpty(serverInterval)) { return false; }
+                if (string.IsNullOrEmpty(newestVersion) || string.IsNullOrEmpty(updateUrl) || string.IsNullOrEmpty(changesLog) || string.IsNullOrEmpty(serverInterval)) { return false; }
 
                 // When the interval in use is below 15 days and the server sends anything other
                 // than 0, the stored check interval is replaced by the server's value.
@@ -97,7 +97,7 @@ namespace DupInOut.Classes
                 }
 
                 newVersion = newestVersion;
-                updateSourceLink = changesUrl;
+                updateSourceLink = updateUrl;
                 // #NewLine tokens in the server text become real line breaks.
                 changelog = changesLog.Replace("#NewLine", Environment.NewLine);
 

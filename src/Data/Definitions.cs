@@ -68,7 +68,7 @@ namespace DupInOut.Data.Credentials
         public static string TrialString = "TRIALX";
 
         public static int comboBoxHistoryLimit = 10;
-        public static int previewFileSizeLimit = 0x14 * 1048576; // 20 * (1048576) = 1048576 bytes * 20 = 20 MB
+        public static int previewFileSizeLimit = 20 * 1048576; // 20 MB
         public static string[] unsupportedFileNameChars = new string[] { @"\", "/", ":", "*", "?", "\"", "<", ">", "|" }; // These have meaning at the system level
         public static string[] imageFileExtensions = new string[] { ".bmp", ".gif", ".jpeg", ".jpg", ".png", ".tif", ".tiff" }; // Image search and previews
         public static string[] audioFileExtensions = new string[] { ".aac", ".aif", ".aiff", ".ape", ".flac", ".m4a", ".mp3", ".ogg", ".opus", ".wav", ".wma" };
@@ -119,10 +119,10 @@ namespace DupInOut.Data.Credentials
 
             // Populate Logging Properties
             errorLoggingLevel = DupInOut.Data.Settings.Settings.Default.ErrorLoggingLevel;
-            LogFileMaxSize = (int)DupInOut.Data.Settings.Settings.Default.LogFileMaxSize == 0 ? 10 * 1048576 : (int)DupInOut.Data.Settings.Settings.Default.LogFileMaxSize;
+            LogFileMaxSize = DupInOut.Data.Settings.Settings.Default.LogFileMaxSize == 0 ? 10 * 1048576 : DupInOut.Data.Settings.Settings.Default.LogFileMaxSize;
             if (string.Equals(DupInOut.Data.Settings.Settings.Default.LogFileLastWriteDate, DateTime.Now.ToString("yyyy-MM-dd"), StringComparison.OrdinalIgnoreCase))
             {
-                logFileIncrementalIndex = (int)DupInOut.Data.Settings.Settings.Default.LogFileIncrementalIndex;
+                logFileIncrementalIndex = DupInOut.Data.Settings.Settings.Default.LogFileIncrementalIndex;
                 GenerateNewLogFileName(false);
             }
             else

@@ -86,10 +86,10 @@ namespace DupInOut.UI
         {
             cbActivityFilter.IsEnabled = false;
             //<-----
-            DirectoryInfo dir_01 = new DirectoryInfo(Definitions.ActivityHistory_FolderName);
-            FileInfo[] file_01 = dir_01.GetFiles("*" + Definitions.activityFileExt);
+            DirectoryInfo historyFolder = new DirectoryInfo(Definitions.ActivityHistory_FolderName);
+            FileInfo[] historyFiles = historyFolder.GetFiles("*" + Definitions.activityFileExt);
             List<ActivityLog> activityLogs = new List<ActivityLog>();
-            foreach (var item in file_01)
+            foreach (var item in historyFiles)
             {
                 string fileNameWithoutExt = Path.GetFileNameWithoutExtension(item.Name);
                 activityLogs.Add(new ActivityLog { FullPath = item.FullName, Title = fileNameWithoutExt.Remove((fileNameWithoutExt.Length-4)), DupFinderCompareMethod = IdentifyActivityDupFinderCompareMethod(fileNameWithoutExt) });
@@ -152,16 +152,13 @@ namespace DupInOut.UI
                     Mouse.OverrideCursor = null;
                     return;
                 }
-                int itemCount_01 = 0;
                 //<-----
-                string line;
+                string file;
                 using (StreamReader sr = new StreamReader(selectedActivityFullPath))
-                while ((line = sr.ReadLine()) != null)
+                while ((file = sr.ReadLine()) != null)
                 {
-                    if (!string.IsNullOrEmpty(line))
+                    if (!string.IsNullOrEmpty(file))
                     {
-                        string file = line;
-
                         string fileAction = string.Empty;
                         string actionDetails = string.Empty;
                         string actionTime = string.Empty;
@@ -282,8 +279,6 @@ namespace DupInOut.UI
                             ForeColor = foreColor
 
                         });
-
-                        itemCount_01++;
                     }
                 }
                 //<-----

@@ -77,7 +77,7 @@ namespace DupInOut.UI
 
             Skins_VM skins = new Skins_VM();
             cbSkin.ItemsSource = skins.Skins;
-            cbSkin.SelectedItem = skins.SSkin ?? skins.Skins.FirstOrDefault(x => x.Name == Definitions.defaultSkinFile);
+            cbSkin.SelectedItem = skins.SelectedSkin ?? skins.Skins.FirstOrDefault(x => x.Name == Definitions.defaultSkinFile);
 
             suppressMsgs = true;
             isLanguageChanged = false;
@@ -86,22 +86,22 @@ namespace DupInOut.UI
             proportionalHeightWidthConfigChanged = false;
             resetWarnings = false;//default
 
-            cbAutoSaveSession.IsChecked = Convert.ToBoolean(Settings.Default.AutoSaveSessions);
-            cbAutoUpdateCheck.IsChecked = Convert.ToBoolean(Settings.Default.AutoUpdateCheck);
-            cbCloseConfirmation.IsChecked = Convert.ToBoolean(Settings.Default.CloseConfirm);
-            cbDeleteOlderActivityHistory.IsChecked = Convert.ToBoolean(Settings.Default.AutoDeleteOldActivityHistory);
-            cbDeleteOlderLogFiles.IsChecked = Convert.ToBoolean(Settings.Default.AutoDeleteOldLogFiles);
-            cbEnableBeep.IsChecked = Convert.ToBoolean(Settings.Default.EnableBeep);
-            cbEnableMRUs.IsChecked = Convert.ToBoolean(Settings.Default.EnableMRUs);
-            cbEnableTaskbarNotify.IsChecked = Convert.ToBoolean(Settings.Default.EnableNotifyBalloons);
-            cbHiddenFiles.IsChecked = Convert.ToBoolean(Settings.Default.IgnoreHiddenFiles);
-            cbSystemFiles.IsChecked = Convert.ToBoolean(Settings.Default.IgnoreSystemFiles);
-            cbOverrideIgnore.IsChecked = Convert.ToBoolean(Settings.Default.OverrideIgnore);
-            cbProportionalHeightWidth.IsChecked = Convert.ToBoolean(Settings.Default.ProportionalHeightWidth);
-            cbRecycleBinContents.IsChecked = Convert.ToBoolean(Settings.Default.IgnoreRecycleBinContents);
-            cbShellExEntry.IsChecked = Convert.ToBoolean(Settings.Default.RegisterShellEntry);
-            cbSubFolders.IsChecked = Convert.ToBoolean(Settings.Default.IgnoreSubFolders);
-            cbZeroByteFiles.IsChecked = Convert.ToBoolean(Settings.Default.IgnoreZeroSizedFiles);
+            cbAutoSaveSession.IsChecked = Settings.Default.AutoSaveSessions;
+            cbAutoUpdateCheck.IsChecked = Settings.Default.AutoUpdateCheck;
+            cbCloseConfirmation.IsChecked = Settings.Default.CloseConfirm;
+            cbDeleteOlderActivityHistory.IsChecked = Settings.Default.AutoDeleteOldActivityHistory;
+            cbDeleteOlderLogFiles.IsChecked = Settings.Default.AutoDeleteOldLogFiles;
+            cbEnableBeep.IsChecked = Settings.Default.EnableBeep;
+            cbEnableMRUs.IsChecked = Settings.Default.EnableMRUs;
+            cbEnableTaskbarNotify.IsChecked = Settings.Default.EnableNotifyBalloons;
+            cbHiddenFiles.IsChecked = Settings.Default.IgnoreHiddenFiles;
+            cbSystemFiles.IsChecked = Settings.Default.IgnoreSystemFiles;
+            cbOverrideIgnore.IsChecked = Settings.Default.OverrideIgnore;
+            cbProportionalHeightWidth.IsChecked = Settings.Default.ProportionalHeightWidth;
+            cbRecycleBinContents.IsChecked = Settings.Default.IgnoreRecycleBinContents;
+            cbShellExEntry.IsChecked = Settings.Default.RegisterShellEntry;
+            cbSubFolders.IsChecked = Settings.Default.IgnoreSubFolders;
+            cbZeroByteFiles.IsChecked = Settings.Default.IgnoreZeroSizedFiles;
 
             cbErrLogLevel.SelectedIndex = Settings.Default.ErrorLoggingLevel;
             cbMusicTagsMissingAction.SelectedIndex = Settings.Default.MusicTagsMissingActionIndex;

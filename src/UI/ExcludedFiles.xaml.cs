@@ -123,7 +123,7 @@ namespace DupInOut.UI
 
                 Classes.ScanEngine.excludedDuplicatesList.ForEach(x => x.IsChecked = false);
 
-                totalItemsToRestore = queries.TransferItemsWithCondition(Classes.ScanEngine.excludedDuplicatesList, Classes.ScanEngine.duplicatesList, new Func<MainWindow.FilesList_Complete, bool>(x => x.ActionLog == "RESTORE"));
+                totalItemsToRestore = queries.TransferItemsWithCondition(Classes.ScanEngine.excludedDuplicatesList, Classes.ScanEngine.duplicatesList, x => x.ActionLog == "RESTORE");
                 Classes.ScanEngine.duplicatesList.Where(x => x.ActionLog == "RESTORE").ToList().ForEach(x => x.ActionLog = null);
 
                 DialogResult = true;

@@ -70,14 +70,14 @@ namespace DupInOut.UI
         {
             try
             {
-                string initializeFolder = functions.ConvertStringArrayToString
+                string selectedFolder = functions.ConvertStringArrayToString
                     (uiHelper.InitiateFolderBrowserDialog(Dictionary.Default.FolderBrowser_DlgCaption, Definitions.DocumentsFolderPath, multiSelect: false, enableRecentFolder: true));
 
-                if (String.IsNullOrEmpty(initializeFolder))
+                if (String.IsNullOrEmpty(selectedFolder))
                 {
                     return;
                 }
-                cbMarkByFilePath.Text = initializeFolder;
+                cbMarkByFilePath.Text = selectedFolder;
             }
             catch (Exception ex) // Generic error message
             {

@@ -210,8 +210,8 @@ namespace DupInOut.UI
                     totalItemsProcessed = queries.LinqAlgorithm(
                             list: duplicatesList,
                             matchFoundFunction: x => x.SizeInBytes == 0,
-                            matchNotFoundFunction1: x => x.SizeInBytes != 0,
-                            matchNotFoundFunction2: x => (x.SizeInBytes != 0 && !x.IsChecked),
+                            matchNotFoundFunction: x => x.SizeInBytes != 0,
+                            uncheckedMatchNotFoundFunction: x => (x.SizeInBytes != 0 && !x.IsChecked),
                             mark: DoMark
                         );
                     //-----------------------
@@ -228,8 +228,8 @@ namespace DupInOut.UI
                         totalItemsProcessed = queries.LinqAlgorithm(
                             list: duplicatesList,
                             matchFoundFunction: x => x.SizeInBytes == sizeInBytes,
-                            matchNotFoundFunction1: x => x.SizeInBytes != sizeInBytes,
-                            matchNotFoundFunction2: x => (x.SizeInBytes != sizeInBytes && !x.IsChecked),
+                            matchNotFoundFunction: x => x.SizeInBytes != sizeInBytes,
+                            uncheckedMatchNotFoundFunction: x => (x.SizeInBytes != sizeInBytes && !x.IsChecked),
                             mark: DoMark
                         );
                     }
@@ -239,8 +239,8 @@ namespace DupInOut.UI
                         totalItemsProcessed = queries.LinqAlgorithm(
                             list: duplicatesList,
                             matchFoundFunction: x => x.SizeInBytes <= sizeInBytes,
-                            matchNotFoundFunction1: x => x.SizeInBytes > sizeInBytes,
-                            matchNotFoundFunction2: x => (x.SizeInBytes > sizeInBytes && !x.IsChecked),
+                            matchNotFoundFunction: x => x.SizeInBytes > sizeInBytes,
+                            uncheckedMatchNotFoundFunction: x => (x.SizeInBytes > sizeInBytes && !x.IsChecked),
                             mark: DoMark
                         );
                     }
@@ -250,8 +250,8 @@ namespace DupInOut.UI
                         totalItemsProcessed = queries.LinqAlgorithm(
                             list: duplicatesList,
                             matchFoundFunction: x => x.SizeInBytes >= sizeInBytes,
-                            matchNotFoundFunction1: x => x.SizeInBytes < sizeInBytes,
-                            matchNotFoundFunction2: x => (x.SizeInBytes < sizeInBytes && !x.IsChecked),
+                            matchNotFoundFunction: x => x.SizeInBytes < sizeInBytes,
+                            uncheckedMatchNotFoundFunction: x => (x.SizeInBytes < sizeInBytes && !x.IsChecked),
                             mark: DoMark
                         );
                     }
@@ -268,8 +268,8 @@ namespace DupInOut.UI
                     totalItemsProcessed = queries.LinqAlgorithm(
                             list: duplicatesList,
                             matchFoundFunction: x => (x.SizeInBytes >= minSizeInBytes && x.SizeInBytes <= maxSizeInBytes),
-                            matchNotFoundFunction1: x => (x.SizeInBytes < minSizeInBytes || x.SizeInBytes > maxSizeInBytes),
-                            matchNotFoundFunction2: x => ((x.SizeInBytes < minSizeInBytes || x.SizeInBytes > maxSizeInBytes) && !x.IsChecked),
+                            matchNotFoundFunction: x => (x.SizeInBytes < minSizeInBytes || x.SizeInBytes > maxSizeInBytes),
+                            uncheckedMatchNotFoundFunction: x => ((x.SizeInBytes < minSizeInBytes || x.SizeInBytes > maxSizeInBytes) && !x.IsChecked),
                             mark: DoMark
                         );
                 }

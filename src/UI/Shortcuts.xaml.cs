@@ -59,11 +59,11 @@ namespace DupInOut.UI
                 } else if (this.cbShortcutPattern.SelectedIndex == 5) {
                     this.selectedPattern = "{FileNameNoExtension}";
                 }
-                var tmp = this.selectedPattern.Replace("{FileName}", "Document1.docx")
+                var demoFileName = this.selectedPattern.Replace("{FileName}", "Document1.docx")
                                 .Replace("{FileNameNoExtension}", "Document1");
 
                 //-- Apply demo text
-                this.tbDemo.Text = Dictionary.Default.Demo_Label.Replace("#x1", tmp);
+                this.tbDemo.Text = Dictionary.Default.Demo_Label.Replace("#x1", demoFileName);
             }
             catch (Exception ex) { this.errorLogging.WriteToLogFile(ex, this.GetType().FullName.ToString(), MethodBase.GetCurrentMethod().Name.ToString()); }
         }

@@ -60,11 +60,11 @@ namespace DupInOut.UI
                 } else if (cbShortcutPattern.SelectedIndex == 5) {
                     selectedPattern = "{FileNameNoExtension}";
                 }
-                var tmp = selectedPattern.Replace("{FileName}", "Document1.docx")
+                var demoFileName = selectedPattern.Replace("{FileName}", "Document1.docx")
                                 .Replace("{FileNameNoExtension}", "Document1");
 
                 //-- Apply demo text
-                tbDemo.Text = Dictionary.Default.Demo_Label.Replace("#x1", tmp);
+                tbDemo.Text = Dictionary.Default.Demo_Label.Replace("#x1", demoFileName);
             }
             catch (Exception ex) { errorLogging.WriteToLogFile(ex, GetType().FullName.ToString(), MethodBase.GetCurrentMethod().Name.ToString()); }
         }

@@ -70,7 +70,7 @@ namespace DupInOut.UI
                 this.chkSkipUpdateReminder.Visibility = Visibility.Hidden;
                 this.tbUpdatePrompt.Text = Dictionary.Default.UpdateInstallStatus_Label;
                 this.SkipUpdateReminder();
-                Uri _URI = new Uri(UpdateChecker.updateSourceLink);
+                Uri updateUri = new Uri(UpdateChecker.updateSourceLink);
 
                 if (Settings.Default.AutoResolveSSLTLSSecureChannelErrors == true)
                 {
@@ -79,7 +79,7 @@ namespace DupInOut.UI
                 }
                 using (var webClient = new WebClient())
                 {
-                    webClient.DownloadFileAsync(_URI, Definitions.UpdateDownloadTarget_FullPath);
+                    webClient.DownloadFileAsync(updateUri, Definitions.UpdateDownloadTarget_FullPath);
                     webClient.DownloadFileCompleted += new AsyncCompletedEventHandler(webClient_DownloadFileCompleted);
                 }
             }

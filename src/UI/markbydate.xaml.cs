@@ -177,15 +177,15 @@ namespace DupInOut.UI
                     if (DateParameter1 == 0)
                     {
                         results = queries.LinqAlgorithm(ScanEngine.duplicatesList, matchFoundFunction: x => DateTime.Compare (x.CreationTime.Date,selectedDate.Value.Date ) == 0, 
-                                                         matchNotFoundFunction1: x => DateTime.Compare (x.CreationTime.Date,selectedDate.Value.Date ) != 0, 
-                                                         matchNotFoundFunction2: x => DateTime.Compare (x.CreationTime.Date,selectedDate.Value.Date ) != 0 &&!x.IsChecked, 
+                                                         matchNotFoundFunction: x => DateTime.Compare (x.CreationTime.Date,selectedDate.Value.Date ) != 0, 
+                                                         uncheckedMatchNotFoundFunction: x => DateTime.Compare (x.CreationTime.Date,selectedDate.Value.Date ) != 0 &&!x.IsChecked, 
                                                          mark: DoMark);
                     }
                     else if (DateParameter1 == 1)
                     {
                         results = queries.LinqAlgorithm(ScanEngine.duplicatesList, matchFoundFunction: x => DateTime.Compare (x.LastWriteTime.Date,selectedDate.Value.Date ) == 0, 
-                                                         matchNotFoundFunction1: x => DateTime.Compare (x.LastWriteTime.Date,selectedDate.Value.Date ) != 0, 
-                                                         matchNotFoundFunction2: x => DateTime.Compare (x.LastWriteTime.Date,selectedDate.Value.Date ) != 0 &&!x.IsChecked, 
+                                                         matchNotFoundFunction: x => DateTime.Compare (x.LastWriteTime.Date,selectedDate.Value.Date ) != 0, 
+                                                         uncheckedMatchNotFoundFunction: x => DateTime.Compare (x.LastWriteTime.Date,selectedDate.Value.Date ) != 0 &&!x.IsChecked, 
                                                          mark: DoMark);
                     }
                 }
@@ -235,9 +235,9 @@ namespace DupInOut.UI
                     }
                     else if (DateParameter2 == 7)
                     {
-                        var YTDStartYear = DateTime.Now.AddYears(-1).Year; 
-                        startDate   = new DateTime(YTDStartYear,1,1);
-                        endDate      = new DateTime(YTDStartYear,12,31);
+                        var lastYear = DateTime.Now.AddYears(-1).Year; 
+                        startDate   = new DateTime(lastYear,1,1);
+                        endDate      = new DateTime(lastYear,12,31);
                     }
                     else if (DateParameter2 == 9)
                     {
@@ -250,15 +250,15 @@ namespace DupInOut.UI
                     if (DateParameter1 == 0)
                     {
                         results = queries.LinqAlgorithm(ScanEngine.duplicatesList, matchFoundFunction: x => DateTime.Compare (x.CreationTime.Date,startDate.Value.Date ) >= 0 && DateTime.Compare (x.CreationTime.Date,endDate.Value.Date ) <= 0, 
-                                                         matchNotFoundFunction1: x => DateTime.Compare (x.CreationTime.Date,startDate.Value.Date ) < 0 || DateTime.Compare (x.CreationTime.Date,endDate.Value.Date ) > 0, 
-                                                         matchNotFoundFunction2: x => (DateTime.Compare (x.CreationTime.Date,startDate.Value.Date ) < 0 ||DateTime.Compare (x.CreationTime.Date,endDate.Value.Date ) > 0) &&!x.IsChecked, 
+                                                         matchNotFoundFunction: x => DateTime.Compare (x.CreationTime.Date,startDate.Value.Date ) < 0 || DateTime.Compare (x.CreationTime.Date,endDate.Value.Date ) > 0, 
+                                                         uncheckedMatchNotFoundFunction: x => (DateTime.Compare (x.CreationTime.Date,startDate.Value.Date ) < 0 ||DateTime.Compare (x.CreationTime.Date,endDate.Value.Date ) > 0) &&!x.IsChecked, 
                                                          mark: DoMark);
                     }
                     else if (DateParameter1 == 1)
                     {
                         results = queries.LinqAlgorithm(ScanEngine.duplicatesList, matchFoundFunction: x => DateTime.Compare (x.LastWriteTime.Date,startDate.Value.Date ) >= 0 && DateTime.Compare (x.LastWriteTime.Date,endDate.Value.Date ) <= 0, 
-                                                         matchNotFoundFunction1: x => DateTime.Compare (x.LastWriteTime.Date,startDate.Value.Date ) < 0 || DateTime.Compare (x.LastWriteTime.Date,endDate.Value.Date ) > 0, 
-                                                         matchNotFoundFunction2: x => (DateTime.Compare (x.LastWriteTime.Date,startDate.Value.Date ) < 0 ||DateTime.Compare (x.LastWriteTime.Date,endDate.Value.Date ) > 0) &&!x.IsChecked, 
+                                                         matchNotFoundFunction: x => DateTime.Compare (x.LastWriteTime.Date,startDate.Value.Date ) < 0 || DateTime.Compare (x.LastWriteTime.Date,endDate.Value.Date ) > 0, 
+                                                         uncheckedMatchNotFoundFunction: x => (DateTime.Compare (x.LastWriteTime.Date,startDate.Value.Date ) < 0 ||DateTime.Compare (x.LastWriteTime.Date,endDate.Value.Date ) > 0) &&!x.IsChecked, 
                                                          mark: DoMark);
                     }
                 }
@@ -335,9 +335,9 @@ namespace DupInOut.UI
                     }
                     else if (DateParameter2 == 7)
                     {
-                        var YTDStartYear = DateTime.Now.AddYears(-1).Year; 
-                        startDate   = new DateTime(YTDStartYear,1,1);
-                        endDate      = new DateTime(YTDStartYear,12,31);
+                        var lastYear = DateTime.Now.AddYears(-1).Year; 
+                        startDate   = new DateTime(lastYear,1,1);
+                        endDate      = new DateTime(lastYear,12,31);
                     }
                     else if (DateParameter2 == 9)
                     {

@@ -8,8 +8,6 @@ using DupInOut.Data.Constants;
 using DupInOut.Data.Settings;
 using System.Collections.Generic;
 
-#pragma warning disable 659
-
 namespace DupInOut.UI
 {
     public partial class MarkByFileHash
@@ -118,8 +116,8 @@ namespace DupInOut.UI
             if (selectedAction == MarkUnmarkToolDialogResponse.MarkUnmark)
             {
                 results = queries.LinqAlgorithm (ScanEngine.duplicatesList, matchFoundFunction: x => x.Hash.Equals (HashCode, StringComparison.OrdinalIgnoreCase), 
-                                                                            matchNotFoundFunction1: x => !x.Hash.Equals (HashCode, StringComparison.OrdinalIgnoreCase),
-                                                                            matchNotFoundFunction2: x => !x.Hash.Equals (HashCode, StringComparison.OrdinalIgnoreCase) &&!x.IsChecked,
+                                                                            matchNotFoundFunction: x => !x.Hash.Equals (HashCode, StringComparison.OrdinalIgnoreCase),
+                                                                            uncheckedMatchNotFoundFunction: x => !x.Hash.Equals (HashCode, StringComparison.OrdinalIgnoreCase) &&!x.IsChecked,
                                                                             mark: DoMark);
 
                 if (results > 0) 
@@ -145,4 +143,3 @@ namespace DupInOut.UI
         }
     }
 }
-#pragma warning restore 659
