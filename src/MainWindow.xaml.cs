@@ -1197,7 +1197,7 @@ namespace DupInOut
             // The dialog works on a copy, so Cancel keeps the filters as they were
             List<FiltersList> editedFilters = fileTypeFilters.Select(x => new FiltersList { FilterName = x.FilterName, SelectedAction = x.SelectedAction, Extensions = x.Extensions }).ToList();
             Filters filters = new Filters(editedFilters) { Owner = this };
-            filters.OnCallMyMethod += (dialog, args) => AnswerFiltersAction(filters, editedFilters);
+            filters.FilterActionRequested += (dialog, args) => AnswerFiltersAction(filters, editedFilters);
 
             if (filters.ShowDialog() != true) { return; }
 

@@ -212,10 +212,8 @@ namespace DupInOut.UI
                         return;
                     }
 
-                    string csvData = string.Empty;
-
                     // Setup Column headers
-                    csvData = $"{csvData}\"{Dictionary.Default.Folder_Column}\",\"{Dictionary.Default.DuplicatesCount_Column}\",\" \"" + Environment.NewLine;
+                    string csvData = $"\"{Dictionary.Default.Folder_Column}\",\"{Dictionary.Default.DuplicatesCount_Column}\",\" \"" + Environment.NewLine;
 
                     // Generate content for each row
                     csvData += string.Join(Environment.NewLine, ScanEngine.advancedDuplicatesReportList

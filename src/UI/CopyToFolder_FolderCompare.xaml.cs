@@ -44,11 +44,11 @@ namespace DupInOut.UI
 
             if (filesSelectionType == SelectionType.SelectedFiles)
             {
-                ChangeFolderCompareAlgorithm(0);
+                ChangeSelectionType(0);
             }
             else
             {
-                ChangeFolderCompareAlgorithm(1);
+                ChangeSelectionType(1);
             }
 
             this.directory      = defaultDirectory;
@@ -137,28 +137,28 @@ namespace DupInOut.UI
 
         private void tbCopySelectedFiles_Click(object sender, RoutedEventArgs e)
         {
-            ChangeFolderCompareAlgorithm(0);
+            ChangeSelectionType(0);
         }
 
         private void tbCopyCheckedFiles_Click(object sender, RoutedEventArgs e)
         {
-            ChangeFolderCompareAlgorithm(1);
+            ChangeSelectionType(1);
         }
 
-        private void ChangeFolderCompareAlgorithm(int methodID)
+        private void ChangeSelectionType(int selectionIndex)
         {
             // SelectedFiles
-            if (methodID == 0)
+            if (selectionIndex == 0)
             {
                 selectionType               = SelectionType.SelectedFiles;
                 tbCopyCheckedFiles.IsChecked = false;
                 tbCopySelectedFiles.IsChecked = true;
             }
             // CheckedFiles
-            else if (methodID == 1)
+            else if (selectionIndex == 1)
             {
                 selectionType               = SelectionType.CheckedFiles;
-                tbCopySelectedFiles.IsChecked = false; ;
+                tbCopySelectedFiles.IsChecked = false;
                 tbCopyCheckedFiles.IsChecked = true;
             }
         }

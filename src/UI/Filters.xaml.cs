@@ -1,7 +1,7 @@
 /*
  * Shows the caller's file-type filter list and passes every user command back to the subscriber
  * instead of acting on it here. Each handler first stores an action code in selectedAction and
- * then raises OnCallMyMethod, and the subscriber reads SelectedAction to learn what to do, so the
+ * then raises FilterActionRequested, and the subscriber reads SelectedAction to learn what to do, so the
  * assignment must come before the raise. The event runs synchronously, so an exception thrown by
  * the subscriber lands in the handler's catch, which shows a localized error (except for header
  * clicks) and logs it. OK sends a final CheckActionMismatch action and only then closes with true.
@@ -64,7 +64,7 @@ namespace DupInOut.UI
         /// Raised synchronously with empty args. With no handler attached, the ?. call does nothing
         /// and the buttons have no effect.
         /// </summary>
-        public event EventHandler OnCallMyMethod;
+        public event EventHandler FilterActionRequested;
 
 
         private void btnAdd_Click(object sender, RoutedEventArgs e)
@@ -72,7 +72,7 @@ namespace DupInOut.UI
             try
             {
                 selectedAction = FileTypeFilterAction.Add;
-                OnCallMyMethod?.Invoke(this, EventArgs.Empty);
+                FilterActionRequested?.Invoke(this, EventArgs.Empty);
             }
             catch (Exception ex)
             {
@@ -103,7 +103,7 @@ namespace DupInOut.UI
             try
             {
                 selectedAction = FileTypeFilterAction.Edit;
-                OnCallMyMethod?.Invoke(this, EventArgs.Empty);
+                FilterActionRequested?.Invoke(this, EventArgs.Empty);
             }
             catch (Exception ex)
             {
@@ -122,7 +122,7 @@ namespace DupInOut.UI
                 selectedAction = FileTypeFilterAction.CheckActionMismatch;
                 // The subscriber gets one last call before the window closes. If it throws,
                 // DialogResult is never set and the window stays open with the error shown.
-                OnCallMyMethod?.Invoke(this, EventArgs.Empty);
+                FilterActionRequested?.Invoke(this, EventArgs.Empty);
 
                 this.DialogResult = true;
             }
@@ -145,7 +145,7 @@ namespace DupInOut.UI
             try
             {
                 selectedAction = FileTypeFilterAction.Remove;
-                OnCallMyMethod?.Invoke(this, EventArgs.Empty);
+                FilterActionRequested?.Invoke(this, EventArgs.Empty);
             }
             catch (Exception ex)
             {
@@ -162,7 +162,7 @@ namespace DupInOut.UI
             try
             {
                 selectedAction = FileTypeFilterAction.RestoreDefaults;
-                OnCallMyMethod?.Invoke(this, EventArgs.Empty);
+                FilterActionRequested?.Invoke(this, EventArgs.Empty);
             }
             catch (Exception ex)
             {
@@ -183,7 +183,7 @@ namespace DupInOut.UI
             try
             {
                 selectedAction = FileTypeFilterAction.SortExtensionsCol;
-                OnCallMyMethod?.Invoke(this, EventArgs.Empty);
+                FilterActionRequested?.Invoke(this, EventArgs.Empty);
             }
             catch (Exception ex)
             {
@@ -197,7 +197,7 @@ namespace DupInOut.UI
             try
             {
                 selectedAction = FileTypeFilterAction.SortFilterNameCol;
-                OnCallMyMethod?.Invoke(this, EventArgs.Empty);
+                FilterActionRequested?.Invoke(this, EventArgs.Empty);
             }
             catch (Exception ex)
             {
@@ -211,7 +211,7 @@ namespace DupInOut.UI
             try
             {
                 selectedAction = FileTypeFilterAction.SortSelectedActionCol;
-                OnCallMyMethod?.Invoke(this, EventArgs.Empty);
+                FilterActionRequested?.Invoke(this, EventArgs.Empty);
             }
             catch (Exception ex)
             {
@@ -229,7 +229,7 @@ namespace DupInOut.UI
             try
             {
                 selectedAction = FileTypeFilterAction.Edit;
-                OnCallMyMethod?.Invoke(this, EventArgs.Empty);
+                FilterActionRequested?.Invoke(this, EventArgs.Empty);
             }
             catch (Exception ex)
             {

@@ -201,7 +201,7 @@ namespace DupInOut.UI
 
                     duplicateFileInstances = queries.TransferItemsWithCondition(ScanEngine.duplicatesList,
                                                                                 ScanEngine.excludedDuplicatesList,
-                                                                                x => x.FilePath.Equals(fileFilterPath, StringComparison.OrdinalIgnoreCase)); ;
+                                                                                x => x.FilePath.Equals(fileFilterPath, StringComparison.OrdinalIgnoreCase));
                 }
 
                 if (duplicateFileInstances > 0)

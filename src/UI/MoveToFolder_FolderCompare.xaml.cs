@@ -26,9 +26,9 @@ namespace DupInOut.UI
             // Set the file selection type based on the passed parameters and check the matching tbMoveSelectedFiles/tbMoveCheckedFiles toggle button, so the user is aware of
             // which files they are about to move.
             if (filesSelectionType == Enums.SelectionType.SelectedFiles)
-                ChangeFolderCompareAlgorithm(0);
+                ChangeSelectionType(0);
             else
-                ChangeFolderCompareAlgorithm(1);
+                ChangeSelectionType(1);
 
             directory = defaultDirectory;
             cbOverwriteFiles.IsChecked = overwriteRule;
@@ -104,18 +104,18 @@ namespace DupInOut.UI
 
         private void tbMoveSelectedFiles_Click(object sender, RoutedEventArgs e)
         {
-            ChangeFolderCompareAlgorithm(0);
+            ChangeSelectionType(0);
         }
 
         private void tbMoveCheckedFiles_Click(object sender, RoutedEventArgs e)
         {
-            ChangeFolderCompareAlgorithm(1);
+            ChangeSelectionType(1);
         }
 
-        private void ChangeFolderCompareAlgorithm(int methodID)
+        private void ChangeSelectionType(int selectionIndex)
         {
             // Selected Files
-            if (methodID == 0)
+            if (selectionIndex == 0)
             {
                 selectionType = Enums.SelectionType.SelectedFiles;
                 tbMoveCheckedFiles.IsChecked = false;
@@ -123,7 +123,7 @@ namespace DupInOut.UI
             }
 
             // Checked Files
-            if (methodID == 1)
+            if (selectionIndex == 1)
             {
                 selectionType = Enums.SelectionType.CheckedFiles;
                 tbMoveSelectedFiles.IsChecked = false;
